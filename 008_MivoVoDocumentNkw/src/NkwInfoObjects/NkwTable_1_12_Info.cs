@@ -1,0 +1,13 @@
+namespace MivoVo.Document.Nkw.NkwInfoObjects
+{
+    public class NkwTable_1_12_Info : NkwTableInfoBase
+    {
+
+        /// <summary>
+        /// Keeps only what the base constructor takes from the table.
+        /// </summary>
+        public NkwTable_1_12_Info(NkwTable nkwTable) : base(nkwTable)
+        {
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace MivoVo.Document.Nkw.NkwInfoObjects
+{
+    /// <summary>
+    /// Rows of table 2.5.3 parsed from column 0 into a list of keyed, versioned dictionaries.
+    /// </summary>
+    public class NkwTable_2_5_3_Info : NkwTableInfoBase
+    {
+        public ListOfObjects<DictionaryOfVersionedValues> Items { get; }
+
+        public NkwTable_2_5_3_Info(NkwTable nkwTable) : base(nkwTable)
+        {
+            this.Items = new ListOfObjects<DictionaryOfVersionedValues>(nkwTable.RowInfos, 0, false);
+        }
+    }
+}

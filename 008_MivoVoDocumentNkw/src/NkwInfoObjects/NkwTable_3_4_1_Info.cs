@@ -1,0 +1,16 @@
+namespace MivoVo.Document.Nkw.NkwInfoObjects
+{
+    public class NkwTable_3_4_1_Info : NkwTableInfoBase
+    {
+        /// <summary>
+        /// Parses the whole table from column 0.
+        /// </summary>
+        public DictionaryOfVersionedValues Items { get; }
+
+        public NkwTable_3_4_1_Info(NkwTable nkwTable) : base(nkwTable)
+        {
+
+            Items = new DictionaryOfVersionedValues(nkwTable.RowInfos, 0);
+        }
+    }
+}

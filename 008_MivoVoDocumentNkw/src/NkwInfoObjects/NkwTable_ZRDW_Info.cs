@@ -1,0 +1,12 @@
+namespace MivoVo.Document.Nkw.NkwInfoObjects
+{
+    public class NkwTable_ZRDW_Info : NkwTableInfoBase
+    {
+        /// <summary>
+        /// Keeps only what the base constructor takes from the table.
+        /// </summary>
+        public NkwTable_ZRDW_Info(NkwTable nkwTable) : base(nkwTable)
+        {
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+
+namespace MivoVo.Document.Nkw.Reports
+{
+    public class NkwMortgagesReport : NkwRelationshipsReportBase
+    {
+        public NkwMortgagesReport() : base("NkwMortgagesReport", "Raport z zestawieniem hipotek (Dział IV)", "_Raport_z_zestawieniem_hipotek.csv", true)
+        { }
+        public override string GetHeader()
+        {
+            return GetHeaderOfRelatoinshipsReport();
+        }
+
+        protected override List<string> GetReportBody(Pdf.Common.PdfDocument pdfDocument)
+        {
+            // Any other document type yields a null body rather than an empty report.
+            NkwDocument numericBooksDocument = pdfDocument as NkwDocument;
+            if (numericBooksDocument == null)
+                return null;
+            // The report lists only the Mortages collection, in the shared relationships layout.
+            return GetRelationshipsReport(numericBooksDocument, 
+                numericBooksDocument.Mortages);
+        }
+    }
+}
