@@ -1,4 +1,3 @@
-using MivoVo.Common.Extensions;
 using MivoVo.Document.Nkw.NkwInfoObjects;
 using System;
 using System.Collections.Generic;

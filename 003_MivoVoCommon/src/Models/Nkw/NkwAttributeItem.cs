@@ -61,7 +61,7 @@ namespace MivoVo.Common.Models.Nkw
 
         #region NkwAttributeValues
 
-        public virtual ICollection<NkwAttributeValueItem> NkwAttributeValues { get; set; }
+        public virtual List<NkwAttributeValueItem> NkwAttributeValues { get; set; }
 
         /// <summary>
         /// Returns the value with the highest NumberInAttribute, or null when there are none; with

@@ -1,4 +1,3 @@
-using MivoVo.Common.Enums;
 using MivoVo.Common.Interfaces;
 using MivoVo.Common.Models.Krs;
 using MivoVo.Common.Reports.Krs.Info;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MivoVo.Common.Extensions;
 using MivoVo.Common.Interfaces;
 using MivoVo.Common.Models.Nkw;
 using MivoVo.Common.Reports.Nkw.Info;

@@ -1,4 +1,3 @@
-using MivoVo.Common.Models.Common;
 using MivoVo.Common.Models.Nkw;
 using System;
 using System.Collections.Generic;
