@@ -90,15 +90,15 @@ namespace WindowsNativeUtils
 
             if (string.IsNullOrEmpty(intent))
             {
-                // A null value name writes the key's default value, which holds the command line;
+                // An empty value name writes the key's default value (Mono rejects null), which holds the command line;
                 // "%1" is quoted so a file path with spaces arrives as one argument.
-                Registry.SetValue(commandKey, null, "\"" + options.executablePath + "\" \"%1\"", RegistryValueKind.String);
+                Registry.SetValue(commandKey, "", "\"" + options.executablePath + "\" \"%1\"", RegistryValueKind.String);
             }
             else
             {
                 // PLAYER lets the verb be invoked on a selection of several files.
                 Registry.SetValue(shellKey, "MultiSelectModel", "PLAYER", RegistryValueKind.String);
-                Registry.SetValue(commandKey, null, "\"" + options.executablePath + "\" --intent \"" + intent + "\" \"%1\"", RegistryValueKind.String);
+                Registry.SetValue(commandKey, "", "\"" + options.executablePath + "\" --intent \"" + intent + "\" \"%1\"", RegistryValueKind.String);
             }
         }
 
@@ -210,10 +210,10 @@ namespace WindowsNativeUtils
                 // place.
                 string extensionKey = @"Software\Classes\." + options.fileExtension + @"\OpenWithProgids";
 
-                Registry.SetValue(Keys.userRoot + Keys.defaultIconKey, null, options.defaultIconPath, RegistryValueKind.String);
+                Registry.SetValue(Keys.userRoot + Keys.defaultIconKey, "", options.defaultIconPath, RegistryValueKind.String);
                 Registry.SetValue(Keys.userRoot + extensionKey, options.appName, "", RegistryValueKind.String);
                 Registry.SetValue(Keys.userRoot + subKey, "FriendlyAppName", options.appName, RegistryValueKind.String);
-                Registry.SetValue(Keys.userRoot + commandKey, null, "\"" + options.executablePath + "\" \"%1\"", RegistryValueKind.String);
+                Registry.SetValue(Keys.userRoot + commandKey, "", "\"" + options.executablePath + "\" \"%1\"", RegistryValueKind.String);
 
                 AddAllPDFSubmenus(options);
                 AddAllOfficeSubmenus(options);
@@ -259,14 +259,14 @@ namespace WindowsNativeUtils
                 // The value is the Capabilities path relative to the hive, without the
                 // HKEY_CURRENT_USER prefix.
                 Registry.SetValue(Keys.userRoot + @"Software\RegisteredApplications", options.appName, capabilitiesKey, RegistryValueKind.String);
-                Registry.SetValue(Keys.userRoot + Keys.defaultIconKey, null, options.defaultIconPath, RegistryValueKind.String);
+                Registry.SetValue(Keys.userRoot + Keys.defaultIconKey, "", options.defaultIconPath, RegistryValueKind.String);
                 Registry.SetValue(Keys.userRoot + extensionKey, options.appName, "", RegistryValueKind.String);
                 Registry.SetValue(Keys.userRoot + fileAssociationsKey, "." + options.fileExtension, options.appName, RegistryValueKind.String);
 
                 string commandKey = Keys.shellKey + @"\Open" + @"\command";
                 // The shell key's default value names Open as the default verb.
-                Registry.SetValue(Keys.userRoot + Keys.shellKey, null, "Open", RegistryValueKind.String);
-                Registry.SetValue(Keys.userRoot + commandKey, null, "\"" + options.executablePath + "\" \"%1\"", RegistryValueKind.String);
+                Registry.SetValue(Keys.userRoot + Keys.shellKey, "", "Open", RegistryValueKind.String);
+                Registry.SetValue(Keys.userRoot + commandKey, "", "\"" + options.executablePath + "\" \"%1\"", RegistryValueKind.String);
 
                 AddAllPDFSubmenus(options);
                 AddAllOfficeSubmenus(options);
