@@ -275,7 +275,7 @@ public class MetadataManager:IDisposable
         using (DbCommand command = _connection.CreateCommand())
         {
             command.CommandText = "INSERT INTO [_LinkType] (LinkType_ID, Colour, End1Types, End2Types) "+
-                                  $"VALUES ({tableId},'{EscapeSQL(linkMetadata.LinkColor?.ToString())}',{tableIds[linkMetadata.LeftSideName]},{tableIds[linkMetadata.RightSideName]})";
+                                  $"VALUES ({tableId},'{EscapeSQL(linkMetadata.LinkColor.ToString())}',{tableIds[linkMetadata.LeftSideName]},{tableIds[linkMetadata.RightSideName]})";
             command.Transaction = _transaction;
             command.ExecuteNonQuery();
         }
