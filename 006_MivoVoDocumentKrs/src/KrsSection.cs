@@ -353,7 +353,7 @@ namespace MivoVo.Document.Krs
             if (index < sectionsNames.Count) return sectionsNames[index];
             return null;
         }
-        public static Dictionary<string, KrsSection> GetSections(DocumentInfo documentInfo)
+        public static Dictionary<string, KrsSection> GetSections(Docx.DocumentInfo documentInfo)
         {
             var elementInfos = documentInfo.ElementInfos;
             var sectionsInfo = new Dictionary<string, List<ElementInfoBase>>();

@@ -17,7 +17,7 @@ namespace MivoVo.Document.Msg
     private readonly DateTime _documentDate;
     private readonly long _documentSize;
 
-    public MsgDocumentInfo(FileInfo pdfFileInfo, string documentId, DateTime documentDate, long documentSize) : base(DocumentType.Msg, pdfFileInfo)
+    public MsgDocumentInfo(FileInfo pdfFileInfo, string documentId, DateTime documentDate, long documentSize) : base(DocumentType.MSiG, pdfFileInfo)
     {
       _documentId = documentId;
       _documentDate = documentDate;

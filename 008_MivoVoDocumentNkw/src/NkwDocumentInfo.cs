@@ -17,7 +17,7 @@ namespace MivoVo.Document.Nkw
         private readonly DateTime _documentDate;
         private readonly long _documentSize;
 
-        public NkwDocumentInfo(FileInfo pdfFileInfo, string documentId, DateTime documentDate, long documentSize) : base(DocumentType.Nkw, pdfFileInfo)
+        public NkwDocumentInfo(FileInfo pdfFileInfo, string documentId, DateTime documentDate, long documentSize) : base(DocumentType.KW, pdfFileInfo)
         {
             _documentId = documentId;
             _documentDate = documentDate;

@@ -174,7 +174,7 @@ namespace MivoVo.Document.Nkw
         /// Elements that come before the first recognised heading belong to no section and are
         /// dropped.
         /// </summary>
-        public static Dictionary<string, NkwSection> GetSections(DocumentInfo documentInfo)
+        public static Dictionary<string, NkwSection> GetSections(Docx.DocumentInfo documentInfo)
         {
             var elementInfos = documentInfo.ElementInfos;
             Dictionary<string, List<ElementInfoBase>> sections = new Dictionary<string, List<ElementInfoBase>>();

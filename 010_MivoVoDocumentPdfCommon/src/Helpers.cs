@@ -30,7 +30,7 @@ namespace MivoVo.Document.Pdf.Common
             if (!pdfFileInfo.Exists) return null;
 
             var sb = new StringBuilder();
-            var mivoVo = new global::iTextSharp.text.pdf.MivoVo(pdfFileInfo.FullName);
+            var mivoVo = new global::iTextSharp.text.pdf.PdfReader(pdfFileInfo.FullName);
             var strategy = new SimpleTextExtractionStrategy();
             if (pageNumber > mivoVo.NumberOfPages)
             {
@@ -61,14 +61,14 @@ namespace MivoVo.Document.Pdf.Common
         }
 
         /// <summary>
-        /// Despite reading every page in order, only the last page's text is returned; earlier
-        /// pages are extracted and discarded.
+        /// One strategy is shared by all pages and gathers their text, so the call for the last
+        /// page returns the text of the whole document.
         /// </summary>
         public static string GetTextFromPdfDocument(FileInfo pdfFileInfo, Encoding encoding, Dictionary<string, string> correctTexts = null)
         {
             if (!pdfFileInfo.Exists) return null;
 
-            using (var mivoVo = new global::iTextSharp.text.pdf.MivoVo(pdfFileInfo.FullName))
+            using (var mivoVo = new global::iTextSharp.text.pdf.PdfReader(pdfFileInfo.FullName))
             {
                 var strategy = new SimpleTextExtractionStrategy();
 

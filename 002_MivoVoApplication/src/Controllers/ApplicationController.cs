@@ -155,7 +155,7 @@ namespace MivoVo.Application.Controllers
                     OnLog("Rozpoczęto przetwarzanie danych ze zbioru danych [{0}].", file.Name);
 
                     var controller = new MivoVo.Document.Pdf.Controller();
-                    var pdfDocument = controller.GetDocument(file, PdfDocumentType.Nkw) as NkwDocument;
+                    var pdfDocument = controller.GetDocument(file, PdfDocumentType.NkwDocument) as NkwDocument;
                     // A file that is not recognised as an NKW document is logged and skipped. It
                     // adds no rows to any report.
                     if (pdfDocument == null)
@@ -243,7 +243,7 @@ namespace MivoVo.Application.Controllers
                     OnLog("Rozpoczęto przetwarzanie danych ze zbioru danych [{0}].", file.Name);
 
                     var controller = new MivoVo.Document.Pdf.Controller();
-                    var pdfDocument = controller.GetDocument(file, PdfDocumentType.Krs) as KrsDocument;
+                    var pdfDocument = controller.GetDocument(file, PdfDocumentType.KrsDocument) as KrsDocument;
                     // A file that is not recognised as a KRS document is logged and skipped. It
                     // adds no rows to any report.
                     if (pdfDocument == null)

@@ -40,7 +40,7 @@ namespace MivoVo.Document.Krs.KrsInfoObjects
                         {
                             // A numbered sub-list makes the field a list of nested dictionaries
                             // rather than a single history.
-                            Items.Add(keyValuePair.Key, new ListOfObjects<DictionaryOfVersionedValues>(keyValuePair.Value, columnIndex+1, trackGroups: false, trackVersionedValues:false));
+                            Items.Add(keyValuePair.Key, new ListOfObjects<DictionaryOfVersionedValues>(keyValuePair.Value, columnIndex+1));
                         }
                         else
                         {

@@ -249,10 +249,10 @@ namespace MivoVo.Document.Krs.KrsInfoObjects
                     previousRowInfo = true;
                     continue;
                 }
-                // Only rows that contain the organ-member heading are processed here; other header
-                // and placeholder rows are skipped and mark the next row as following a header.
+                // Header and placeholder rows are skipped (the organ-member heading row is kept) and
+                // mark the next row as following a header.
                 if (!rowInfo.Value.Contains("Dane osób wchodzących w skład organu") && 
-                   !(rowInfo.Value.Contains("Numer i nazwa pola") ||
+                   (rowInfo.Value.Contains("Numer i nazwa pola") ||
                     rowInfo.Value.Contains("Indeks zmiany") || 
                     rowInfo.Value.Contains("Treść pola") || 
                     rowInfo.Value.Contains("Wpisu Wykr.") || 

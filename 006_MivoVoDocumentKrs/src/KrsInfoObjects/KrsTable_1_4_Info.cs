@@ -15,12 +15,12 @@ namespace MivoVo.Document.Krs.KrsInfoObjects
         {
             // Same layout as table 3.1: numbered groups, each split by its second column into
             // single values.
-            var groups = Helpers.GetNumberGroupsWithListItems(krsTable.RowInfos, 0, completeRows: false, skipSubLists: true);
+            var groups = Helpers.GetNumberGroupsWithListItems(krsTable.RowInfos, 0, completeRows: false);
             Items = new Dictionary<string, Dictionary<string, VersionedValue>>();
 
             foreach (var group in groups)
             {
-                var subgroups = Helpers.GetNumberWithoutDotGroupsWithListItems(group.Value, 1, completeRows: false, skipSubLists: true);
+                var subgroups = Helpers.GetNumberWithoutDotGroupsWithListItems(group.Value, 1, completeRows: false);
 
                 if (subgroups.Count < 1)
                     throw new System.Exception($@"Brak listy wartości dla klucza 1 w tabeli 3.1 [err 2]");

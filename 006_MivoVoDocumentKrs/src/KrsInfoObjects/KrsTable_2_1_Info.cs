@@ -19,9 +19,8 @@ namespace MivoVo.Document.Krs.KrsInfoObjects
         {
             #region Metoda 1
 
-            // Unlike table 2.2, rows between items are not joined here, and the group starts at a
-            // longer label.
-            var mainGroups = Helpers.GetNumberWithoutDotGroupsWithListItems(krsTable.RowInfos, 0, completeRows: false, skipSubLists: true, startMatchIndex: 1, matchOndoubleIndex: true, completeItemRows: true, completeItemBeetweenRows: false, firstRowMatchValue: "1.Nazwa organu uprawnionego");
+            // Groups are keyed by the all-digit labels in the first column, as in table 2.2.
+            var mainGroups = Helpers.GetNumberWithoutDotGroupsWithListItems(krsTable.RowInfos, 0, completeRows: false);
             InfoItems = new Dictionary<string, DictionaryOfVersionedValues>();
             Items = new Dictionary<string, List<DictionaryOfVersionedValues>>();
 

@@ -17,9 +17,8 @@ namespace MivoVo.Document.Krs.KrsInfoObjects
         public KrsTable_2_2_Info(KrsTable krsTable)
             : base(krsTable)
         {
-            // Groups open at a row starting with "1.Nazwa organu"; the remaining options shape how
-            // item rows are joined.
-            var groups = Helpers.GetNumberWithoutDotGroupsWithListItems(krsTable.RowInfos, 0, completeRows: false, skipSubLists: true, startMatchIndex: 1, matchOndoubleIndex: true, completeItemRows: true, completeItemBeetweenRows: true, firstRowMatchValue: "1.Nazwa organu");
+            // Groups are keyed by the all-digit labels in the first column.
+            var groups = Helpers.GetNumberWithoutDotGroupsWithListItems(krsTable.RowInfos, 0, completeRows: false);
             InfoItems = new Dictionary<string, DictionaryOfVersionedValues>();
             Items = new Dictionary<string, List<DictionaryOfVersionedValues>>();
 

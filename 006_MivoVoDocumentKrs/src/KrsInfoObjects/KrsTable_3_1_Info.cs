@@ -15,12 +15,12 @@ namespace MivoVo.Document.Krs.KrsInfoObjects
         {
             // Outer groups come from numbered rows in the first column; each is then split by the
             // second column.
-            var groups = Helpers.GetNumberGroupsWithListItems(krsTable.RowInfos, 0, completeRows: false, skipSubLists: true);
+            var groups = Helpers.GetNumberGroupsWithListItems(krsTable.RowInfos, 0, completeRows: false);
             Items = new Dictionary<string, Dictionary<string, VersionedValue>>();
 
             foreach (var group in groups)
             {
-                var subgroups = Helpers.GetNumberWithoutDotGroupsWithListItems(group.Value, 1, completeRows: false, skipSubLists: true);
+                var subgroups = Helpers.GetNumberWithoutDotGroupsWithListItems(group.Value, 1, completeRows: false);
 
                 // A group with no second-level rows is rejected, since every outer item needs at
                 // least one value.

@@ -23,7 +23,7 @@ namespace MivoVo.Document.Krs.KrsInfoObjects
         {
             // Top-level groups are keyed by the first column; rows with a blank key are skipped
             // below.
-            var mainGroups = Helpers.GetNumberWithoutDotGroupsWithListItems(krsTable.RowInfos, 0, completeRows: false, skipSubLists: true);
+            var mainGroups = Helpers.GetNumberWithoutDotGroupsWithListItems(krsTable.RowInfos, 0, completeRows: false);
             Items = new Dictionary<string, ListOfObjects<DictionaryOfVersionedValues>>();
             InfoItems = new Dictionary<string, Dictionary<string, ListOfVersionedValues>>();
 
@@ -32,7 +32,7 @@ namespace MivoVo.Document.Krs.KrsInfoObjects
                 if (string.IsNullOrWhiteSpace(mainGroup.Key))
                     continue;
 
-                var subGroups = Helpers.GetNumberGroupsWithListItems(mainGroup.Value, 1, completeRows: false, skipSubLists: true);
+                var subGroups = Helpers.GetNumberGroupsWithListItems(mainGroup.Value, 1, completeRows: false);
                 var values = new Dictionary<string, ListOfVersionedValues>();
                 // InfoItems and Items use the same group key, so a duplicate key throws when added
                 // to either.

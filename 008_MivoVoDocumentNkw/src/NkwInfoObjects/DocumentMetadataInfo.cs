@@ -21,7 +21,7 @@ public class DocumentMetadataInfo : RowInfosValueBase
     /// </summary>
     public DocumentMetadataInfo(List<RowInfo> rowInfos, string documentType) : base(rowInfos, 0)
     {
-        var groups = rowInfos.GetNumberGroupsWithListItems(2, ignoreMultipleAttributes: false, numberFallb1No1: true, numberFallb2MustBeNumber1: true, numberFallb3MarkAsPartial: true);
+        var groups = Helpers.GetNumberGroupsWithListItems(rowInfos, 2);
         foreach (var group in groups)
             if (group.Value.Count > 1)
                 if (group.Value.Min(v => v.CellInfos.Count) == group.Value.Max(v => v.CellInfos.Count))
@@ -50,7 +50,7 @@ public class DocumentMetadataInfo : RowInfosValueBase
                 // For a notarial deed, the rows after the first in group "3" are regrouped at
                 // level 3 and their groups are added to the top-level dictionary; group "3" keeps
                 // only its first row.
-                var subgroups = groups["3"].Skip(1).ToList().GetNumberGroupsWithListItems(3, ignoreMultipleAttributes:true, numberFallb1No1: false, numberFallb2MustBeNumber1: true, numberFallb3MarkAsPartial: true);
+                var subgroups = Helpers.GetNumberGroupsWithListItems(groups["3"].Skip(1).ToList(), 3);
                 groups["3"] = groups["3"].Take(1).ToList();
                 foreach (var subgroup in subgroups)
                 {
@@ -143,7 +143,7 @@ public class DocumentMetadataInfo : RowInfosValueBase
     /// </summary>
     public static List<DocumentMetadataInfo> GetDocumentMetadataInfo(List<RowInfo> rowInfos, string documentType)
     {
-        var groups = rowInfos.GetNumberGroupsWithListItems(1, ignoreMultipleAttributes: false, numberFallb1No1: true, numberFallb2MustBeNumber1: true, numberFallb3MarkAsPartial: true);
+        var groups = Helpers.GetNumberGroupsWithListItems(rowInfos, 1);
         return groups.Select(g => new DocumentMetadataInfo(g.Value, documentType)).ToList();
     }
 }

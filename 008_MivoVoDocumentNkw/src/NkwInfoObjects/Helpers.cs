@@ -310,7 +310,7 @@ namespace MivoVo.Document.Nkw.NkwInfoObjects
                                 while (rowInfo.CellInfos.Count < minLength)
                                 {
                                     rowInfo.CellInfos.Reverse();
-                                    rowInfo.CellInfos.Add(new CellInfo());
+                                    rowInfo.CellInfos.Add(new CellInfo(null));
                                     rowInfo.CellInfos.Reverse();
                                 }
                             }
@@ -332,7 +332,7 @@ namespace MivoVo.Document.Nkw.NkwInfoObjects
                                     // Shifting moves a different cell into columnIndex, so the
                                     // label value is read again.
                                     rowInfo.CellInfos.Reverse();
-                                    rowInfo.CellInfos.Add(new CellInfo());
+                                    rowInfo.CellInfos.Add(new CellInfo(null));
                                     rowInfo.CellInfos.Reverse();
                                     columnValue = rowInfo.CellInfos[columnIndex].Value;
                                 }
@@ -416,7 +416,7 @@ namespace MivoVo.Document.Nkw.NkwInfoObjects
                             // A label that fails the order check is pushed one column right, so it
                             // no longer sits in the label column.
                             rowInfo.CellInfos.Reverse();
-                            rowInfo.CellInfos.Add(new CellInfo());
+                            rowInfo.CellInfos.Add(new CellInfo(null));
                             rowInfo.CellInfos.Reverse();
                         }
                     }
@@ -540,7 +540,7 @@ namespace MivoVo.Document.Nkw.NkwInfoObjects
                             while (rowInfo.CellInfos.IndexOf(cellInfo) < index)
                             {
                                 rowInfo.CellInfos.Reverse();
-                                rowInfo.CellInfos.Add(new CellInfo());
+                                rowInfo.CellInfos.Add(new CellInfo(null));
                                 rowInfo.CellInfos.Reverse();
                             }
                             return;
