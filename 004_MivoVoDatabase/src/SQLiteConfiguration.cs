@@ -1,4 +1,6 @@
+using System.Data.Common;
 using System.Data.Entity;
+using System.Data.Entity.Infrastructure;
 using System.Data.SQLite;
 using System.Data.SQLite.EF6;
 
@@ -15,6 +17,17 @@ namespace MivoVo.Database
             SetProviderFactory("System.Data.SQLite", SQLiteFactory.Instance);
             SetProviderFactory("System.Data.SQLite.EF6", SQLiteProviderFactory.Instance);
             SetProviderServices("System.Data.SQLite", (System.Data.Entity.Core.Common.DbProviderServices)SQLiteProviderFactory.Instance.GetService(typeof(System.Data.Entity.Core.Common.DbProviderServices)));
+            // Pod Mono połączenie SQLite nie podaje swojej fabryki, więc EF dostaje ją stąd; inne
+            // połączenia (np. EntityConnection) podają ją same.
+            SetProviderFactoryResolver(new SQLiteProviderFactoryResolver());
+        }
+
+        private class SQLiteProviderFactoryResolver : IDbProviderFactoryResolver
+        {
+            public DbProviderFactory ResolveProviderFactory(DbConnection connection)
+            {
+                return connection is SQLiteConnection ? SQLiteFactory.Instance : DbProviderFactories.GetFactory(connection);
+            }
         }
     }
 }
