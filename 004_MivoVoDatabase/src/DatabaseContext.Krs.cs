@@ -14,7 +14,6 @@ namespace MivoVo.Database
         private static readonly Dictionary<string, string> KrsSectionTypes = new Dictionary<string, string>
         {
             { "KRAJOWY REJESTR SĄDOWY", KrsSectionTypeItem.SECTION_KRS },
-            { "Z REJESTRU", KrsSectionTypeItem.SECTION_DOCS },
             { "Dział 1", KrsSectionTypeItem.SECTION_D1 },
             { "Dział 2", KrsSectionTypeItem.SECTION_D2 },
             { "Dział 3", KrsSectionTypeItem.SECTION_D3 },

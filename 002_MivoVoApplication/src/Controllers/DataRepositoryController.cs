@@ -376,7 +376,7 @@ namespace MivoVo.Application.Controllers
                         if (fileInfo.Extension.Equals(".pdf", StringComparison.InvariantCultureIgnoreCase))
                         {
                             var pdfDocInfo = pdfController.GetPdfDocumentInfo(fileInfo);
-                            if (pdfDocInfo == null || pdfDocInfo.DocumentType == DocumentType.Unrecognize)
+                            if (pdfDocInfo == null || pdfDocInfo.DocumentType == DocumentType.Other)
                             {
                                 appLog.Log("  Pominięcie procesowanie pliku z uwagi na nierozpoznany typ dokumentu");
                                 continue;
@@ -421,7 +421,7 @@ namespace MivoVo.Application.Controllers
                                     databaseContext.AddDocument(docItem, false);
                                     switch (pdfDocInfo.DocumentType)
                                     {
-                                        case DocumentType.NKW:
+                                        case DocumentType.KW:
                                             databaseContext.AddNkw(itemHelper, doc as MivoVo.Document.Nkw.NkwDocument, true);
                                             break;
                                         case DocumentType.KRS:
@@ -525,14 +525,14 @@ namespace MivoVo.Application.Controllers
         {
             switch (documentType)
             {
-                case DocumentType.NKW:
-                    return PdfDocumentType.NKW;
+                case DocumentType.KW:
+                    return PdfDocumentType.NkwDocument;
                 case DocumentType.KRS:
-                    return PdfDocumentType.KRS;
+                    return PdfDocumentType.KrsDocument;
                 case DocumentType.MSiG:
-                    return PdfDocumentType.MSiG;
+                    return PdfDocumentType.MsgDocument;
                 default:
-                    return PdfDocumentType.NKW;
+                    return PdfDocumentType.NkwDocument;
             }
         }
 

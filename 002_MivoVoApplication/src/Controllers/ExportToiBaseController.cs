@@ -647,24 +647,24 @@ namespace MivoVo.Application.Controllers
                 AddKwOwnerships(idKw, document.DocumentNumber, shareRelationships, NkwRelationshipInfoType.Ownership);
 
                 var perpetualShareRelationships = NkwRelationshipInfo.GetRelationshipsByPartNumber
-                    (NkwRelationshipInfoType.Perpetual,
+                    (NkwRelationshipInfoType.PerpetualUsufruct,
                     documentItemHelper.GetNkwObjects(NkwSectionTypeItem.SECTION_DZIAL_II, NkwTableTypeItem.TABLE_2_4_2),
                     documentItemHelper.GetNkwObjects(NkwSectionTypeItem.SECTION_DZIAL_II, NkwTableTypeItem.TABLE_2_4_3),
                     documentItemHelper.GetNkwObjects(NkwSectionTypeItem.SECTION_DZIAL_II, NkwTableTypeItem.TABLE_2_4_4),
                     documentItemHelper.GetNkwObjects(NkwSectionTypeItem.SECTION_DZIAL_II, NkwTableTypeItem.TABLE_2_4_5),
                     documentItemHelper.GetNkwObjects(NkwSectionTypeItem.SECTION_DZIAL_II, NkwTableTypeItem.TABLE_2_4_6)
                 );
-                AddKwOwnerships(idKw, document.DocumentNumber, perpetualShareRelationships, NkwRelationshipInfoType.Perpetual);
+                AddKwOwnerships(idKw, document.DocumentNumber, perpetualShareRelationships, NkwRelationshipInfoType.PerpetualUsufruct);
 
                 var possessionRelationships = NkwRelationshipInfo.GetRelationshipsByPartNumber
-                    (NkwRelationshipInfoType.Possession,
+                    (NkwRelationshipInfoType.Entitled,
                     documentItemHelper.GetNkwObjects(NkwSectionTypeItem.SECTION_DZIAL_II, NkwTableTypeItem.TABLE_2_5_1),
                     documentItemHelper.GetNkwObjects(NkwSectionTypeItem.SECTION_DZIAL_II, NkwTableTypeItem.TABLE_2_5_2),
                     documentItemHelper.GetNkwObjects(NkwSectionTypeItem.SECTION_DZIAL_II, NkwTableTypeItem.TABLE_2_5_3),
                     documentItemHelper.GetNkwObjects(NkwSectionTypeItem.SECTION_DZIAL_II, NkwTableTypeItem.TABLE_2_5_4),
                     documentItemHelper.GetNkwObjects(NkwSectionTypeItem.SECTION_DZIAL_II, NkwTableTypeItem.TABLE_2_5_5)
                 );
-                AddKwOwnerships(idKw, document.DocumentNumber, possessionRelationships, NkwRelationshipInfoType.Possession);
+                AddKwOwnerships(idKw, document.DocumentNumber, possessionRelationships, NkwRelationshipInfoType.Entitled);
             }
         }
 
@@ -732,10 +732,10 @@ namespace MivoVo.Application.Controllers
                         case NkwRelationshipInfoType.Ownership:
                             ownershipShare.ShareType = SHARE_TYPE_OWNERSHIP;
                             break;
-                        case NkwRelationshipInfoType.Perpetual:
+                        case NkwRelationshipInfoType.PerpetualUsufruct:
                             ownershipShare.ShareType = SHARE_TYPE_PERPETUAL_USUFRUCT;
                             break;
-                        case NkwRelationshipInfoType.Possession:
+                        case NkwRelationshipInfoType.Entitled:
                             ownershipShare.ShareType = SHARE_TYPE_POSSESSION;
                             break;
                     }

@@ -18,7 +18,7 @@ namespace MivoVo.Application.Controls
 {
     public partial class DocumentMSiG : ControlBase, IControlInfo
     {
-        private static readonly ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
+        private static readonly log4net.ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         public event ControlInfoUpdatedHandler ControlInfoUpdated;
         public event ControlInfoClosedHandler ControlInfoClosed;
@@ -315,7 +315,7 @@ namespace MivoVo.Application.Controls
             }
         }
 
-        private void olvDokumentPdf_CellToolTipShowing(object sender, ToolTipShowingEventArgs e)
+        private void olvDokumentPdf_CellToolTipShowing(object sender, BrightIdeasSoftware.ToolTipShowingEventArgs e)
         {
             try
             {

@@ -431,7 +431,7 @@ namespace MivoVo.Application.Controls
               // "column 2: column 3" line, so the result needs at least four columns.
               if (String.IsNullOrWhiteSpace(item_listaPodstaw)) item_listaPodstaw = String.Format("{0}: {1}\r\n{2}: {3}", dtListaPodstaw.Columns[0].ColumnName, row[0],
                 dtListaPodstaw.Columns[1].ColumnName, row[1]);
-              item_listaPodstaw += String.Format("\r\n{0}: {1}", Helpers.ObjectToString(row[2]), row[3]);
+              item_listaPodstaw += String.Format("\r\n{0}: {1}", Common.Helpers.ObjectToString(row[2]), row[3]);
             }
 
             e.Text = item_listaPodstaw;

@@ -1,0 +1,52 @@
+using MivoVo.Application.Controllers;
+using System;
+using System.Windows.Forms;
+
+namespace MivoVo.Application.Controls
+{
+    /// <summary>
+    /// Podstawa kontrolek biznesowych: kontrolka jest pokazywana w panelu akcji okna głównego,
+    /// a przycisk zamknięcia usuwa ją z panelu (HideControl).
+    /// </summary>
+    public partial class ControlBase : UserControl
+    {
+        protected DataRepositoryController Controller { get; }
+        protected Panel ParentPanel { get; }
+
+        public ControlBase()
+        {
+            InitializeComponent();
+        }
+
+        public ControlBase(DataRepositoryController controller, Panel parentPanel)
+        {
+            InitializeComponent();
+            Controller = controller;
+            ParentPanel = parentPanel;
+        }
+
+        public virtual void ShowControl()
+        {
+            if (ParentPanel == null)
+                return;
+            if (!ParentPanel.Controls.Contains(this))
+            {
+                Dock = DockStyle.Fill;
+                ParentPanel.Controls.Add(this);
+            }
+            Visible = true;
+            BringToFront();
+        }
+
+        protected virtual void HideControl()
+        {
+            if (ParentPanel != null)
+                ParentPanel.Controls.Remove(this);
+        }
+
+        private void btnClose_Click(object sender, EventArgs e)
+        {
+            HideControl();
+        }
+    }
+}
