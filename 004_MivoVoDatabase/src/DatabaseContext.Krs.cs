@@ -51,7 +51,7 @@ namespace MivoVo.Database
                 {
                     Index = int.Parse(documentInfo.Index),
                     Title = documentInfo.Description ?? $"Wpis nr {documentInfo.Index}",
-                    Date = documentInfo.Date?.ToString("dd.MM.yyyy"),
+                    Date = documentInfo.Date?.ToString("yyyy-MM-dd"),
                     Signature = documentInfo.DocumentId,
                     Author = documentInfo.CourtInformation
                 });

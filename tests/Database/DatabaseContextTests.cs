@@ -98,7 +98,7 @@ namespace MivoVo.Tests.Database
                 var entity = helper.GetKrsObjects(KrsSectionTypeItem.SECTION_D1, KrsTableTypeItem.TABLE_1_1).Single();
                 Assert.Equal("ZIELONY MOST SPÓŁKA Z OGRANICZONĄ ODPOWIEDZIALNOŚCIĄ", entity.EntityName);
                 Assert.Equal(new[] { "0000654321", "021234567", "8971234567" }, new[] { entity.KRS, entity.REGON, entity.NIP });
-                Assert.Equal("20.01.2022", helper.GetKrsDocument(2).Date);
+                Assert.Equal("2022-01-20", helper.GetKrsDocument(2).Date);
                 // The per-document reports of the CSV export find their sections and tables.
                 Assert.All(ReportBase.Reports.Where(r => r.DocumentType == "KRS"), r => Assert.NotEmpty(r.GetReport(helper)));
             }
