@@ -24,7 +24,7 @@ namespace MivoVo.Application
                 string columnName = column.ColumnName;
                 // The dbTypeNames keys are checked before businessDataTypeNames, so a name present
                 // in both takes its casing from the dictionary key.
-                string columnNewName = dbTypeNames.Select(tn => tn.Key).FirstOrDefault(tn => tn.Equals(columnName, StringComparison.InvariantCultureIgnoreCase))
+                string columnNewName = dbTypeNames?.Select(tn => tn.Key).FirstOrDefault(tn => tn.Equals(columnName, StringComparison.InvariantCultureIgnoreCase))
                     ?? businessDataTypeNames.FirstOrDefault(tn => tn.Equals(columnName, StringComparison.InvariantCultureIgnoreCase));
 
                 if (string.IsNullOrEmpty(columnNewName))

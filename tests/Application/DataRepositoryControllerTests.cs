@@ -1,10 +1,18 @@
+using BrightIdeasSoftware;
 using MivoVo.Application.Controllers;
+using MivoVo.Application.Controls;
+using MivoVo.Application.Infos;
+using MivoVo.Common.Infos;
+using MivoVo.Common.Models;
 using MivoVo.Common.Interfaces;
 using MivoVo.Database;
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using Xunit;
 
 namespace MivoVo.Tests.Application
@@ -15,7 +23,7 @@ namespace MivoVo.Tests.Application
     /// </summary>
     public class DataRepositoryControllerTests
     {
-        private class MainWindow : IInfo, IProgressBar, MivoVo.Common.Interfaces.ILog, IObjectListView
+        internal class MainWindow : IInfo, IProgressBar, MivoVo.Common.Interfaces.ILog, IObjectListView
         {
             public readonly List<string> Lines = new List<string>();
             public int Refreshes;
@@ -46,13 +54,40 @@ namespace MivoVo.Tests.Application
         }
 
         /// <summary>
-        /// SetPanels with two new WinForms panels (the test project has no System.Windows.Forms
-        /// reference, so the panels are made by name).
+        /// SetPanels with the main window's action panel (returned) and toolbox panel.
         /// </summary>
-        private static void SetPanels(DataRepositoryController controller)
+        private static Panel SetPanels(DataRepositoryController controller)
         {
-            var panel = Type.GetType("System.Windows.Forms.Panel, System.Windows.Forms, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089");
-            typeof(DataRepositoryController).GetMethod("SetPanels").Invoke(controller, new[] { Activator.CreateInstance(panel), Activator.CreateInstance(panel) });
+            var actionPanel = new Panel();
+            controller.SetPanels(actionPanel, new Panel());
+            return actionPanel;
+        }
+
+        /// <summary>
+        /// A control's designer field (the controls keep their parts private).
+        /// </summary>
+        private static T Part<T>(object control, string name)
+        {
+            for (var type = control.GetType(); type != null; type = type.BaseType)
+            {
+                var field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+                if (field != null)
+                    return (T)field.GetValue(control);
+            }
+            throw new MissingFieldException(name);
+        }
+
+        private static void Run(object control, string method, params object[] args)
+        {
+            control.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, args);
+        }
+
+        private static DataRepositoryController ImportSamples(string project)
+        {
+            var window = new MainWindow();
+            var controller = new DataRepositoryController(NewProject(project));
+            controller.ProcessFiles(new[] { Sample("krs.pdf"), Sample("nkw.pdf"), Sample("msig.pdf") }, window, window, window);
+            return controller;
         }
 
         private static string Scalar(string project, string sql)
@@ -119,21 +154,136 @@ namespace MivoVo.Tests.Application
         }
 
         [Fact]
+        public void SearchListsEntitiesAndNumbersOfTheSamplesAndKeepsItsMenus()
+        {
+            // The control keeps its menus under the user's key: start from no stored choice, put back what was there.
+            var names = new[] { "tsmiMSiG", "Nazwy podmiotów" };
+            Dictionary<string, object> kept;
+            using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\MivoVo\\SearchControl"))
+            {
+                kept = names.ToDictionary(n => n, n => key.GetValue(n));
+                foreach (var name in names)
+                    key.DeleteValue(name, false);
+            }
+            using (var controller = ImportSamples("app-search"))
+            using (var form = new Form())
+            {
+                var actionPanel = SetPanels(controller);
+                form.Controls.Add(actionPanel);
+                var search = new SearchControl(controller, actionPanel);
+                search.ShowControl();
+                form.Show();
+                var results = Part<ObjectListView>(search, "olvResults");
+                Func<string, List<SearchResultItem>> find = phrase =>
+                {
+                    Part<TextBox>(search, "txtSearch").Text = phrase;
+                    Run(search, "DoSearchAction");
+                    return results.Objects.Cast<SearchResultItem>().ToList();
+                };
+                try
+                {
+                    // The entity is named in the KRS and the KW sample; the NIP only inside KRS's "REGON: ..., NIP: ...".
+                    Assert.Equal(new[] { "KRS 0000654321", "KW WR1K/00123456/7" }, find("ZIELONY MOST").Select(r => r.ObjectDetails));
+                    Assert.Equal("Numer NIP|KRS 0000654321", string.Join(";", find("8971234567").Select(r => r.ObjectType + "|" + r.ObjectDetails)));
+                    Assert.Equal(3, find("0000").Count(r => r.ObjectDetails == "MSIG (7012) 52/2024"));
+
+                    // The MSiG filter off: kept in the registry and the search runs again without it.
+                    Part<ToolStripMenuItem>(search, "tsmiMSiG").PerformClick();
+                    Assert.Equal("false", MivoVo.Utils.Registry.GetUserParameterValue("SearchControl", "tsmiMSiG"));
+                    Assert.DoesNotContain(results.Objects.Cast<SearchResultItem>(), r => r.ObjectDetails.StartsWith("MSIG"));
+
+                    // A search name off: kept too; the names' results go.
+                    search.SelectedObjectNames["Nazwy podmiotów"].Checked = false;
+                    Assert.Equal("false", MivoVo.Utils.Registry.GetUserParameterValue("SearchControl", "Nazwy podmiotów"));
+                    Assert.Empty(find("ZIELONY MOST"));
+
+                    // An empty phrase is searched like any other: it matches every document and number.
+                    var all = find("");
+                    Assert.Contains(all, r => r.ObjectType == "Odpis KRS");
+                    Assert.Contains(all, r => r.ObjectType == "Numer PESEL");
+                }
+                finally
+                {
+                    bool empty;
+                    using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\MivoVo\\SearchControl"))
+                    {
+                        foreach (var value in kept)
+                            if (value.Value == null) key.DeleteValue(value.Key, false); else key.SetValue(value.Key, value.Value);
+                        empty = key.ValueCount == 0 && key.SubKeyCount == 0;
+                    }
+                    if (empty)
+                        Microsoft.Win32.Registry.CurrentUser.DeleteSubKey("Software\\MivoVo\\SearchControl", false);
+                }
+            }
+        }
+
+        [Fact]
+        public void SearchResultOpensTheBusinessControlThatListsWhatNamesIt()
+        {
+            using (var controller = ImportSamples("app-objects"))
+            {
+                var actionPanel = SetPanels(controller);
+                var result = controller.DoSearch("021234567", SearchInfo.SearchInfos.Select(i => i.SearchName).ToArray(), new List<string> { "KRS", "KW", "MSiG" }).First();
+                var action = ActionInfo.GetActionInfos(result.GetActionsString()).First(a => a.ObjectName == "REGON");
+
+                controller.ShowBusinessControl(action.ObjectName, action.Id);
+
+                var control = actionPanel.Controls.OfType<REGON>().Single();
+                var rows = ((DataTable)Part<DataListView>(control, "dlvEntities").DataSource).Rows.Cast<DataRow>();
+                Assert.Equal(new[] { "KRS 0000654321", "KW WR1K/00123456/7" }, rows.Select(r => r["Dokument"]));
+                Assert.All(rows, r => Assert.Equal("ZIELONY MOST SPÓŁKA Z OGRANICZONĄ ODPOWIEDZIALNOŚCIĄ", r["Nazwa podmiotu"]));
+            }
+        }
+
+        [Fact]
+        public void PredefinedQueryAsksForItsParametersShowsRowsAndLooksUpEntryBases()
+        {
+            using (var controller = ImportSamples("app-queries"))
+            {
+                var actionPanel = SetPanels(controller);
+                var info = controller.GetPredefinedQueriesInfo().Single(q => q.QueryName == "Wpisy dokumentu KRS lub KW");
+                var query = new PredefinedQueryControl(info, controller, actionPanel);
+                controller.EnsureActiveTab();
+                controller.AddControlInfo(query);
+                controller.SetActiveControlInfo(query);
+
+                var boxes = Part<Panel>(query, "pParameters").Controls.OfType<TextBox>().ToList();
+                Assert.Equal(2, boxes.Count);
+                boxes[0].Text = "WR1K";
+                Run(query, "cmdExecute_Click", null, null);
+
+                var rows = ((DataTable)Part<DataListView>(query, "dlvResults").DataSource).Rows.Cast<DataRow>().ToList();
+                Assert.Contains(rows, r => "KOWALSKI".Equals(r["Wartość"]));
+                Assert.All(rows, r => Assert.Equal("WR1K/00123456/7", r["Numer dokumentu"]));
+
+                // The tool-tip of an entry's basis asks dokumentWniosku with the row's dokumentPdf, as the control builds it.
+                var dokumentPdf = ((Dictionary<string, string>)rows[0].ItemArray.Last())["dokumentPdf"];
+                var basis = controller.DoQuery("dokumentPdf", "dokumentWniosku", string.Format("{0}/Podstawa%20wpisu/{1}>", dokumentPdf.Substring(0, dokumentPdf.Length - 1), 1).Replace("/document/", "/"), true);
+                Assert.Contains(basis.Rows.Cast<DataRow>(), r => "UMOWA SPRZEDAŻY".Equals(r[3]));
+            }
+        }
+
+        [Fact]
         public void OpenTabsAreSavedAndRestoredForTheSameProject()
         {
             var project = NewProject("app-tabs");
             string saved;
             using (var controller = new DataRepositoryController(project))
             {
-                SetPanels(controller);
+                var actionPanel = SetPanels(controller);
                 controller.LoadControlInfosState();
                 controller.InitBusinessControl("KRS", "0000012345");
+                var query = new PredefinedQueryControl(controller.GetPredefinedQueriesInfo().First(q => q.Parameters.Length == 1), controller, actionPanel);
+                controller.AddControlInfo(query);
+                controller.SetActiveControlInfo(query);
+                Part<Panel>(query, "pParameters").Controls.OfType<TextBox>().Single().Text = "ALFA";
                 controller.InitBusinessControl("Entity", "Spółka");
                 controller.SaveControlInfosState();
                 using (var context = DatabaseContext.GetDatabaseContext(project, false, false))
                     saved = context.GetParameterValue("przybornik");
             }
             Assert.Contains("0000012345", saved);
+            Assert.Contains("||ALFA", saved);
 
             using (var controller = new DataRepositoryController(project))
             {

@@ -1458,10 +1458,9 @@ namespace MivoVo.Application.Controllers
                                         _actionPanel,
                                         restoreState4.Length > 1 ? restoreState4[1] : null
                                     );
-                                    // Saved queries are added to the end of the list directly,
-                                    // while the default branch goes through AddControlInfo, which
-                                    // inserts at the front and redraws.
-                                    _controlInfos.Add(predefinedQueryControl);
+                                    // Like the default branch, AddControlInfo inserts at the front,
+                                    // so the saved order of the tabs comes back.
+                                    AddControlInfo(predefinedQueryControl);
 
                                     break;
                                 default:

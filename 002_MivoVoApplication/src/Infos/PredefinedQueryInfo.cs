@@ -94,7 +94,7 @@ namespace MivoVo.Application.Infos
         public DataTable DoQuery(DatabaseContext databaseContext, Dictionary<string, object> parameters, string[] businessDataTypeNames)
         {
             var dataTable = databaseContext.ExecuteQuery(_query, parameters);
-            return Helpers.SimplifyDataTable(dataTable, businessDataTypeNames, null);
+            return Helpers.SimplifyDataTable(dataTable, businessDataTypeNames, new Dictionary<string, string> { { "dokumentPdf", "dokumentWniosku" } });
         }
     }
 }
