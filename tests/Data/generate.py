@@ -158,7 +158,7 @@ Lp.||Indeks|Treść pola
 1.Numer księgi||WR1K / 00123456 / 7
 2. Wydział|1.|A: kod|WR1K
 ||B: siedziba sądu|WROCŁAW
-||C: nazwa|SĄD REJONOWY DLA WROCŁAWIA-KRZYKÓW, IV WYDZIAŁ KSIĄG WIECZYSTYCH
+||C: nazwa sądu|SĄD REJONOWY DLA WROCŁAWIA-KRZYKÓW, IV WYDZIAŁ KSIĄG WIECZYSTYCH
 3.Typ księgi|1.|1|NIERUCHOMOŚĆ GRUNTOWA
 @p
 DZIAŁ I-O - OZNACZENIE NIERUCHOMOŚCI
@@ -231,6 +231,7 @@ Podrubryka 2.4.2 - Udział
 Lp.|Numer i nazwa pola||Wpisu|Wykr.|Treść pola
 1.|1. Numer udziału w prawie|1.|1||1
 |2. Wielkość udziału|1.|1||1/1
+|3. Rodzaj wspólności|1.|1||---
 @p
 Podrubryka 2.4.6 - Osoba fizyczna
 @obj

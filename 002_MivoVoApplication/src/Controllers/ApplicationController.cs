@@ -55,8 +55,7 @@ namespace MivoVo.Application.Controllers
         {
             // A thread that has already finished or been aborted counts as stopped, so this
             // returns true. It returns false only when no operation was ever started.
-            if (thread != null && 
-                (thread.ThreadState == ThreadState.Stopped || thread.ThreadState == ThreadState.Aborted))
+            if (thread != null && !thread.IsAlive)
                 return true;
             else if (thread != null)
             {
@@ -73,7 +72,7 @@ namespace MivoVo.Application.Controllers
         {
             // Only one run at a time. A new thread is started only when there has been no run yet,
             // or the previous one is Stopped or Aborted.
-            if (thread != null && thread.ThreadState != ThreadState.Stopped && thread.ThreadState != ThreadState.Aborted)
+            if (thread != null && thread.IsAlive)
             {
                 OnLog("Trwa proces przetwarzania danych.");
                 return false;
@@ -88,7 +87,7 @@ namespace MivoVo.Application.Controllers
 
         public bool ExecuteOperationKrs(DirectoryInfo pdfKrsDirectoryInfo, List<PdfReport> reports)
         {
-            if (thread != null && thread.ThreadState != ThreadState.Stopped && thread.ThreadState != ThreadState.Aborted)
+            if (thread != null && thread.IsAlive)
             {
                 OnLog("Trwa proces przetwarzania danych.");
                 return false;

@@ -17,6 +17,14 @@ namespace MivoVo.Common.Reports
             Id = id;
             Name = name;
             FileName = fileName;
+
+            // Demo mode is on when either registry value is blank or the key does not equal the
+            // one derived from the request, as in PdfReport.
+            var productKeyRequest = MivoVo.Utils.Registry.GetParameterValue("ProductKeyRequest");
+            var productKey = MivoVo.Utils.Registry.GetParameterValue("ProductKey");
+
+            Demo = string.IsNullOrWhiteSpace(productKeyRequest) || string.IsNullOrWhiteSpace(productKey)
+                   || !productKey.Equals(MivoVo.Utils.Helpers.GetProductKey(productKeyRequest));
         }
 
         public abstract string GetHeader();
@@ -71,9 +79,6 @@ namespace MivoVo.Common.Reports
 
         public string FileName { get; }
 
-        /// <summary>
-        /// Demo has no setter and is never assigned here, so it stays false and masking never runs.
-        /// </summary>
         protected bool Demo { get; }
 
         public static List<ReportBase> Reports

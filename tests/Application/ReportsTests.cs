@@ -1,0 +1,153 @@
+using MivoVo.Application.Controllers;
+using MivoVo.Common.Reports;
+using MivoVo.Database;
+using MivoVo.Document.Krs;
+using MivoVo.Document.Nkw;
+using MivoVo.Document.Pdf.Common;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using Xunit;
+
+namespace MivoVo.Tests.Application
+{
+    /// <summary>
+    /// The main window's report jobs: the CSV export of DataRepositoryController and the folder runs
+    /// of ApplicationController, called as DataRepositoryForm calls them.
+    /// </summary>
+    public class ReportsTests : IDisposable
+    {
+        private readonly DirectoryInfo _folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "MivoVoReportsTests", Guid.NewGuid().ToString("N")));
+
+        private class Run
+        {
+            public readonly ApplicationController Controller = new ApplicationController();
+            public readonly List<string> Log = new List<string>();
+            public readonly ManualResetEventSlim Ended = new ManualResetEventSlim();
+
+            public Run()
+            {
+                Controller.Log += message => { lock (Log) Log.Add(message); };
+                Controller.ThreadEnded += () => Ended.Set();
+            }
+
+            public bool Logged(string text)
+            {
+                lock (Log) return Log.Any(l => l.Contains(" - " + text));
+            }
+        }
+
+        public void Dispose()
+        {
+            _folder.Delete(true);
+        }
+
+        private string Sample(string name, string copyName = null)
+        {
+            var root = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(root.FullName, "MivoVo.sln")))
+                root = root.Parent;
+            var copy = Path.Combine(_folder.FullName, copyName ?? name);
+            File.Copy(Path.Combine(root.FullName, "tests", "Data", name), copy);
+            return copy;
+        }
+
+        private static string[] Csv(string path)
+        {
+            return File.ReadAllLines(path, Encoding.GetEncoding(1250));
+        }
+
+        [Fact]
+        public void CsvExportWritesEveryReportMaskedAndReusesReportsCachedOnDocuments()
+        {
+            var project = "app-csv";
+            var store = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Projekty", project + ".sqlite");
+            if (File.Exists(store))
+                File.Delete(store);
+            var samples = new[] { Sample("krs.pdf"), Sample("nkw.pdf"), Sample("msig.pdf") };
+            var export = _folder.CreateSubdirectory("csv").FullName;
+            var window = new DataRepositoryControllerTests.MainWindow();
+            string cached;
+            using (var controller = new DataRepositoryController(project))
+            {
+                controller.ProcessFiles(samples, window, window, window);
+                controller.ExportToCsv(export, window);
+            }
+
+            Assert.DoesNotContain(window.Lines, l => l.StartsWith("ERROR"));
+            foreach (var report in ReportBase.Reports)
+                Assert.Equal(report.GetHeader(), Csv(Path.Combine(export, report.FileName))[0]);
+            // Rows of all three samples, every tenth character masked while the licence refuses.
+            Assert.Equal("000065432_;ZIELONY _OST SPÓŁK_ Z OGRANI_ZONĄ ODPO_IEDZIALNO_CIĄ;SPÓŁK_ Z OGRANI_ZONĄ ODPO_IEDZIALNO_CIĄ;NIE;N_E;2024-03_12 10:15:_2;krs.pdf",
+                Csv(Path.Combine(export, "KRS - Raport z zestawieniem dokumentów.csv"))[1]);
+            Assert.Equal(new[] { 4, 2 }, new[] { "KW - Raport z zestawieniem własności (rozszerzony).csv", "KW - Raport z zestawieniem użytkowników wieczystych.csv" }
+                .Select(f => Csv(Path.Combine(export, f)).Length));
+            Assert.Contains(Csv(Path.Combine(export, "Repozytorium - Zestawienie podmiotów.csv")), l => l.StartsWith("BETA SPÓŁ_A AKCYJNA_w Łodzi;"));
+
+            // The second export takes the rows kept on each document.
+            using (var context = DatabaseContext.GetDatabaseContext(project, false, false))
+            {
+                cached = context.ExecuteQuery("SELECT COUNT(*) FROM ReportItems").Rows[0][0].ToString();
+                context.ExecuteQuery("UPDATE ReportItems SET ReportBody = @body WHERE ReportType = 'KrsInfoReport'", "body", "[\"z pamięci\"]");
+            }
+            using (var controller = new DataRepositoryController(project))
+                controller.ExportToCsv(export, window);
+            Assert.Equal(new[] { "z pamięci" }, Csv(Path.Combine(export, "KRS - Raport z zestawieniem dokumentów.csv")).Skip(1));
+            using (var context = DatabaseContext.GetDatabaseContext(project, false, false))
+                Assert.Equal(cached, context.ExecuteQuery("SELECT COUNT(*) FROM ReportItems").Rows[0][0].ToString());
+        }
+
+        [Fact]
+        public void FolderRunsWriteNkwAndKrsReportsAndRefuseASecondStart()
+        {
+            Sample("nkw.pdf");
+            Sample("krs.pdf");
+            var nkw = new Run();
+
+            Assert.True(nkw.Controller.ExecuteOperationNkw(_folder, NkwDocument.GetReports()));
+            Assert.False(nkw.Controller.ExecuteOperationKrs(_folder, KrsDocument.GetReports()));
+            Assert.True(nkw.Logged("Trwa proces przetwarzania danych."));
+            Assert.True(nkw.Ended.Wait(TimeSpan.FromMinutes(2)));
+
+            var krs = new Run();
+            Assert.True(krs.Controller.ExecuteOperationKrs(_folder, KrsDocument.GetReports()));
+            Assert.True(krs.Ended.Wait(TimeSpan.FromMinutes(2)));
+
+            foreach (var run in new[] { nkw, krs })
+            {
+                Assert.True(run.Logged("Rozpoczęto przetwarzanie danych ze zbioru danych [nkw.pdf]."));
+                Assert.True(run.Logged("Zakończono przetwarzanie danych ze zbioru danych [krs.pdf]."));
+                Assert.True(run.Logged("Koniec procesu przetwarzania danych."));
+            }
+            foreach (var report in NkwDocument.GetReports().Concat(KrsDocument.GetReports()))
+                Assert.Equal(report.GetHeader(), Csv(Path.Combine(_folder.FullName, report.FileName))[0]);
+            Assert.StartsWith("WR1K/0012_456/7;NIE_UCHOMOŚĆ _RUNTOWA;", Csv(Path.Combine(_folder.FullName, NkwDocument.GetReports()[0].FileName))[1]);
+            Assert.StartsWith("000065432_;", Csv(Path.Combine(_folder.FullName, KrsDocument.GetReports()[0].FileName))[1]);
+        }
+
+        [Fact]
+        public void FolderRunStopsOnAbortAndTheNextRunLogsAMissingFolder()
+        {
+            for (var i = 0; i < 5; i++)
+                Sample("krs.pdf", $"krs{i}.pdf");
+            var run = new Run();
+            Assert.True(run.Controller.ExecuteOperationKrs(_folder, KrsDocument.GetReports()));
+            SpinWait.SpinUntil(() => run.Logged("Rozpoczęto przetwarzanie danych ze zbioru danych [krs"), TimeSpan.FromMinutes(1));
+
+            Assert.True(run.Controller.AbortOperation());
+            Assert.True(SpinWait.SpinUntil(() => run.Logged("Proces przetwarzania został przerwany."), TimeSpan.FromMinutes(1)));
+            Thread.Sleep(500);
+            Assert.False(run.Logged("Generowanie raportów."));
+            Assert.False(File.Exists(Path.Combine(_folder.FullName, KrsDocument.GetReports()[0].FileName)));
+
+            // The stopped run lets the next one start.
+            var missing = new DirectoryInfo(Path.Combine(_folder.FullName, "brak"));
+            Assert.True(run.Controller.ExecuteOperationNkw(missing, NkwDocument.GetReports()));
+            Assert.True(run.Ended.Wait(TimeSpan.FromMinutes(1)));
+            Assert.True(run.Logged($"Katalog [{missing.FullName}] nie istnieje."));
+        }
+    }
+}
