@@ -151,7 +151,10 @@ namespace MivoVo.Tests.Database
             {
                 // The samples name no related land registers, so that report runs with no rows.
                 Assert.All(reports.Keys, name => Assert.NotNull(reportHelper.DoReport(name)));
-                Assert.Equal(5, reportHelper.DoReport("Podmioty").Rows.Count);
+                var entities = reportHelper.DoReport("Podmioty").Rows.Cast<DataRow>().ToList();
+                Assert.Equal(5, entities.Count);
+                // The KRS field "REGON: ..., NIP: ..." is split into its two numbers.
+                Assert.Contains(entities, row => "021234567".Equals(row[3]) && "8971234567".Equals(row[4]));
                 Assert.Equal(10, reportHelper.DoReport("Osoby fizyczne").Rows.Count);
                 Assert.Equal("NOTARIUSZ ANNA NOWAK", reportHelper.DoReport("Notariusze").Rows.Cast<DataRow>().Single()[0]);
                 Assert.Null(reportHelper.DoReport("Brak takiego raportu"));
