@@ -1,5 +1,6 @@
 using MivoVo.Application.Controllers;
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace MivoVo.Application.Controls
@@ -36,6 +37,22 @@ namespace MivoVo.Application.Controls
             }
             Visible = true;
             BringToFront();
+        }
+
+        /// <summary>
+        /// Mono skaluje kontrolkę przy każdym InitializeComponent w łańcuchu dziedziczenia (ObjectBase i jej
+        /// podklasy ustawiają AutoScaleDimensions), a podklasa przedtem przywraca projektowy rozmiar samej
+        /// kontrolki; ponowne skalowanie potomnych wypchnęłoby je poza jej prawą krawędź (kotwice zachowałyby
+        /// ten nadmiar po Dock = Fill), więc potomne skalujemy tylko raz, tak jak .NET.
+        /// </summary>
+        private int _scaleCount;
+
+        protected override bool ScaleChildren => _scaleCount < 2;
+
+        protected override void ScaleControl(SizeF factor, BoundsSpecified specified)
+        {
+            _scaleCount++;
+            base.ScaleControl(factor, specified);
         }
 
         protected virtual void HideControl()

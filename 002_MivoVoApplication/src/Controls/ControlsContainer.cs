@@ -52,7 +52,10 @@ namespace MivoVo.Application.Controls
 
         private static string GetText(IControlInfo controlInfo)
         {
-            return $"{controlInfo.TranslatedObjectType}: {controlInfo.ObjectName}";
+            // Zapytanie predefiniowane bez parametrów nie ma typu: wtedy sama nazwa.
+            return string.IsNullOrEmpty(controlInfo.TranslatedObjectType)
+                ? controlInfo.ObjectName
+                : $"{controlInfo.TranslatedObjectType}: {controlInfo.ObjectName}";
         }
 
         private void ControlInfo_ControlInfoUpdated(IControlInfo sender)
