@@ -23,6 +23,9 @@ namespace MivoVo.Application
             {
                 System.Windows.Forms.Application.EnableVisualStyles();
                 System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(false);
+                // Under Mono a service call made on this thread after a dialog waits for the dialog's
+                // synchronization context and times out, so the forms install none.
+                System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
 
                 //Przygotowyjemy dostep do serwisu nadzorującego dostęp do bazy w trybie offline
                 ServiceController serviceController = new ServiceController();
