@@ -84,6 +84,8 @@ namespace MivoVo.Document.Nkw
                     StringComparison.InvariantCultureIgnoreCase)).Value);
                 Entitleds = NkwEntitled.GetRelationships(Sections.FirstOrDefault(s => s.Key.Equals("DZIAŁ II - WŁASNOŚĆ",
                     StringComparison.InvariantCultureIgnoreCase)).Value);
+                RightsClaimsAndRestrictions = NkwRightClaimOrRestriction.GetRelationships(Sections.FirstOrDefault(s => s.Key.Equals("DZIAŁ III - PRAWA, ROSZCZENIA I OGRANICZENIA",
+                    StringComparison.InvariantCultureIgnoreCase)).Value);
                 Mortages = NkwMortgage.GetRelationships(Sections.FirstOrDefault(s => s.Key.Equals("DZIAŁ IV - HIPOTEKA",
                        StringComparison.InvariantCultureIgnoreCase)).Value);
                 // Documents must be filled before these checks, since every cited document id is
@@ -91,6 +93,7 @@ namespace MivoVo.Document.Nkw
                 CheckRelationshipsIntegrity(Ownerships);
                 CheckRelationshipsIntegrity(PerpetualUsufructs);
                 CheckRelationshipsIntegrity(Entitleds);
+                CheckRelationshipsIntegrity(RightsClaimsAndRestrictions);
                 CheckRelationshipsIntegrity(Mortages);
             }
         }

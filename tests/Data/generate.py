@@ -246,7 +246,35 @@ Lp.|Numer i nazwa pola||Wpisu|Wykr.|Treść pola
 |8. PESEL|1.|1||75020254321
 @p
 DZIAŁ III - PRAWA, ROSZCZENIA I OGRANICZENIA
-Brak wpisów
+Rubryka 3.2 - Numer wpisu
+@dvv
+Numer i nazwa pola||Wpisu|Wykr.|Treść pola
+1. Numer wpisu|1.|3||1
+2. Księga współobciążona|1.|3||---
+@p
+Rubryka 3.3 - Napis
+@dvv
+Numer i nazwa pola||Wpisu|Wykr.|Treść pola
+1. Napis|1.|3||SŁUŻEBNOŚĆ OSOBISTA
+2. Rodzaj prawa|1.|3||OGRANICZONE PRAWO RZECZOWE
+@p
+Podrubryka 3.4.1 - Treść wpisu
+@dvv
+Numer i nazwa pola||Wpisu|Wykr.|Treść pola
+1. Rodzaj wpisu|1.|3||SŁUŻEBNOŚĆ
+2. Treść wpisu|1.|3||PRAWO PRZEJAZDU PRZEZ DZIAŁKĘ 45/3
+@p
+Podrubryka 3.4.5 - Osoba fizyczna
+@obj
+Lp.|Numer i nazwa pola||Wpisu|Wykr.|Treść pola
+1.|1. Imię pierwsze|1.|3||KAROL
+|2. Imię drugie|1.|3||---
+|3. Nazwisko|1.|3||ZIELIŃSKI
+|4. Drugi człon nazwiska|1.|3||---
+|5. Imię ojca|1.|3||MAREK
+|6. Imię matki|1.|3||ANNA
+|7. PESEL|1.|3||80040412345
+@p
 DZIAŁ IV - HIPOTEKA
 Rubryka 4.2 - Numer hipoteki
 @dvv
@@ -312,6 +340,14 @@ Lp.|Wniosek|||Wykr.|Treść pola
 ||2.|1||1/KH/2021
 ||3.|1||2021-09-01
 ||4.|1||BANK PRZYKŁADOWY S.A.
+|Położenie dokumentu
+|1.|1.|1||AKTA KSIĘGI WIECZYSTEJ
+3|Dane o wniosku
+|Rubryka - Inna podstawa
+|1.|1.|1||UMOWA USTANOWIENIA SŁUŻEBNOŚCI
+||2.|1||REP. A NR 2345/2019
+||3.|1||2019-05-10
+||4.|1||NOTARIUSZ ANNA NOWAK
 |Położenie dokumentu
 |1.|1.|1||AKTA KSIĘGI WIECZYSTEJ
 '''

@@ -155,7 +155,7 @@ namespace MivoVo.Tests.Database
                 Assert.Equal(5, entities.Count);
                 // The KRS field "REGON: ..., NIP: ..." is split into its two numbers.
                 Assert.Contains(entities, row => "021234567".Equals(row[3]) && "8971234567".Equals(row[4]));
-                Assert.Equal(10, reportHelper.DoReport("Osoby fizyczne").Rows.Count);
+                Assert.Equal(11, reportHelper.DoReport("Osoby fizyczne").Rows.Count);
                 Assert.Equal("NOTARIUSZ ANNA NOWAK", reportHelper.DoReport("Notariusze").Rows.Cast<DataRow>().Single()[0]);
                 Assert.Null(reportHelper.DoReport("Brak takiego raportu"));
             }

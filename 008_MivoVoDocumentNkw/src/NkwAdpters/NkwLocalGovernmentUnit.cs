@@ -64,6 +64,7 @@ namespace MivoVo.Document.Nkw.NkwAdpters
                         if (AnyKeyStartsWith(dictionaryOfValues, "4"))
                             item.Regon = GetValueForKeyStartsWith(dictionaryOfValues, "4");
                         break;
+                    case "3.4.3":
                     case "4.4.3":
                         if (AnyKeyStartsWith(dictionaryOfValues, "1"))
                             item.Nazwa = GetValueForKeyStartsWith(dictionaryOfValues, "1");

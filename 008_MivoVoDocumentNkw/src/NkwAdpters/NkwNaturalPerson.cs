@@ -94,6 +94,7 @@ namespace MivoVo.Document.Nkw.NkwAdpters
                         if (AnyKeyStartsWith(dictionaryOfValues, "8"))
                             item.Pesel = GetValueForKeyStartsWith(dictionaryOfValues, "8");
                         break;
+                    case "3.4.5":
                     case "4.4.5":
                         if (AnyKeyStartsWith(dictionaryOfValues, "1"))
                             item.ImiePierwsze = GetValueForKeyStartsWith(dictionaryOfValues, "1");

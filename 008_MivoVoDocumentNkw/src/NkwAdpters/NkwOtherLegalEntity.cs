@@ -83,8 +83,9 @@ public class NkwOtherLegalEntity : NkwEntity
                             otherLegalEntity.Krs = GetValueForKeyStartsWith(values, "6");
                         break;
                     }
-                // Section IV has no share column, so fields shift one left and PartNumbers stays
+                // Sections III and IV have no share column, so fields shift one left and PartNumbers stays
                 // unset; column 5 is not read.
+                case "3.4.4":
                 case "4.4.4":
                     {
                         if (AnyKeyStartsWith(values, "1"))

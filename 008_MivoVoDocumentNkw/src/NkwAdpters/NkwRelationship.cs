@@ -115,18 +115,32 @@ namespace MivoVo.Document.Nkw.NkwAdpters
             Dictionary<string, NkwLocalGovernmentUnit> localGovernmentUnits,
             Dictionary<string, NkwOtherLegalEntity> otherLegalEntities, Dictionary<string, NkwNaturalPerson> naturalPersons)
         {
+            return GetRelationshipsByEntry(mortgageNumber, mortgageInfo, treasuries, localGovernmentUnits, otherLegalEntities, naturalPersons,
+                type => new NkwMortgage(type), "Błąd pobrania informacji o hipotece");
+        }
+
+        /// <summary>
+        ///     Wspólne dla hipotek (4.2 i 4.4.1) i praw, roszczeń i ograniczeń (3.2 i 3.4.1): numery wpisu z pierwszej
+        ///     tabeli, rodzaj i treść z drugiej; relację tworzy createRelationship z rodzaju wpisu.
+        /// </summary>
+        protected static Dictionary<string, NkwRelationship> GetRelationshipsByEntry(DictionaryOfVersionedValues mortgageNumber,
+            DictionaryOfVersionedValues mortgageInfo, Dictionary<string, NkwTreasury> treasuries,
+            Dictionary<string, NkwLocalGovernmentUnit> localGovernmentUnits,
+            Dictionary<string, NkwOtherLegalEntity> otherLegalEntities, Dictionary<string, NkwNaturalPerson> naturalPersons,
+            Func<string, NkwRelationship> createRelationship, string errorMessage)
+        {
             var result = new Dictionary<string, NkwRelationship>();
 
             if (mortgageNumber.Items == null || !AnyKeyStartsWith(mortgageNumber.Items, "1"))
-                throw new Exception("Błąd pobrania informacji o hipotece [ERR1]");
+                throw new Exception($"{errorMessage} [ERR1]");
             if (!(GetValueForKeyStartsWith(mortgageNumber.Items, "1") is ListOfVersionedValues mortgageNumbersList))
-                throw new Exception("Błąd pobrania informacji o hipotece [ERR2]");
+                throw new Exception($"{errorMessage} [ERR2]");
 
             if (mortgageInfo == null)
-                throw new Exception("Błąd pobrania informacji o hipotece [ERR3]");
+                throw new Exception($"{errorMessage} [ERR3]");
             var latestValues = mortgageInfo.GetLatestValues();
             if (!AnyKeyStartsWith(latestValues, "1"))
-                throw new Exception("Błąd pobrania informacji o hipotece [ERR3]");
+                throw new Exception($"{errorMessage} [ERR3]");
             var type = GetValueForKeyStartsWith(latestValues, "1");
 
 
@@ -143,7 +157,9 @@ namespace MivoVo.Document.Nkw.NkwAdpters
             foreach (var partNumbersItem in mortgageNumbersList.Value)
             {
                 index++;
-                var relationship = new NkwMortgage(type) { PartValue = partValue, PartNumber = partNumbersItem.Value.Wartosc };
+                var relationship = createRelationship(type);
+                relationship.PartValue = partValue;
+                relationship.PartNumber = partNumbersItem.Value.Wartosc;
 
                 // Every mortgage entry is linked to all the given entities without filtering by
                 // number.

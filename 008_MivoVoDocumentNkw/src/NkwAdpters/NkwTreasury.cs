@@ -79,8 +79,9 @@ public class NkwTreasury : NkwEntity
                             treasury.Krs = GetValueForKeyStartsWith(values, "6");
                         break;
                     }
-                // Section IV tables lack the share column, so each field sits one column earlier;
+                // Section III and IV tables lack the share column, so each field sits one column earlier;
                 // column 5 is skipped and KRS stays at 6.
+                case "3.4.2":
                 case "4.4.2":
                     {
                         if (AnyKeyStartsWith(values, "1"))
