@@ -3,6 +3,7 @@ using MivoVo.Common.Reports;
 using MivoVo.Database;
 using MivoVo.Document.Krs;
 using MivoVo.Document.Nkw;
+using MivoVo.Document.Nkw.Reports;
 using MivoVo.Document.Pdf.Common;
 using System;
 using System.Collections.Generic;
@@ -81,9 +82,10 @@ namespace MivoVo.Tests.Application
             foreach (var report in ReportBase.Reports)
                 Assert.Equal(report.GetHeader(), Csv(Path.Combine(export, report.FileName))[0]);
             // Rows of all three samples, every tenth character masked while the licence refuses.
-            Assert.Equal("000065432_;ZIELONY _OST SPÓŁK_ Z OGRANI_ZONĄ ODPO_IEDZIALNO_CIĄ;SPÓŁK_ Z OGRANI_ZONĄ ODPO_IEDZIALNO_CIĄ;NIE;N_E;2024-03_12 10:15:_2;krs.pdf",
+            Assert.Equal("000065432_;ZIELONY _OST SPÓŁK_ Z OGRANI_ZONĄ ODPO_IEDZIALNO_CIĄ;SPÓŁK_ Z OGRANI_ZONĄ ODPO_IEDZIALNO_CIĄ;TAK;N_E;2024-03_12 10:15:_2;krs.pdf",
                 Csv(Path.Combine(export, "KRS - Raport z zestawieniem dokumentów.csv"))[1]);
-            Assert.Equal(new[] { 4, 2 }, new[] { "KW - Raport z zestawieniem własności (rozszerzony).csv", "KW - Raport z zestawieniem użytkowników wieczystych.csv" }
+            Assert.Equal(new[] { 4, 2, 2 }, new[] { "KW - Raport z zestawieniem własności (rozszerzony).csv", "KW - Raport z zestawieniem użytkowników wieczystych.csv",
+                "KW - Raport z zestawieniem praw, roszczeń i ograniczeń.csv" }
                 .Select(f => Csv(Path.Combine(export, f)).Length));
             Assert.Contains(Csv(Path.Combine(export, "Repozytorium - Zestawienie podmiotów.csv")), l => l.StartsWith("BETA SPÓŁ_A AKCYJNA_w Łodzi;"));
 
@@ -126,6 +128,7 @@ namespace MivoVo.Tests.Application
                 Assert.Equal(report.GetHeader(), Csv(Path.Combine(_folder.FullName, report.FileName))[0]);
             Assert.StartsWith("WR1K/0012_456/7;NIE_UCHOMOŚĆ _RUNTOWA;", Csv(Path.Combine(_folder.FullName, NkwDocument.GetReports()[0].FileName))[1]);
             Assert.StartsWith("000065432_;", Csv(Path.Combine(_folder.FullName, KrsDocument.GetReports()[0].FileName))[1]);
+            Assert.Equal(2, Csv(Path.Combine(_folder.FullName, new NkwRightsClaimsAndRestrictionsReport().FileName)).Length);
         }
 
         [Fact]

@@ -43,10 +43,10 @@ namespace MivoVo.Common.Reports.Krs
             }
 
             KrsObjectItem krsObjectItem = krsObjects.First();
-            // The entity counts as active only when the REGON attribute exists and its last value
-            // has a deletion reference other than "-". When the attribute is missing or the
-            // reference is null, the comparison gives null or false, and the report prints "NIE".
-            bool? isActive = krsObjectItem.KrsAttributes.FirstOrDefault(a => a.KrsAttributeType != null && a.KrsAttributeType.Equals(KrsAttributeTypeItem.ATTRIBUTE_REGON))?.KrsAttributeValues.Last()?.To?.Equals("-") == false;
+            // The entity counts as active while the last value of the table 1.1 REGON/NIP attribute
+            // (REGON where a document has only that) has "-" as its deletion reference, as in the
+            // folder report. When the attribute is missing, the report prints "NIE".
+            bool? isActive = (krsObjectItem.GetKrsAttribute(KrsAttributeTypeItem.ATTRIBUTE_REGON_NIP) ?? krsObjectItem.GetKrsAttribute(KrsAttributeTypeItem.ATTRIBUTE_REGON))?.GetLastKrsAttributeValue()?.To?.Equals("-");
 
             List<string> bodyList = new List<string>();
             bodyList.Add(string.Join(";", new[] {
