@@ -141,11 +141,14 @@ namespace MivoVo.Tests.iBase
                 Assert.Equal(2L, scalar("SELECT COUNT(*) FROM KRS_dokument_zmiany"));
                 Assert.Equal(8L, scalar("SELECT COUNT(*) FROM Krs_Udzial"));
                 Assert.Equal("WR1K/00123456/7", scalar("SELECT Numer_ksiegi FROM KW_Ksiega_wieczysta"));
-                Assert.Equal(2L, scalar("SELECT COUNT(*) FROM KW_dokument_zmiany"));
+                Assert.Equal(3L, scalar("SELECT COUNT(*) FROM KW_dokument_zmiany"));
                 Assert.Equal(2L, scalar("SELECT COUNT(*) FROM Notariusz"));
                 Assert.Equal(3L, scalar("SELECT COUNT(*) FROM KW_Udzial WHERE Numer_ksiegi='WR1K/00123456/7'"));
                 // każde powiązanie ma oba końce; sekwencje są za ostatnim identyfikatorem
                 Assert.Equal(0L, scalar("SELECT COUNT(*) % 2 FROM _LinkEnd"));
+                // dwa akty jednego notariusza: księga i notariusz mają jedno powiązanie, z końcami
+                Assert.Equal(2L, scalar("SELECT COUNT(*) FROM KW_rel_ksiega_wieczysta_notariusz"));
+                Assert.Equal(0L, scalar("SELECT COUNT(*) FROM KW_rel_ksiega_wieczysta_notariusz WHERE Unique_ID NOT IN (SELECT Link_ID FROM _LinkEnd)"));
                 Assert.True((long)scalar("SELECT COUNT(*) FROM _LinkEnd WHERE Link_Type_ID=(SELECT Table_ID FROM _DataTable WHERE PhysicalName='KW_rel_udzial_podmiot')") > 0);
                 Assert.Equal((long)scalar("SELECT COUNT(*) FROM Podmiot") + 1, scalar("SELECT NextId FROM _Podmiot_NextID"));
             }

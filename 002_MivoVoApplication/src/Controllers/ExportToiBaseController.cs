@@ -617,12 +617,14 @@ namespace MivoVo.Application.Controllers
                         _destinationDatabaseContext.RegisterRelation<KwChangeDocument, KwRelationFromChangeDocumentToNotary, Notary>
                             (destinationNkwDocument.Id, relationFromChangeDocumentToNotary.Id, notaryId);
 
-                        var destinationRelationFromDocumentToNotary = _destinationDatabaseContext.CreateObject<KwRelationFromDocumentToNotary>();
                         // The change-document-to-notary link is added for every change document.
                         // The book-to-notary link is added only once per notary.
                         if (_documentToNotary.Add(idKw + "_" + notaryId))
+                        {
+                            var destinationRelationFromDocumentToNotary = _destinationDatabaseContext.CreateObject<KwRelationFromDocumentToNotary>();
                             _destinationDatabaseContext.RegisterRelation<KwDocument, KwRelationFromDocumentToNotary, Notary>
                                 (idKw, destinationRelationFromDocumentToNotary.Id, notaryId);
+                        }
                     }
                 }
             }
