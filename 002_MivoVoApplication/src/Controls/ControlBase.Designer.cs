@@ -36,7 +36,7 @@ namespace MivoVo.Application.Controls
             // btnClose
             // 
             this.btnClose.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.btnClose.Location = new System.Drawing.Point(890, 3);
+            this.btnClose.Location = new System.Drawing.Point(864, 3);
             this.btnClose.Name = "btnClose";
             this.btnClose.Size = new System.Drawing.Size(22, 20);
             this.btnClose.TabIndex = 100;

@@ -37,6 +37,9 @@ namespace MivoVo.Application.Controls
             }
             Visible = true;
             BringToFront();
+            // Przycisk leży w górnym rogu, który kontrolki podklas zostawiają pusty (obok kolumny btnActions),
+            // ale tylko nad ich panelami (np. pParameters zapytania) daje się kliknąć: Mono układa je nad nim.
+            btnClose.BringToFront();
         }
 
         /// <summary>

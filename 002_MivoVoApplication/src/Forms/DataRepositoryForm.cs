@@ -130,12 +130,15 @@ namespace MivoVo.Application
             get { return olvDocuments.SelectedItem?.RowObject as DocumentItem; }
         }
 
+        /// <summary>
+        /// Null, gdy nie wybrano katalogu; pod Mono dialog zwraca też OK z pustą ścieżką.
+        /// </summary>
         private string SelectFolder(string description)
         {
             using (var folderBrowserDialog = new FolderBrowserDialog())
             {
                 folderBrowserDialog.Description = description;
-                return folderBrowserDialog.ShowDialog(this) == DialogResult.OK ? folderBrowserDialog.SelectedPath : null;
+                return folderBrowserDialog.ShowDialog(this) == DialogResult.OK && !string.IsNullOrEmpty(folderBrowserDialog.SelectedPath) ? folderBrowserDialog.SelectedPath : null;
             }
         }
 
