@@ -1,6 +1,7 @@
 using MivoVo.Application.Controllers;
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace MivoVo.Application.Controls
@@ -32,8 +33,14 @@ namespace MivoVo.Application.Controls
                 return;
             if (!ParentPanel.Controls.Contains(this))
             {
+                // Mono nie układa ukrytych kontrolek potomnych (np. btnActions zapytania przed pierwszym wynikiem):
+                // te zakotwiczone do prawej zachowują odstęp od prawej krawędzi, tak jak w .NET.
+                var hiddenRight = Controls.Cast<Control>().Where(c => !c.Visible && (c.Anchor & (AnchorStyles.Left | AnchorStyles.Right)) == AnchorStyles.Right)
+                    .ToDictionary(c => c, c => Width - c.Left);
                 Dock = DockStyle.Fill;
                 ParentPanel.Controls.Add(this);
+                foreach (var control in hiddenRight)
+                    control.Key.Left = Width - control.Value;
             }
             Visible = true;
             BringToFront();
