@@ -18,7 +18,7 @@ using Xunit;
 namespace MivoVo.Tests.Application
 {
     /// <summary>
-    /// The main window's jobs (import, delete, open tabs kept) through DataRepositoryController on
+    /// The main window's jobs (import, delete, query results export, open tabs kept) through DataRepositoryController on
     /// a project store of its own.
     /// </summary>
     public class DataRepositoryControllerTests
@@ -261,6 +261,59 @@ namespace MivoVo.Tests.Application
                 var basis = controller.DoQuery("dokumentPdf", "dokumentWniosku", string.Format("{0}/Podstawa%20wpisu/{1}>", dokumentPdf.Substring(0, dokumentPdf.Length - 1), 1).Replace("/document/", "/"), true);
                 Assert.Contains(basis.Rows.Cast<DataRow>(), r => "UMOWA SPRZEDAŻY".Equals(r[3]));
             }
+        }
+
+        [Fact]
+        public void PredefinedQueryResultsExportToCsvPdfAndMdbMaskedAsTheReports()
+        {
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "MivoVoQueryExport", Guid.NewGuid().ToString("N")));
+            using (var controller = ImportSamples("app-query-export"))
+            {
+                var window = new MainWindow();
+                var query = new PredefinedQueryControl(controller.GetPredefinedQueriesInfo().Single(q => q.QueryName == "Wpisy dokumentu KRS lub KW"), controller, SetPanels(controller));
+                controller.EnsureActiveTab();
+                controller.AddControlInfo(query);
+                controller.SetActiveControlInfo(query);
+                Part<Panel>(query, "pParameters").Controls.OfType<TextBox>().First().Text = "WR1K";
+                Run(query, "cmdExecute_Click", null, null);
+                var results = (DataTable)Part<DataListView>(query, "dlvResults").DataSource;
+                var csv = Path.Combine(folder.FullName, "wyniki.csv");
+                var pdf = Path.Combine(folder.FullName, "wyniki.pdf");
+                var mdb = Path.Combine(folder.FullName, "wyniki.mdb");
+                File.WriteAllText(mdb, "stary plik");
+
+                controller.ExportPredefinedQueryResultsToCsv(csv, query.ObjectName, results, window);
+                controller.ExportPredefinedQueryResultsToPdf(pdf, query.ObjectName, results, window);
+                controller.ExportPredefinedQueryResultsToMdb(mdb, query.ObjectName, results, window);
+
+                // Every tenth character of a row masked while the licence refuses, the header as the grid names the columns.
+                var header = "Numer dokumentu;Dział;Rubryka;Atrybut;Wartość;Podstawy wpisow;Podstawy wykreslen;Dokument PDF;dokumentPdf";
+                var kowalski = "WR1K/0012_456/7;DZI_Ł II;2.2._;Nazwisko;KOWALSKI;_;;nkw.pdf;<doc/docu_ent/2>";
+                var lines = File.ReadAllLines(csv, System.Text.Encoding.GetEncoding(1250));
+                Assert.Equal(header, lines[0]);
+                Assert.Equal(results.Rows.Count + 1, lines.Length);
+                Assert.Contains(kowalski, lines);
+                var text = MivoVo.Document.Pdf.Common.Helpers.GetTextFromPdfDocument(new FileInfo(pdf), System.Text.Encoding.UTF8);
+                Assert.StartsWith("Wpisy dokumentu KRS lub KW\n" + header.Replace(';', ' ') + "\n", text);
+                Assert.Contains("\n" + kowalski.Replace(";;", ";").Replace(';', ' ') + "\n", text);
+                using (var connection = new JetEntityFrameworkProvider.JetConnection("Data Source=" + mdb))
+                {
+                    connection.Open();
+                    using (var command = connection.CreateCommand())
+                    {
+                        command.CommandText = "SELECT * FROM [Wpisy dokumentu KRS lub KW]";
+                        var table = new DataTable();
+                        table.Load(command.ExecuteReader());
+                        Assert.Equal(header, string.Join(";", table.Columns.Cast<DataColumn>().Select(c => c.ColumnName)));
+                        Assert.Equal(lines.Skip(1), table.Rows.Cast<DataRow>().Select(r => string.Join(";", r.ItemArray)));
+                    }
+                }
+
+                controller.ExportPredefinedQueryResultsToCsv(csv, query.ObjectName, results.Clone(), window);
+                Assert.Equal(new[] { header }, File.ReadAllLines(csv, System.Text.Encoding.GetEncoding(1250)));
+                Assert.Empty(window.Lines);
+            }
+            folder.Delete(true);
         }
 
         [Fact]

@@ -1338,6 +1338,129 @@ namespace MivoVo.Application.Controllers
         }
 
         #endregion
+        #region Predefined query results export
+
+        /// <summary>
+        /// Wyniki zapytania predefiniowanego jako raport (poza ReportBase.Reports): nagłówek to nazwy kolumn bez
+        /// ostatniej, ukrytej w kontrolce (akcje wiersza), wiersze jak w raportach CSV, w trybie demo maskowane.
+        /// </summary>
+        private class PredefinedQueryResultsReport : ReportBase
+        {
+            private readonly DataTable _results;
+            private readonly DataColumn[] _columns;
+
+            public PredefinedQueryResultsReport(String queryName, DataTable results) : base("Query", queryName, queryName, queryName)
+            {
+                _results = results;
+                _columns = results.Columns.Cast<DataColumn>().Take(results.Columns.Count - 1).ToArray();
+            }
+
+            public override string GetHeader()
+            {
+                return string.Join(";", _columns.Select(c => c.ColumnName.Replace(';', ',')));
+            }
+
+            protected override List<string> GetReportBody(IDocumentItemHelper helper, IReportHelper queryHelper)
+            {
+                return _results.Rows.Cast<DataRow>().Select(r => string.Join(";", _columns.Select(c => r[c].ToString().Replace(';', ',')))).ToList();
+            }
+        }
+
+        public void ExportPredefinedQueryResultsToCsv(String filePath, String queryName, DataTable results, IInfo info)
+        {
+            ExportPredefinedQueryResults(filePath, queryName, results, info, (header, rows) =>
+                File.WriteAllLines(filePath, new[] { header }.Concat(rows).Select(r => string.Join(";", r)), Encoding.GetEncoding(1250)));
+        }
+
+        public void ExportPredefinedQueryResultsToPdf(String filePath, String queryName, DataTable results, IInfo info)
+        {
+            ExportPredefinedQueryResults(filePath, queryName, results, info, (header, rows) =>
+            {
+                var font = new iTextSharp.text.Font(iTextSharp.text.pdf.BaseFont.CreateFont(iTextSharp.text.pdf.BaseFont.HELVETICA, iTextSharp.text.pdf.BaseFont.CP1250, false), 8);
+                var document = new iTextSharp.text.Document(iTextSharp.text.PageSize.A4.Rotate());
+                using (var stream = new FileStream(filePath, FileMode.Create))
+                {
+                    iTextSharp.text.pdf.PdfWriter.GetInstance(document, stream);
+                    document.Open();
+                    document.Add(new iTextSharp.text.Paragraph(queryName, font));
+                    var table = new iTextSharp.text.pdf.PdfPTable(header.Length) { WidthPercentage = 100, SpacingBefore = 10 };
+                    foreach (var value in new[] { header }.Concat(rows).SelectMany(r => r))
+                        table.AddCell(new iTextSharp.text.Phrase(value, font));
+                    document.Add(table);
+                    document.Close();
+                }
+            });
+        }
+
+        /// <summary>
+        /// Nowa baza Access z jedną tabelą o nazwie zapytania; kolumny tekstowe (LONGTEXT), by numery zachowały zera.
+        /// </summary>
+        public void ExportPredefinedQueryResultsToMdb(String filePath, String queryName, DataTable results, IInfo info)
+        {
+            ExportPredefinedQueryResults(filePath, queryName, results, info, (header, rows) =>
+            {
+                var builder = new System.Data.Common.DbConnectionStringBuilder();
+                builder["Provider"] = "Microsoft.Jet.OLEDB.4.0";
+                builder["Data Source"] = filePath;
+                using (var connection = new JetEntityFrameworkProvider.JetConnection(builder.ConnectionString))
+                {
+                    connection.Open();
+                    using (var transaction = connection.BeginTransaction())
+                    {
+                        using (var command = connection.CreateCommand())
+                        {
+                            command.Transaction = transaction;
+                            command.CommandText = $"CREATE TABLE [{queryName}] ({string.Join(", ", header.Select(c => $"[{c}] LONGTEXT"))})";
+                            command.ExecuteNonQuery();
+                        }
+                        foreach (var row in rows)
+                        {
+                            using (var command = connection.CreateCommand())
+                            {
+                                command.Transaction = transaction;
+                                command.CommandText = $"INSERT INTO [{queryName}] VALUES ({string.Join(", ", row.Select(v => "?"))})";
+                                foreach (var value in row)
+                                {
+                                    var parameter = command.CreateParameter();
+                                    parameter.Value = value;
+                                    command.Parameters.Add(parameter);
+                                }
+                                command.ExecuteNonQuery();
+                            }
+                        }
+                        transaction.Commit();
+                    }
+                }
+            });
+        }
+
+        /// <summary>
+        /// Istniejący plik jest zastępowany, jak w raportach CSV; błąd trafia do dziennika i okna.
+        /// </summary>
+        private void ExportPredefinedQueryResults(String filePath, String queryName, DataTable results, IInfo info, Action<string[], List<string[]>> write)
+        {
+            info.ShowInfo($"Eksport wyników zapytania {queryName}");
+            try
+            {
+                var report = new PredefinedQueryResultsReport(queryName, results);
+                var rows = report.GetReport().Select(r => r.Split(';')).ToList();
+
+                if (File.Exists(filePath))
+                    File.Delete(filePath);
+                write(report.GetHeader().Split(';'), rows);
+            }
+            catch (Exception ex)
+            {
+                log.Error(ex);
+                info.ShowError(ex.Message);
+            }
+            finally
+            {
+                info.HideInfo();
+            }
+        }
+
+        #endregion
         #region Controls
 
         public void ClearControlInfos()

@@ -365,14 +365,33 @@ namespace MivoVo.Application.Controls
 
     private void tsmiDataExport_Click(object sender, EventArgs e)
     {
+      string filePath = SelectExportFile("Pliki CSV (*.csv)|*.csv");
+      if (filePath != null) Controller.ExportPredefinedQueryResultsToCsv(filePath, ObjectName, dlvResults.DataSource as DataTable, FindForm() as IInfo);
     }
 
     private void tsmiPdfDataExport_Click(object sender, EventArgs e)
     {
+      string filePath = SelectExportFile("Dokumenty PDF (*.pdf)|*.pdf");
+      if (filePath != null) Controller.ExportPredefinedQueryResultsToPdf(filePath, ObjectName, dlvResults.DataSource as DataTable, FindForm() as IInfo);
     }
 
     private void tsmiDataExportToMdb_Click(object sender, EventArgs e)
     {
+      string filePath = SelectExportFile("Bazy danych Access (*.mdb)|*.mdb");
+      if (filePath != null) Controller.ExportPredefinedQueryResultsToMdb(filePath, ObjectName, dlvResults.DataSource as DataTable, FindForm() as IInfo);
+    }
+
+    /// <summary>
+    /// Null, gdy nie wybrano pliku; proponowana nazwa to nazwa zapytania.
+    /// </summary>
+    private string SelectExportFile(string filter)
+    {
+      using (SaveFileDialog saveFileDialog = new SaveFileDialog())
+      {
+        saveFileDialog.Filter = filter;
+        saveFileDialog.FileName = ObjectName;
+        return saveFileDialog.ShowDialog(this) == DialogResult.OK && !String.IsNullOrEmpty(saveFileDialog.FileName) ? saveFileDialog.FileName : null;
+      }
     }
 
     private Dictionary<string, string> _indexCache = new Dictionary<string, string>();
