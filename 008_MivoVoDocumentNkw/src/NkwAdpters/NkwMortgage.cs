@@ -33,31 +33,10 @@ namespace MivoVo.Document.Nkw.NkwAdpters
             // Do podrecordu (Rubryka 4.2) przypisujemy wszystkie inne wpisy, aż do następnej hipoteki
 
             #region Formatowanie danych z pdf'a
-            List<List<NkwTableInfoBase>> morgtageTableInfos = new List<List<NkwTableInfoBase>>();
-            List<NkwTableInfoBase> buffer = null;
-            foreach (var nkwTableInfo in section.NkwTableInfos)
-            {
-                // Rubryki 4.1, 4.5, 4.6 and 4.7 are skipped completely. Each Rubryka 4.2 opens a
-                // new group, and every later entry joins it until the next 4.2; entries before the
-                // first 4.2 are dropped.
-                switch (nkwTableInfo.Number)
-                {
-                    case "Rubryka 4.1":
-                    case "Rubryka 4.5":
-                    case "Rubryka 4.6":
-                    case "Rubryka 4.7":
-                        continue;
-                    case "Rubryka 4.2":
-                        buffer = new List<NkwTableInfoBase>();
-                        morgtageTableInfos.Add(buffer);
-                        break;
-                }
-                if (buffer == null)
-                {
-                    continue;
-                }
-                buffer.Add(nkwTableInfo);
-            }
+            // Rubryki 4.1, 4.5, 4.6 and 4.7 are skipped completely. Each Rubryka 4.2 opens a
+            // new group, and every later entry joins it until the next 4.2; entries before the
+            // first 4.2 are dropped.
+            List<List<NkwTableInfoBase>> morgtageTableInfos = GroupTableInfosByEntry(section, "Rubryka 4.2", "Rubryka 4.1", "Rubryka 4.5", "Rubryka 4.6", "Rubryka 4.7");
             if (morgtageTableInfos.Count == 0) return null;
             #endregion
 

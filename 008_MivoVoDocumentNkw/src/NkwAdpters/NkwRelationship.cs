@@ -120,6 +120,29 @@ namespace MivoVo.Document.Nkw.NkwAdpters
         }
 
         /// <summary>
+        ///     Wspólne dla hipotek (Rubryka 4.2) i praw, roszczeń i ograniczeń (Rubryka 3.2): każda tabela wpisu
+        ///     otwiera nową grupę, a kolejne tabele dołączają do niej aż do następnego wpisu; tabele z skippedNumbers
+        ///     są pomijane, a tabele przed pierwszym wpisem odrzucane.
+        /// </summary>
+        protected static List<List<NkwTableInfoBase>> GroupTableInfosByEntry(NkwSection section, string entryNumber, params string[] skippedNumbers)
+        {
+            List<List<NkwTableInfoBase>> entryTableInfos = new List<List<NkwTableInfoBase>>();
+            List<NkwTableInfoBase> buffer = null;
+            foreach (var nkwTableInfo in section.NkwTableInfos)
+            {
+                if (skippedNumbers.Contains(nkwTableInfo.Number))
+                    continue;
+                if (nkwTableInfo.Number == entryNumber)
+                {
+                    buffer = new List<NkwTableInfoBase>();
+                    entryTableInfos.Add(buffer);
+                }
+                buffer?.Add(nkwTableInfo);
+            }
+            return entryTableInfos;
+        }
+
+        /// <summary>
         ///     Wspólne dla hipotek (4.2 i 4.4.1) i praw, roszczeń i ograniczeń (3.2 i 3.4.1): numery wpisu z pierwszej
         ///     tabeli, rodzaj i treść z drugiej; relację tworzy createRelationship z rodzaju wpisu.
         /// </summary>

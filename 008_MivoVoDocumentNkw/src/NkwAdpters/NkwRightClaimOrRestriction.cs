@@ -32,28 +32,7 @@ namespace MivoVo.Document.Nkw.NkwAdpters
 
             // Do wpisu (Rubryka 3.2) przypisujemy wszystkie kolejne tabele, aż do następnego wpisu;
             // rubryki 3.1, 3.5, 3.6 i 3.7 pomijamy, a tabele przed pierwszym wpisem odrzucamy.
-            List<List<NkwTableInfoBase>> entryTableInfos = new List<List<NkwTableInfoBase>>();
-            List<NkwTableInfoBase> buffer = null;
-            foreach (var nkwTableInfo in section.NkwTableInfos)
-            {
-                switch (nkwTableInfo.Number)
-                {
-                    case "Rubryka 3.1":
-                    case "Rubryka 3.5":
-                    case "Rubryka 3.6":
-                    case "Rubryka 3.7":
-                        continue;
-                    case "Rubryka 3.2":
-                        buffer = new List<NkwTableInfoBase>();
-                        entryTableInfos.Add(buffer);
-                        break;
-                }
-                if (buffer == null)
-                {
-                    continue;
-                }
-                buffer.Add(nkwTableInfo);
-            }
+            List<List<NkwTableInfoBase>> entryTableInfos = GroupTableInfosByEntry(section, "Rubryka 3.2", "Rubryka 3.1", "Rubryka 3.5", "Rubryka 3.6", "Rubryka 3.7");
             if (entryTableInfos.Count == 0) return null;
 
             Dictionary<string, NkwRelationship> retVal = new Dictionary<string, NkwRelationship>();
