@@ -181,14 +181,21 @@ namespace MivoVo.Application.Controllers
             }
             
             OnLog("Generowanie raportów.");
-            foreach (var pdfReport in pdfReports)
+            try
             {
-                var path = Path.Combine(pdfNkwDirectoryInfo.FullName, pdfReport.FileName);
-                if (File.Exists(path))
-                    File.Delete(path);
-                // Reports are written in code page 1250 so that Polish characters survive in the
-                // output files.
-                File.WriteAllLines(path, reports[pdfReport.Id], Encoding.GetEncoding(1250));
+                foreach (var pdfReport in pdfReports)
+                {
+                    var path = Path.Combine(pdfNkwDirectoryInfo.FullName, pdfReport.FileName);
+                    if (File.Exists(path))
+                        File.Delete(path);
+                    // Reports are written in code page 1250 so that Polish characters survive in the
+                    // output files.
+                    File.WriteAllLines(path, reports[pdfReport.Id], Encoding.GetEncoding(1250));
+                }
+            }
+            catch (Exception ex)
+            {
+                OnLog("Wystąpiła sytuacja wyjątkowa [{0}].", ex.Message);
             }
 
             OnLog("Koniec procesu przetwarzania danych.");
@@ -269,14 +276,21 @@ namespace MivoVo.Application.Controllers
             }
             
             OnLog("Generowanie raportów.");
-            foreach (var pdfReport in pdfReports)
+            try
             {
-                var path = Path.Combine(pdfKrsDirectoryInfo.FullName, pdfReport.FileName);
-                if (File.Exists(path))
-                    File.Delete(path);
-                // Reports are written in code page 1250 so that Polish characters survive in the
-                // output files.
-                File.WriteAllLines(path, reports[pdfReport.Id], Encoding.GetEncoding(1250));
+                foreach (var pdfReport in pdfReports)
+                {
+                    var path = Path.Combine(pdfKrsDirectoryInfo.FullName, pdfReport.FileName);
+                    if (File.Exists(path))
+                        File.Delete(path);
+                    // Reports are written in code page 1250 so that Polish characters survive in the
+                    // output files.
+                    File.WriteAllLines(path, reports[pdfReport.Id], Encoding.GetEncoding(1250));
+                }
+            }
+            catch (Exception ex)
+            {
+                OnLog("Wystąpiła sytuacja wyjątkowa [{0}].", ex.Message);
             }
 
             OnLog("Koniec procesu przetwarzania danych.");
