@@ -956,8 +956,8 @@ namespace MivoVo.Application.Controllers
         }
 
         /// <summary>
-        /// Unlike the register variant, "-" is not skipped here, so it reaches int.Parse and
-        /// throws; each index must match an item in NkwDocuments.
+        /// As in the register variant, "-" and blank entries are skipped; every other index must
+        /// parse as an int and match an item in NkwDocuments.
         /// </summary>
         public static String GetTooltipTextKw(String index, DocumentItem documentItem)
         {
@@ -966,6 +966,9 @@ namespace MivoVo.Application.Controllers
             foreach (var s in indexes)
             {
                 if (String.IsNullOrWhiteSpace(s))
+                    continue;
+
+                if (s.Equals("-"))
                     continue;
 
                 var intIdx = int.Parse(s);
