@@ -432,7 +432,7 @@ namespace MivoVo.Application.Controllers
                         .Where(idx => _changeDocumentDatesDict.ContainsKey(krsDocumentId + $"_{idx}"))
                         .Select(idx => _changeDocumentDatesDict[krsDocumentId + $"_{idx}"]);
 
-                    DateTime? minDate = validDates.Any() ? validDates.Max() : (DateTime?)null;
+                    DateTime? minDate = validDates.Any() ? validDates.Min() : (DateTime?)null;
 
                     if (minDate.HasValue)
                     {
@@ -761,7 +761,7 @@ namespace MivoVo.Application.Controllers
 
                         if (validDates.Any())
                         {
-                            DateTime firstDate = validDates.Max();
+                            DateTime firstDate = validDates.Min();
                             ownershipShare.DateFrom = firstDate;
                             destinationRelationFromDocumentToOwnershipShare.DateFrom = firstDate;
                             destinationEvent.EventDate = firstDate;
