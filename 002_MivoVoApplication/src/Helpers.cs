@@ -73,6 +73,8 @@ namespace MivoVo.Application
                     string valueString = Common.Helpers.ObjectToString(row.ItemArray[i]);
 
                     Type valueType = GetValueType(valueString);
+                    if (valueType != null)
+                        valueString = Regex.Match(valueString, @"^""(.*)""\^\^\<http.*#(.*)\>$").Groups[1].Value;
                     // The first detected type for a column wins; later rows never replace it.
                     if (valueType != null && !columnTypeChanged.ContainsKey(i))
                         columnTypeChanged.Add(i, valueType);
@@ -111,7 +113,12 @@ namespace MivoVo.Application
                     newDataTable.Columns[kvp.Key].DataType = kvp.Value;
 
                 foreach (DataRow dataRow in dataTable.Rows)
+                {
+                    foreach (var kvp in columnTypeChanged)
+                        if (string.IsNullOrWhiteSpace(dataRow[kvp.Key] as string))
+                            dataRow[kvp.Key] = DBNull.Value;
                     newDataTable.ImportRow(dataRow);
+                }
 
                 return newDataTable;
             }
