@@ -48,9 +48,8 @@ namespace MivoVo.Application.Infos
 
             var sr = fileInfo.OpenText();
             var text = sr.ReadToEnd();
-            // Only CRLF is treated as a line break. A file with LF endings becomes one line, and
-            // reading lines[1] then throws IndexOutOfRangeException.
-            var lines = text.Split(new[] { "\r\n" }, StringSplitOptions.None);
+            // Both CRLF and LF are treated as line breaks.
+            var lines = text.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
 
             _queryName = lines[0];
             _parameters = lines[1].Split(new[] { "|" }, StringSplitOptions.RemoveEmptyEntries);
