@@ -66,11 +66,11 @@ namespace MivoVo.Common.Models.Nkw
         public NkwObjectItem GetNkwObject(string number)
         {
             // A null or empty number finds the first unnumbered object. Otherwise the match
-            // ignores case, and an object whose Number is null throws.
+            // ignores case, and an object whose Number is null does not match.
             if (string.IsNullOrEmpty(number))
                 return NkwObjects.FirstOrDefault(o => string.IsNullOrEmpty(o.Number));
             else
-                return NkwObjects.FirstOrDefault(o => o.Number.Equals(number, StringComparison.InvariantCultureIgnoreCase));
+                return NkwObjects.FirstOrDefault(o => string.Equals(o.Number, number, StringComparison.InvariantCultureIgnoreCase));
         }
 
         #endregion NkwObjects
