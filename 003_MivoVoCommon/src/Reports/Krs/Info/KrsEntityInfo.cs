@@ -286,10 +286,10 @@ namespace MivoVo.Common.Reports.Krs.Info
         {
             get
             {
-                // True whenever one of the suffixes was stripped, so a name ending in " W
-                // LIKWIDACJI" also counts as bankrupt.
+                // True whenever a bankruptcy suffix was stripped; a name ending in " W
+                // LIKWIDACJI" does not count as bankrupt.
                 if (_bankruptcy == null)
-                    _bankruptcy = !EntityName.Equals(SimplifiedEntityName);
+                    _bankruptcy = !EntityName.Equals(SimplifiedEntityName) && !EntityName.ToUpper().EndsWith(" W LIKWIDACJI");
 
                 return _bankruptcy.Value;
             }
