@@ -124,16 +124,16 @@ namespace MivoVo.Common.Reports.Krs
                     var indexes = krsEntityInfo.GetIndexes();
 
                     // The flag is shared with later levels, so once one level has matching
-                    // indexes, every nested check below it is bypassed for this body name.
-                    theSameIndexes |= CheckTheSameIndexes(indexes.Item1, indexes.Item2);
+                    // indexes, every nested check below it is bypassed for that branch.
+                    var memberSameIndexes = theSameIndexes | CheckTheSameIndexes(indexes.Item1, indexes.Item2);
 
-                    if (!theSameIndexes)
+                    if (!memberSameIndexes)
                         FixIndexes(indexes.Item1, indexes.Item2);
 
                     var indexesFrom2 = CalculateIndexesFrom(indexesFrom1, indexes.Item1);
                     var indexesTo2 = CalculateIndexesTo(indexesTo1, indexes.Item2);
 
-                    if (!theSameIndexes && !CheckIndexIntegrity(indexesFrom2, indexesTo2))
+                    if (!memberSameIndexes && !CheckIndexIntegrity(indexesFrom2, indexesTo2))
                         continue;
 
                     var functionInBody = krsObjectItem.GetKrsAttribute(KrsAttributeTypeItem.ATTRIBUTE_FUNKCJA);
@@ -146,15 +146,15 @@ namespace MivoVo.Common.Reports.Krs
                         var tempFrom = GetFromIndexes(functionInBodyValue.From);
                         var tempTo = GetToIndexes(functionInBodyValue.To);
 
-                        theSameIndexes |= CheckTheSameIndexes(tempFrom, tempTo);
+                        var functionSameIndexes = memberSameIndexes | CheckTheSameIndexes(tempFrom, tempTo);
 
-                        if (!theSameIndexes)
+                        if (!functionSameIndexes)
                             FixIndexes(tempFrom, tempTo);
 
                         var indexesFrom = CalculateIndexesFrom(indexesFrom2, tempFrom);
                         var indexesTo = CalculateIndexesTo(indexesTo2, tempTo);
 
-                        if (!theSameIndexes && !CheckIndexIntegrity(indexesFrom, indexesTo))
+                        if (!functionSameIndexes && !CheckIndexIntegrity(indexesFrom, indexesTo))
                             continue;
 
                         // -1000000 and 1000000 are the open-range sentinels produced by the index
