@@ -164,9 +164,8 @@ namespace MivoVo.Common.Reports.Krs
                                     if (!theSameIndexes)
                                         FixIndexes(tempFrom1, tempTo1);
                                     
-                                    // Head office is checked alone here, but the combined range
-                                    // below uses only head office and address. The branch name's
-                                    // own range limits which names pass, not the dates reported.
+                                    // Head office is checked alone here, and the combined range
+                                    // below uses branch name, head office and address.
                                     if (!theSameIndexes && !CheckIndexIntegrity(tempFrom1, tempTo1))
                                         continue;
 
@@ -180,10 +179,10 @@ namespace MivoVo.Common.Reports.Krs
                                         if (!theSameIndexes)
                                             FixIndexes(tempFrom, tempTo);
 
-                                        // Dates come from the head office combined with the
-                                        // address range, not the branch name range.
-                                        var indexesFrom1 = CalculateIndexesFrom(tempFrom1, tempFrom);
-                                        var indexesTo1 = CalculateIndexesTo(tempTo1, tempTo);
+                                        // Dates come from the branch name and head office combined
+                                        // with the address range.
+                                        var indexesFrom1 = CalculateIndexesFrom(CalculateIndexesFrom(indexesFrom, tempFrom1), tempFrom);
+                                        var indexesTo1 = CalculateIndexesTo(CalculateIndexesTo(indexesTo, tempTo1), tempTo);
 
                                         if (!theSameIndexes && !CheckIndexIntegrity(indexesFrom1, indexesTo1))
                                             continue;
