@@ -113,13 +113,13 @@ namespace MivoVo.Common.Reports.Krs
 
                     Tuple<HashSet<int>, HashSet<int>> indexes = krsEntityInfo.GetIndexes();
 
-                    // theSameIndexes is declared per body name, but |= carries a true result into
-                    // all later members of that name and skips their checks.
-                    theSameIndexes |= CheckTheSameIndexes(indexes.Item1, indexes.Item2);
+                    // The member's flag combines the name's result with the member's own result,
+                    // so one member's result does not carry into later members of that name.
+                    bool memberSameIndexes = theSameIndexes | CheckTheSameIndexes(indexes.Item1, indexes.Item2);
 
                     // FixIndexes mutates the member's own sets. KrsEntityInfo is rebuilt for each
                     // name, so one name's trimming does not carry into the next.
-                    if (!theSameIndexes)
+                    if (!memberSameIndexes)
                         FixIndexes(indexes.Item1, indexes.Item2);
 
                     var indexesFrom = CalculateIndexesFrom(indexesFrom1, indexes.Item1);
@@ -127,7 +127,7 @@ namespace MivoVo.Common.Reports.Krs
 
                     // This skips members whose clipped deletion does not follow their clipped
                     // entry. If the clipping result is null, it counts as a failed check.
-                    if (!theSameIndexes && !CheckIndexIntegrity(indexesFrom, indexesTo))
+                    if (!memberSameIndexes && !CheckIndexIntegrity(indexesFrom, indexesTo))
                         continue;
 
                     yield return new KrsLegalEntityItemInfo(
