@@ -54,8 +54,8 @@ namespace MivoVo.Common.Reports.Nkw.Info
 
                 // Only the first value by NumberInAttribute supplies the start and only the last
                 // supplies the end, so middle values never widen the range.
-                fromIdxs = CalculateFromIndexes(fromIdxs, GetFromIndexes(attribute.NkwAttributeValues.OrderBy(v => v.NumberInAttribute).First()?.From));
-                toIdxs = CalculateToIndexes(toIdxs, GetToIndexes(attribute.NkwAttributeValues.OrderBy(v => v.NumberInAttribute).Last()?.To));
+                fromIdxs = CalculateFromIndexes(fromIdxs, GetFromIndexes(attribute.NkwAttributeValues.OrderBy(v => v.NumberInAttribute).FirstOrDefault()?.From));
+                toIdxs = CalculateToIndexes(toIdxs, GetToIndexes(attribute.NkwAttributeValues.OrderBy(v => v.NumberInAttribute).LastOrDefault()?.To));
             }
 
             return Tuple.Create(fromIdxs, toIdxs);
