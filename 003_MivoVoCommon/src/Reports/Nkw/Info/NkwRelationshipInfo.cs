@@ -54,7 +54,7 @@ namespace MivoVo.Common.Reports.Nkw.Info
             {
                 NkwAttributeItem attrWholeShare = part.GetNkwAttribute(NkwAttributeTypeItem.ATTRIBUTE_NUMER_UDZIALU_W_PRAWIE);
                 // If a part has no share-number, share-size or ownership-type attribute, the
-                // matching list is null, and the foreach below dereferences it.
+                // matching list is null, and the part is skipped.
                 List<NkwAttributeValueItem> setpsPartNumbers = attrWholeShare?.NkwAttributeValues.OrderBy(v => v.NumberInAttribute).ToList();
 
                 NkwAttributeItem attrPartsSize = part.GetNkwAttribute(NkwAttributeTypeItem.ATTRIBUTE_WIELKOSC_UDZIALU);
@@ -62,6 +62,8 @@ namespace MivoVo.Common.Reports.Nkw.Info
 
                 NkwAttributeItem attrCommonType = part.GetNkwAttribute(NkwAttributeTypeItem.ATTRIBUTE_RODZAJ_WSPOLNOSCI);
                 List<NkwAttributeValueItem> setpsCommonType = attrCommonType?.NkwAttributeValues.OrderBy(v => v.NumberInAttribute).ToList();
+                if (setpsPartNumbers == null || setpsPartSizes == null || setpsCommonType == null)
+                    continue;
 
                 bool lastIdxsFail = false;
                 foreach (NkwAttributeValueItem svPN in setpsPartNumbers.OrderBy(v => v.NumberInAttribute))
@@ -304,10 +306,10 @@ namespace MivoVo.Common.Reports.Nkw.Info
                                 continue;
 
                             // The entity list is rebuilt on each pass. GetEntityInfos returns null
-                            // when all four entity lists are empty, and the foreach would then
-                            // dereference it.
+                            // when all four entity lists are empty, and the foreach then
+                            // iterates an empty list instead.
                             List<NkwEntityInfo> entities = GetEntityInfos(treasuryObjects, localGovernmentUnitObjects, otherLegalEntityObjects, naturalPersonObjects);
-                            foreach (NkwEntityInfo entity in entities)
+                            foreach (NkwEntityInfo entity in entities ?? new List<NkwEntityInfo>())
                             {
                                 var (indexes5_1, indexes5_2) = entity.GetIndexes();
                                 sameLevelIdxs_1_proc |= CheckTheSameIndexes(indexes5_1, indexes5_2);
@@ -413,7 +415,7 @@ namespace MivoVo.Common.Reports.Nkw.Info
                             continue;
 
                         List<NkwEntityInfo> entities = GetEntityInfos(treasuryObjects, localGovernmentUnitObjects, otherLegalEntityObjects, naturalPersonObjects);
-                        foreach (NkwEntityInfo entity in entities)
+                        foreach (NkwEntityInfo entity in entities ?? new List<NkwEntityInfo>())
                         {
                             var (indexes4_1, indexes4_2) = entity.GetIndexes();
                             sameLevelIdxs_1_proc |= CheckTheSameIndexes(indexes4_1, indexes4_2);
@@ -641,8 +643,10 @@ namespace MivoVo.Common.Reports.Nkw.Info
             foreach (NkwObjectItem o in nkwObjects)
             {
                 // Every object is expected to carry the part-number-list attribute; if it does
-                // not, the attribute is null and the Select below dereferences it.
+                // not, the attribute is null and the object is skipped.
                 NkwAttributeItem attrPartNumberList = o.GetNkwAttribute(NkwAttributeTypeItem.ATTRIBUTE_LISTA_WSKAZAN_UDZIALOW_W_PRAWIE);
+                if (attrPartNumberList == null)
+                    continue;
                 // One NkwEntityInfo instance is shared by every key this object is added under, so
                 // all of those keys refer to the same object.
                 NkwEntityInfo info = new NkwEntityInfo(o, type);
