@@ -176,7 +176,7 @@ namespace MivoVo.Common.Reports.Nkw
             if (addresses.Count == 0)
                 return null;
 
-            return string.Join(";", addresses);
+            return string.Join(", ", addresses);
         }
 
         // Identyfikator lokalu
@@ -242,7 +242,7 @@ namespace MivoVo.Common.Reports.Nkw
             if (addresses.Count == 0)
                 return null;
 
-            return string.Join(";", addresses);
+            return string.Join(", ", addresses);
         }
     }
 }
