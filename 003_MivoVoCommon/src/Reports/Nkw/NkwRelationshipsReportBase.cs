@@ -25,9 +25,9 @@ namespace MivoVo.Common.Reports.Nkw
                 {
                     var registationDocuments = helper.GetNkwDocuments(m.RegistrationDocuments);
                     var registationDocumentNotaryAct = registationDocuments.Where(d => d.DocumentType == NkwDocumentInfo.DOCUMENT_TYPE_AKT_NOTARIALNY).ToList();
-                    // If no document is a notarial deed, the first document stands in. This
-                    // assumes GetNkwDocuments returns at least one document here.
-                    if (registationDocumentNotaryAct.Count == 0) registationDocumentNotaryAct.Add(registationDocuments.First());
+                    // If no document is a notarial deed, the first document stands in. If the
+                    // references match no documents, no "Wpis" line is written.
+                    if (registationDocumentNotaryAct.Count == 0 && registationDocuments.Count > 0) registationDocumentNotaryAct.Add(registationDocuments.First());
                     foreach (var rd in registationDocumentNotaryAct) lines.Add(string.Join(";", helper.DocumentItem.DocumentNumber, helper.GetNkwAttribute(NkwSectionTypeItem.SECTION_OKW, NkwTableTypeItem.TABLE_0_1, null, NkwAttributeTypeItem.ATTRIBUTE_TYP_KSIEGI)?.GetLastNkwAttributeValue()?.Value, m.Entity == null ? NkwEntityInfo.GetEmptyRaportLine() : m.Entity.GetRaportLine(), NkwRelationshipInfo.GetString(m.RelationshipType), "Wpis", m.PartNumber, m.PartValue, m.UnionType, NkwDocumentInfo.GetRaportLine(rd)));
                 }
                 else lines.Add(string.Join(";", helper.DocumentItem.DocumentNumber, helper.DocumentItem.DocumentType, m.Entity == null ? NkwEntityInfo.GetEmptyRaportLine() : m.Entity.GetRaportLine(), NkwRelationshipInfo.GetString(m.RelationshipType), "Wpis", m.PartNumber, m.PartValue, m.UnionType, NkwDocumentInfo.GetEmptyRaportLine()));
