@@ -36,7 +36,7 @@ namespace MivoVo.Document.Krs.KrsInfoObjects
                     else if (keyValuePair.Value.First().CellInfos.Count > columns)
                     {
                         var subItemRowInfos = Helpers.GetNumberGroupsWithListItems(keyValuePair.Value, columnIndex + 1);
-                        if(subItemRowInfos!=null & subItemRowInfos.Count > 0)
+                        if(subItemRowInfos!=null && subItemRowInfos.Count > 0)
                         {
                             // A numbered sub-list makes the field a list of nested dictionaries
                             // rather than a single history.
