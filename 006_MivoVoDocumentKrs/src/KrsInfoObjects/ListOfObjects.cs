@@ -75,7 +75,7 @@ namespace MivoVo.Document.Krs.KrsInfoObjects
                             {
                                 if (!prevGroupFirstRow.CellInfos[matchIndex].Value.Equals(currGroupFirstRow.CellInfos[matchIndex].Value))
                                 {
-                                    if (prevGroupLastRow.CellInfos[matchIndex].Value.Equals(prevGroupFirstRow.CellInfos[matchIndex].Value))
+                                    if (prevGroup.Value.Value.Count > 1 && prevGroupLastRow.CellInfos[matchIndex].Value.Equals(prevGroupFirstRow.CellInfos[matchIndex].Value))
                                     {
                                         // The reverse, add, reverse steps put the moved row at the
                                         // front of the current group.
