@@ -127,6 +127,14 @@ namespace MivoVo.Document.Krs
                                     && pis.First().Texts.Count.Equals(table.RowInfos.Last().CellInfos.Count))
                                     table.RowInfos.Add(RowInfo.Create(pis));
                             }
+                            // Move past the collected paragraphs, stopping before any title paragraph.
+                            while (i + 1 < elementInfos.Count)
+                            {
+                                var np = elementInfos[i + 1] as ParagraphInfo;
+                                if (np == null || (hasTables && ParagraphInfoToTables(np).Count > 0))
+                                    break;
+                                i++;
+                            }
                         }
                     }
                 }
