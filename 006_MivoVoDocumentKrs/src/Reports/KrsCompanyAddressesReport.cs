@@ -58,11 +58,11 @@ namespace MivoVo.Document.Krs.Reports
             {
                 foreach (var companyBranch in doc.CompanyBranches.Items.Value)
                 {
-                    // Branch names and addresses are both read from key "3", so the address column
-                    // repeats the branch name. A missing key throws KeyNotFoundException, and a
+                    // Branch names are read from key "1" and addresses from key "3". A missing key
+                    // throws KeyNotFoundException, and a
                     // key that is not a ListOfVersionedValues gives a null and then a
                     // NullReferenceException.
-                    var branchNames = companyBranch.Value.Items["3"] as ListOfVersionedValues;
+                    var branchNames = companyBranch.Value.Items["1"] as ListOfVersionedValues;
                     companyLocations = companyBranch.Value.Items["2"] as ListOfVersionedValues;
                     companyAddresses = companyBranch.Value.Items["3"] as ListOfVersionedValues;
                     GenerateReportRows(ret, doc, companyLocations.Value, companyAddresses.Value, branchNames.Value);
@@ -127,18 +127,18 @@ namespace MivoVo.Document.Krs.Reports
                     {
                         foreach (var branchName in branchNames)
                         {
-                            // The branch name's own range replaces the address range. It is
-                            // clipped only to the seat range, not to the address range.
-                            startAddrIdx = GetIdxValue(branchName.IndeksWpisu);
-                            endAddrIdx = GetIdxValue(branchName.IndeksWykreslenia);
+                            // The branch name's own range is clipped to the address range,
+                            // which is already clipped to the seat range.
+                            var startRowIdx = GetIdxValue(branchName.IndeksWpisu);
+                            var endRowIdx = GetIdxValue(branchName.IndeksWykreslenia);
 
-                            if (startAddrIdx < startIdx)
-                                startAddrIdx = startIdx;
-                            if (endAddrIdx > endIdx)
-                                endAddrIdx = endIdx;
+                            if (startRowIdx < startAddrIdx)
+                                startRowIdx = startAddrIdx;
+                            if (endRowIdx > endAddrIdx)
+                                endRowIdx = endAddrIdx;
 
-                            var startDocInfo = krsDocument.Documents.GetDocumentById(GetValueFromIdx(startAddrIdx));
-                            var endDocInfo = krsDocument.Documents.GetDocumentById(GetValueFromIdx(endAddrIdx));
+                            var startDocInfo = krsDocument.Documents.GetDocumentById(GetValueFromIdx(startRowIdx));
+                            var endDocInfo = krsDocument.Documents.GetDocumentById(GetValueFromIdx(endRowIdx));
 
                             list.Add(string.Join(";", new string[] {
                             krsDocument.DocumentNumber,
