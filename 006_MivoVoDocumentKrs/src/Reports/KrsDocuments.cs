@@ -49,7 +49,7 @@ namespace MivoVo.Document.Krs.Reports
                     !document.Value.Date.HasValue ? "" : document.Value.Date.Value.ToString("yyyy-MM-dd"),
                     document.Value.DocumentId == null ? "" : document.Value.DocumentId.Replace(';', ','),
                     document.Value.CourtInformation == null ? "" : document.Value.CourtInformation.Replace(';', ','),
-                    document.Value.Description == null ? "" : document.Value.Description
+                    document.Value.Description == null ? "" : document.Value.Description.Replace(';', ',')
                 }));
             }
 
