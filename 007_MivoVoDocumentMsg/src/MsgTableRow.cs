@@ -71,9 +71,9 @@ namespace MivoVo.Document.Msg
                 }
 
                 // Assumes " KRS " followed by exactly 10 characters, so +5 skips the space, "KRS"
-                // and the next space; a shorter tail throws here.
+                // and the next space; a shorter tail is left in the name.
                 courtIndex = companyPart.LastIndexOf(" KRS", StringComparison.InvariantCultureIgnoreCase);
-                if (courtIndex > -1)
+                if (courtIndex > -1 && companyPart.Length >= courtIndex + 15)
                 {
                     // KRS 10 znaków
                     Krs = companyPart.Substring(courtIndex + 5, 10);
