@@ -86,6 +86,8 @@ namespace MivoVo.Document.Nkw.NkwAdpters
                     = morgtageTableInfo.FirstOrDefault(m => m.Number.Equals("Rubryka 4.2")) as NkwTable_4_2_Info;
                 NkwTable_4_4_1_Info nkwTable_4_4_1_Info
                     = morgtageTableInfo.FirstOrDefault(m => m.Number.Equals("Podrubryka 4.4.1")) as NkwTable_4_4_1_Info;
+                if (nkwTable_4_2_Info == null || nkwTable_4_2_Info.Items == null || nkwTable_4_2_Info.Items.Items == null || nkwTable_4_2_Info.Items.Items.Count == 0) continue;
+                if (nkwTable_4_4_1_Info == null || nkwTable_4_4_1_Info.Items == null) continue;
 
                 Dictionary<string, NkwTreasury> Treasuries = new Dictionary<string, NkwTreasury>();
                 NkwTable_4_4_2_Info nkwTable_4_4_2
@@ -111,8 +113,7 @@ namespace MivoVo.Document.Nkw.NkwAdpters
                 if (nkwTable_4_4_5_Info != null)
                     naturalPersons = NkwNaturalPerson.GetEntities(nkwTable_4_4_5_Info.Items, "4.4.5");
 
-                // The Items of the 4.2 and 4.4.1 tables are read without a null check, so a group
-                // that has no 4.4.1 throws here.
+                // A group without a usable 4.2 or 4.4.1 table has already been skipped above.
                 Dictionary<string, NkwRelationship> nkwRelationships =
                     NkwRelationship.GetRelationshipsByMorgtage(
                         nkwTable_4_2_Info.Items, nkwTable_4_4_1_Info.Items,
