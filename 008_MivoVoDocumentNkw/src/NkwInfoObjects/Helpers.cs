@@ -262,7 +262,7 @@ namespace MivoVo.Document.Nkw.NkwInfoObjects
                 // Needs at least two cells. Trailing non-empty cells are folded leftwards until
                 // the before-last cell looks like a change index or only two cells remain, so text
                 // split into extra cells rejoins its value.
-                if (checkLast2CellValues)
+                if (checkLast2CellValues && rowInfo.CellInfos.Count > 1)
                 {
                     var lastValue = rowInfo.CellInfos[rowInfo.CellInfos.Count - 1].Value;
                     var beforeLastValue = rowInfo.CellInfos[rowInfo.CellInfos.Count - 2].Value;
@@ -346,7 +346,7 @@ namespace MivoVo.Document.Nkw.NkwInfoObjects
                     var match = regex.Match(columnValue);
                     // A label split over two rows is joined when the combined text matches; the
                     // following row's cell is emptied so it is not read again.
-                    if(!match.Success && rowInfo.Next != null && !string.IsNullOrWhiteSpace(rowInfo.Next.CellInfos[columnIndex].Value))
+                    if(!match.Success && rowInfo.Next != null && rowInfo.Next.CellInfos.Count > columnIndex && !string.IsNullOrWhiteSpace(rowInfo.Next.CellInfos[columnIndex].Value))
                     {
                         if(regex.IsMatch(columnValue + rowInfo.Next.CellInfos[columnIndex].Value))
                         {
@@ -356,7 +356,7 @@ namespace MivoVo.Document.Nkw.NkwInfoObjects
                             match = regex.Match(columnValue);
                         }
                     }
-                    else if(match.Success && rowInfo.Next != null && !string.IsNullOrWhiteSpace(rowInfo.Next.CellInfos[columnIndex].Value)
+                    else if(match.Success && rowInfo.Next != null && rowInfo.Next.CellInfos.Count > columnIndex && !string.IsNullOrWhiteSpace(rowInfo.Next.CellInfos[columnIndex].Value)
                         && regex.IsMatch(columnValue + rowInfo.Next.CellInfos[columnIndex].Value))
                     {
                         var matchingValue = rowInfo.Next.CellInfos[columnIndex].Value.Trim();
