@@ -62,9 +62,9 @@ namespace MivoVo.Document.Nkw
                                 else
                                 {
                                     // The fragment goes to the last table of any number that has
-                                    // more than two rows. If none has, lastTable is null and the
-                                    // append throws.
-                                    lastTable = Tables.FindLast(t => t.RowInfos.Count > 2);
+                                    // more than two rows. If none has, the owner found above takes
+                                    // it.
+                                    lastTable = Tables.FindLast(t => t.RowInfos.Count > 2) ?? lastTable;
                                     lastTable.RowInfos.AddRange(table.RowInfos);
                                 }
                             }
