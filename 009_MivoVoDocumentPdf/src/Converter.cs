@@ -25,13 +25,13 @@ namespace MivoVo.Document.Pdf
 
             ProcessController processController = new ProcessController(_appLocation);
             // The output path is worked out by swapping the extension. For example, "x.pdf" gives
-            // "x.docx". The swap replaces every ".pdf" in the full path, including folder names.
+            // "x.docx". Only the extension of the file name is swapped; folder names are kept.
             processController.Execute($"-t docx -p \"\" \"{pdfFileInfo.FullName}\"");
 
             while (!processController.Result.HasValue) System.Threading.Thread.Sleep(1000);
             if(!processController.Result.Value) return null;
 
-            FileInfo convertedFileInfo = new FileInfo(pdfFileInfo.FullName.Replace(".pdf", ".docx").Replace(".PDF", ".docx"));
+            FileInfo convertedFileInfo = new FileInfo(Path.ChangeExtension(pdfFileInfo.FullName, ".docx"));
             if (!convertedFileInfo.Exists) return null;
 
             return convertedFileInfo;
