@@ -69,7 +69,8 @@ public class MetadataManager:IDisposable
         foreach (KeyValuePair<string, EntityMetadata> item in EntityMetadatas)
             RegisterLabelDefinition(item.Value);
         foreach (KeyValuePair<string, LinkMetadata> item in LinkMetadatas)
-            RegisterLabelDefinition(item.Value);
+            if (item.Value.TableId != 0)
+                RegisterLabelDefinition(item.Value);
     }
 
     private void RegisterLabelDefinition(DataTableMetadata dataTableMetadata)
