@@ -45,8 +45,8 @@ namespace MivoVo.Common.Reports.Nkw.Info
                     continue;
                 }
                 
-                fromIndexes = CalculateFromIndexes(fromIndexes, GetFromIndexes(nkwAttributeItem.NkwAttributeValues.OrderBy(v => v.NumberInAttribute).First()?.From));
-                toIndexes = CalculateToIndexes(toIndexes, GetToIndexes(nkwAttributeItem.NkwAttributeValues.OrderBy(v => v.NumberInAttribute).Last()?.To));
+                fromIndexes = CalculateFromIndexes(fromIndexes, GetFromIndexes(nkwAttributeItem.NkwAttributeValues.OrderBy(v => v.NumberInAttribute).FirstOrDefault()?.From));
+                toIndexes = CalculateToIndexes(toIndexes, GetToIndexes(nkwAttributeItem.NkwAttributeValues.OrderBy(v => v.NumberInAttribute).LastOrDefault()?.To));
             }
 
             return Tuple.Create(fromIndexes, toIndexes);
