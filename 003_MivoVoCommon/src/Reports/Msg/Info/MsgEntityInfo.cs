@@ -69,10 +69,10 @@ namespace MivoVo.Common.Reports.Msg.Info
         public string SimplifiedEntityName => _simplifiedEntityName ?? (_simplifiedEntityName = GetSimplifiedEntityName());
 
         /// <summary>
-        /// Computed once and cached. It is true only when a suffix was stripped, so a name with a
-        /// recognised suffix counts as bankrupt or in liquidation.
+        /// Computed once and cached. It is true only when a bankruptcy suffix was stripped; a name
+        /// ending in " W LIKWIDACJI" does not count as bankrupt.
         /// </summary>
-        public bool Bankruptcy => _bankruptcy ?? (_bankruptcy = !EntityName.Equals(SimplifiedEntityName)).Value;
+        public bool Bankruptcy => _bankruptcy ?? (_bankruptcy = !EntityName.Equals(SimplifiedEntityName) && !EntityName.ToUpper().EndsWith(" W LIKWIDACJI")).Value;
 
         public static string GetString(MsgEntityInfoType type)
         {
