@@ -71,9 +71,8 @@ namespace MivoVo.Common.Reports.Krs
                             var indexesFrom = GetFromIndexes(headOfficeValue.From);
                             var indexesTo = GetToIndexes(headOfficeValue.To);
 
-                            // theSameIndexes persists across inner iterations via |=, so once set
-                            // it stays set and disables filtering for the remaining addresses of
-                            // this head office.
+                            // Each address combines the head office's result with its own, so one
+                            // address's result does not carry into the remaining addresses.
                             var theSameIndexes = CheckTheSameIndexes(indexesFrom, indexesTo);
 
                             if (!theSameIndexes)
@@ -87,9 +86,9 @@ namespace MivoVo.Common.Reports.Krs
                                 var tempFrom = GetFromIndexes(addresAttribute.From);
                                 var tempTo = GetToIndexes(addresAttribute.To);
 
-                                theSameIndexes |= CheckTheSameIndexes(tempFrom, tempTo);
+                                var addressSameIndexes = theSameIndexes | CheckTheSameIndexes(tempFrom, tempTo);
 
-                                if (!theSameIndexes)
+                                if (!addressSameIndexes)
                                     FixIndexes(tempFrom, tempTo);
 
                                 // The address range is combined with the head-office range, so the
@@ -97,7 +96,7 @@ namespace MivoVo.Common.Reports.Krs
                                 var indexesFrom1 = CalculateIndexesFrom(indexesFrom, tempFrom);
                                 var indexesTo1 = CalculateIndexesTo(indexesTo, tempTo);
 
-                                if (!theSameIndexes && !CheckIndexIntegrity(indexesFrom1, indexesTo1))
+                                if (!addressSameIndexes && !CheckIndexIntegrity(indexesFrom1, indexesTo1))
                                     continue;
 
                                 // FirstOrDefault gives 0 on an empty set, so the document lookup
@@ -159,14 +158,14 @@ namespace MivoVo.Common.Reports.Krs
                                     var tempFrom1 = GetFromIndexes(headOfficeValue.From);
                                     var tempTo1 = GetToIndexes(headOfficeValue.To);
 
-                                    theSameIndexes |= CheckTheSameIndexes(tempFrom1, tempTo1);
+                                    var headOfficeSameIndexes = theSameIndexes | CheckTheSameIndexes(tempFrom1, tempTo1);
 
-                                    if (!theSameIndexes)
+                                    if (!headOfficeSameIndexes)
                                         FixIndexes(tempFrom1, tempTo1);
                                     
                                     // Head office is checked alone here, and the combined range
                                     // below uses branch name, head office and address.
-                                    if (!theSameIndexes && !CheckIndexIntegrity(tempFrom1, tempTo1))
+                                    if (!headOfficeSameIndexes && !CheckIndexIntegrity(tempFrom1, tempTo1))
                                         continue;
 
                                     foreach (var addresAttribute in addresEntityAttribute.KrsAttributeValues.OrderBy(v => v.NumberInAttribute))
@@ -174,9 +173,9 @@ namespace MivoVo.Common.Reports.Krs
                                         var tempFrom = GetFromIndexes(addresAttribute.From);
                                         var tempTo = GetToIndexes(addresAttribute.To);
 
-                                        theSameIndexes |= CheckTheSameIndexes(tempFrom, tempTo);
+                                        var addressSameIndexes = headOfficeSameIndexes | CheckTheSameIndexes(tempFrom, tempTo);
 
-                                        if (!theSameIndexes)
+                                        if (!addressSameIndexes)
                                             FixIndexes(tempFrom, tempTo);
 
                                         // Dates come from the branch name and head office combined
@@ -184,7 +183,7 @@ namespace MivoVo.Common.Reports.Krs
                                         var indexesFrom1 = CalculateIndexesFrom(CalculateIndexesFrom(indexesFrom, tempFrom1), tempFrom);
                                         var indexesTo1 = CalculateIndexesTo(CalculateIndexesTo(indexesTo, tempTo1), tempTo);
 
-                                        if (!theSameIndexes && !CheckIndexIntegrity(indexesFrom1, indexesTo1))
+                                        if (!addressSameIndexes && !CheckIndexIntegrity(indexesFrom1, indexesTo1))
                                             continue;
 
                                         var from = helper.GetKrsDocument(indexesFrom1.FirstOrDefault());

@@ -147,20 +147,20 @@ namespace MivoVo.Common.Reports.Krs
                             var tempFrom = GetFromIndexes(udzialyValue.From);
                             var tempTo = GetToIndexes(udzialyValue.To);
 
-                            // |= keeps a "same" result across later values of the same holder, so
-                            // once set, it disables the checks for the remaining values.
-                            theSameIndexes |= CheckTheSameIndexes(tempFrom, tempTo);
+                            // Each value combines the holder's result with its own, so one value's
+                            // result does not carry into the remaining values.
+                            bool valueSameIndexes = theSameIndexes | CheckTheSameIndexes(tempFrom, tempTo);
 
-                            if (!theSameIndexes)
+                            if (!valueSameIndexes)
                                 FixIndexes(tempFrom, tempTo);
 
                             // These can return null when the sets do not overlap. When
-                            // theSameIndexes is true, the check is skipped and .Where below would
+                            // valueSameIndexes is true, the check is skipped and .Where below would
                             // throw.
                             var indexesFrom = CalculateIndexesFrom(indexes.Item1, tempFrom);
                             var indexesTo = CalculateIndexesTo(indexes.Item2, tempTo);
 
-                            if (!theSameIndexes && !CheckIndexIntegrity(indexesFrom, indexesTo))
+                            if (!valueSameIndexes && !CheckIndexIntegrity(indexesFrom, indexesTo))
                                 continue;
 
                             yield return new KrsLegalEntityItemInfo(
