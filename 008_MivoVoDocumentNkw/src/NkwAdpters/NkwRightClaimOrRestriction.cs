@@ -56,10 +56,11 @@ namespace MivoVo.Document.Nkw.NkwAdpters
                 NkwTable_3_4_3_Info nkwTable_3_4_3_Info = entryTableInfo.FirstOrDefault(m => m.Number.Equals("Podrubryka 3.4.3")) as NkwTable_3_4_3_Info;
                 NkwTable_3_4_4_Info nkwTable_3_4_4_Info = entryTableInfo.FirstOrDefault(m => m.Number.Equals("Podrubryka 3.4.4")) as NkwTable_3_4_4_Info;
                 NkwTable_3_4_5_Info nkwTable_3_4_5_Info = entryTableInfo.FirstOrDefault(m => m.Number.Equals("Podrubryka 3.4.5")) as NkwTable_3_4_5_Info;
+                if (nkwTable_3_2_Info?.Items?.Items == null || nkwTable_3_2_Info.Items.Items.Count == 0 || nkwTable_3_4_1_Info?.Items == null) continue;
 
                 // The number comes from 3.2 and the kind and content from 3.4.1, as a mortgage's from
                 // 4.2 and 4.4.1; the kind is kept as UnionType, since the type label is fixed. A
-                // group without 3.4.1 throws here, as a mortgage without 4.4.1 does.
+                // group without a usable 3.2 or 3.4.1 is skipped above, as a mortgage's is.
                 Dictionary<string, NkwRelationship> nkwRelationships = GetRelationshipsByEntry(
                     nkwTable_3_2_Info.Items, nkwTable_3_4_1_Info.Items,
                     nkwTable_3_4_2_Info != null ? NkwTreasury.GetEntities(nkwTable_3_4_2_Info.Items, "3.4.2") : new Dictionary<string, NkwTreasury>(),
