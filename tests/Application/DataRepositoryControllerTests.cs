@@ -261,6 +261,13 @@ namespace MivoVo.Tests.Application
                 var basis = controller.DoQuery("dokumentPdf", "dokumentWniosku", string.Format("{0}/Podstawa%20wpisu/{1}>", dokumentPdf.Substring(0, dokumentPdf.Length - 1), 1).Replace("/document/", "/"), true);
                 Assert.Contains(basis.Rows.Cast<DataRow>(), r => "UMOWA SPRZEDAŻY".Equals(r[3]));
             }
+
+            // A query file with LF line ends reads as one with CRLF.
+            var lf = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllText(lf, "Nazwa|Tabela\nParametr\nSELECT 1");
+            var lfInfo = new PredefinedQueryInfo(new FileInfo(lf));
+            Assert.Equal(new[] { "Nazwa", "Tabela", "Parametr" }, new[] { lfInfo.QueryName, lfInfo.OutputTable }.Concat(lfInfo.Parameters));
+            File.Delete(lf);
         }
 
         [Fact]

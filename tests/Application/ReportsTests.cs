@@ -151,6 +151,14 @@ namespace MivoVo.Tests.Application
             Assert.True(run.Controller.ExecuteOperationNkw(missing, NkwDocument.GetReports()));
             Assert.True(run.Ended.Wait(TimeSpan.FromMinutes(1)));
             Assert.True(run.Logged($"Katalog [{missing.FullName}] nie istnieje."));
+
+            // A report file that cannot be written is logged, and the run still ends.
+            var blocked = _folder.CreateSubdirectory("zablokowany");
+            blocked.CreateSubdirectory(NkwDocument.GetReports()[0].FileName);
+            var next = new Run();
+            Assert.True(next.Controller.ExecuteOperationNkw(blocked, NkwDocument.GetReports()));
+            Assert.True(next.Ended.Wait(TimeSpan.FromMinutes(1)));
+            Assert.True(next.Logged("Wystąpiła sytuacja wyjątkowa ["));
         }
     }
 }

@@ -54,6 +54,8 @@ namespace MivoVo.Tests.Pdf
             Assert.Equal(new[] { "5251234567", "7251234568", "7791234560" }, rows.Select(r => r.Nip));
             Assert.Equal(new[] { "141234567", "101234568", "301234569" }, rows.Select(r => r.Regon));
             Assert.All(rows, r => Assert.False(string.IsNullOrWhiteSpace(r.EntityName)));
+            // A name ending in " KRS" with no number after it stays in the name.
+            Assert.Equal("AUTO KRS", new MsgTableRow(4, "Ogłoszenie", "Poz. 4. AUTO KRS. SĄD REJONOWY W ŁODZI [BMSiG-10104/2024] Treść.").EntityName);
 
             var section = document.Sections.Single(s => s.SectionType == MsgSectionType.III_OGLOSZENIA_WYMAGANE_PRZEZ_PRAWO_UPADLOSCIOWE);
             Assert.Equal("Postanowienie o ogłoszeniu upadłości", section.Tables.Single().TableName);
