@@ -370,12 +370,12 @@ namespace MivoVo.Document.Nkw.NkwInfoObjects
                         {
                             var currentNumber = match.Groups[1].Value;
                             var concatenatedValue = columnValue + " " + rowInfo.Next.CellInfos[columnIndex].Value;
-                            var concatenatedNumņber = regex.Match(concatenatedValue).Groups[1].Value;
+                            var concatenatedNumber = regex.Match(concatenatedValue).Groups[1].Value;
                             // The merge is kept only if the number already has a group and the
                             // joined text would give a new, still valid number, so a valid label
                             // is not extended into a wrong one.
-                            if ((CheckWithPreviousValues == null || CheckWithPreviousValues(currentGroupValue, concatenatedNumņber, currentValue, concatenatedValue, checkProperStart, checkDifferences))
-                                    && groupsWithListItems.ContainsKey(currentNumber) && !groupsWithListItems.ContainsKey(concatenatedNumņber))
+                            if ((CheckWithPreviousValues == null || CheckWithPreviousValues(currentGroupValue, concatenatedNumber, currentValue, concatenatedValue, checkProperStart, checkDifferences))
+                                    && groupsWithListItems.ContainsKey(currentNumber) && !groupsWithListItems.ContainsKey(concatenatedNumber))
                             {
                                 rowInfo.CellInfos[columnIndex].AddTexts(rowInfo.Next.CellInfos[columnIndex].Texts);
                                 rowInfo.Next.CellInfos[columnIndex].ClearTexts();
