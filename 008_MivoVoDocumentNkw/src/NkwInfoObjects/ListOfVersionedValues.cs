@@ -38,8 +38,8 @@ namespace MivoVo.Document.Nkw.NkwInfoObjects
                         {
                             // Index of the cell holding a number followed by a dot, searched from
                             // columnIndex onward. Null means that row is left as it is.
-                            var umnIdx = CalculateVersionNumberIdx(rowInfo, columnIndex);
-                            if (umnIdx.HasValue && (umnIdx - columnIndex) > 0)
+                            var versionNumberIdx = CalculateVersionNumberIdx(rowInfo, columnIndex);
+                            if (versionNumberIdx.HasValue && (versionNumberIdx - columnIndex) > 0)
                             {
                                 // The merge target is the cell before columnIndex, so nothing can
                                 // be merged when columnIndex is 0.
@@ -47,9 +47,9 @@ namespace MivoVo.Document.Nkw.NkwInfoObjects
                                 {
                                     // Each pass folds the cell at columnIndex into its left
                                     // neighbour and removes it, which shifts the next cell down.
-                                    // With columnIndex 1 and umnIdx 3, two cells are folded into
+                                    // With columnIndex 1 and versionNumberIdx 3, two cells are folded into
                                     // cell 0 and the number cell lands at index 1.
-                                    for (var k = columnIndex; k < umnIdx; k++)
+                                    for (var k = columnIndex; k < versionNumberIdx; k++)
                                     {
                                         rowInfo.CellInfos[columnIndex - 1].AddTexts(rowInfo.CellInfos[columnIndex].Texts, " ");
                                         rowInfo.CellInfos.Remove(rowInfo.CellInfos[columnIndex]);
@@ -78,7 +78,7 @@ namespace MivoVo.Document.Nkw.NkwInfoObjects
                     // with zero rows ends in the exception below.
                     if (group.Value.Count != 1)
                     {
-                        var isPeoblem = true;
+                        var isProblem = true;
                         if (group.Value.Count > 1)
                         {
                             var minCellInfoCount = group.Value.Min(v => v.CellInfos.Count);
@@ -94,7 +94,7 @@ namespace MivoVo.Document.Nkw.NkwInfoObjects
                                         group.Value[0].CellInfos[i].AddTexts(group.Value[j].CellInfos[i].Texts, " ");
                                 }
 
-                                isPeoblem = false;
+                                isProblem = false;
                             }
                             else if(columnIndex >1)
                             {
@@ -104,15 +104,15 @@ namespace MivoVo.Document.Nkw.NkwInfoObjects
                                       group.Value.Skip(1).Max(v => v.CellInfos.Count)))
                                 {
                                     var firstRowInfo = group.Value.First();
-                                    foreach (var lRowIinfo in group.Value.Skip(1))
+                                    foreach (var laterRowInfo in group.Value.Skip(1))
                                     {
                                         // Only the last three cells are combined, aligned from the
                                         // right, with a null separator.
                                         for(int i = 1;i<4; i++) 
-                                            firstRowInfo.CellInfos[firstRowInfo.CellInfos.Count - i].AddTexts(lRowIinfo.CellInfos[lRowIinfo.CellInfos.Count - i].Texts, null);
+                                            firstRowInfo.CellInfos[firstRowInfo.CellInfos.Count - i].AddTexts(laterRowInfo.CellInfos[laterRowInfo.CellInfos.Count - i].Texts, null);
                                     }
 
-                                    isPeoblem = false;
+                                    isProblem = false;
                                 }
                             }
                         }
@@ -120,7 +120,7 @@ namespace MivoVo.Document.Nkw.NkwInfoObjects
 
                         // Thrown for groups that the merge rules above cannot collapse into one
                         // row.
-                        if (isPeoblem) throw new Exception($"Problem parsowania wersjonowanej listy wartości [err 1] dla klucza [{group.Key}]");
+                        if (isProblem) throw new Exception($"Problem parsowania wersjonowanej listy wartości [err 1] dla klucza [{group.Key}]");
                     }
 
                     rowInfo = group.Value.First();
