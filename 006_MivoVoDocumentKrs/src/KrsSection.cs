@@ -386,10 +386,10 @@ namespace MivoVo.Document.Krs
             if (paragraphInfo.Texts.Count == 0) return null;
             // Triple spaces are collapsed once, so that heading text split into runs still
             // contains the plain section names.
-            var pagraphtext = string.Join(" ", paragraphInfo.Texts).Replace("   ", " ");// Check for section change
+            var paragraphText = string.Join(" ", paragraphInfo.Texts).Replace("   ", " ");// Check for section change
             // The first name in array order that occurs as a substring wins. Because Contains is
             // used, "Dział 1" also matches text such as "Dział 10".
-            foreach (var ksrSection in new[] { "KRAJOWY REJESTR SĄDOWY", "Z REJESTRU", "Dział 1", "Dział 2", "Dział 3", "Dział 4", "Dział 5", "Dział 6" }) if (pagraphtext.Contains(ksrSection)) return ksrSection;
+            foreach (var krsSection in new[] { "KRAJOWY REJESTR SĄDOWY", "Z REJESTRU", "Dział 1", "Dział 2", "Dział 3", "Dział 4", "Dział 5", "Dział 6" }) if (paragraphText.Contains(krsSection)) return krsSection;
             return null;
         }
     }
