@@ -88,9 +88,9 @@ namespace MivoVo.Document.Pdf
         /// </summary>
         private DirectoryInfo GetCacheDirectoryInfo(PdfDocumentInfo pdfDocumentInfo)
         {
-            DirectoryInfo uodDirectory = new DirectoryInfo(Path.Combine(pdfDocumentInfo.FileInfo.DirectoryName, "__cache"));
-            if (!uodDirectory.Exists) uodDirectory.Create();
-            return uodDirectory;
+            DirectoryInfo cacheDirectory = new DirectoryInfo(Path.Combine(pdfDocumentInfo.FileInfo.DirectoryName, "__cache"));
+            if (!cacheDirectory.Exists) cacheDirectory.Create();
+            return cacheDirectory;
         }
     }
 }
