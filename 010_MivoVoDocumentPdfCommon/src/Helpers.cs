@@ -30,15 +30,15 @@ namespace MivoVo.Document.Pdf.Common
             if (!pdfFileInfo.Exists) return null;
 
             var sb = new StringBuilder();
-            var mivoVo = new global::iTextSharp.text.pdf.PdfReader(pdfFileInfo.FullName);
+            var pdfReader = new global::iTextSharp.text.pdf.PdfReader(pdfFileInfo.FullName);
             var strategy = new SimpleTextExtractionStrategy();
-            if (pageNumber > mivoVo.NumberOfPages)
+            if (pageNumber > pdfReader.NumberOfPages)
             {
-                mivoVo.Close();
+                pdfReader.Close();
                 return null;
             }
 
-            var currentPageText = PdfTextExtractor.GetTextFromPage(mivoVo, pageNumber, strategy);
+            var currentPageText = PdfTextExtractor.GetTextFromPage(pdfReader, pageNumber, strategy);
 
             // Replacements run in dictionary order, so a later pair can rewrite text produced by
             // an earlier one.
@@ -55,7 +55,7 @@ namespace MivoVo.Document.Pdf.Common
 
             sb.Append(currentPageText);
 
-            mivoVo.Close();
+            pdfReader.Close();
 
             return sb.ToString();
         }
@@ -68,17 +68,17 @@ namespace MivoVo.Document.Pdf.Common
         {
             if (!pdfFileInfo.Exists) return null;
 
-            using (var mivoVo = new global::iTextSharp.text.pdf.PdfReader(pdfFileInfo.FullName))
+            using (var pdfReader = new global::iTextSharp.text.pdf.PdfReader(pdfFileInfo.FullName))
             {
                 var strategy = new SimpleTextExtractionStrategy();
 
                 // A document with zero pages never enters the loop and falls through to the null
                 // return.
-                for (int i = 1; i <= mivoVo.NumberOfPages; i++)
+                for (int i = 1; i <= pdfReader.NumberOfPages; i++)
                 {
-                    var currentPageText = PdfTextExtractor.GetTextFromPage(mivoVo, i, strategy);
+                    var currentPageText = PdfTextExtractor.GetTextFromPage(pdfReader, i, strategy);
 
-                    if (i == mivoVo.NumberOfPages)
+                    if (i == pdfReader.NumberOfPages)
                     {
                         if (correctTexts != null && correctTexts.Count > 0)
                         {
