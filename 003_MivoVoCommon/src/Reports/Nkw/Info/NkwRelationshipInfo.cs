@@ -55,18 +55,18 @@ namespace MivoVo.Common.Reports.Nkw.Info
                 NkwAttributeItem attrWholeShare = part.GetNkwAttribute(NkwAttributeTypeItem.ATTRIBUTE_NUMER_UDZIALU_W_PRAWIE);
                 // If a part has no share-number, share-size or ownership-type attribute, the
                 // matching list is null, and the part is skipped.
-                List<NkwAttributeValueItem> setpsPartNumbers = attrWholeShare?.NkwAttributeValues.OrderBy(v => v.NumberInAttribute).ToList();
+                List<NkwAttributeValueItem> partNumberValues = attrWholeShare?.NkwAttributeValues.OrderBy(v => v.NumberInAttribute).ToList();
 
                 NkwAttributeItem attrPartsSize = part.GetNkwAttribute(NkwAttributeTypeItem.ATTRIBUTE_WIELKOSC_UDZIALU);
-                List<NkwAttributeValueItem> setpsPartSizes = attrPartsSize?.NkwAttributeValues.OrderBy(v => v.NumberInAttribute).ToList();
+                List<NkwAttributeValueItem> partSizeValues = attrPartsSize?.NkwAttributeValues.OrderBy(v => v.NumberInAttribute).ToList();
 
                 NkwAttributeItem attrCommonType = part.GetNkwAttribute(NkwAttributeTypeItem.ATTRIBUTE_RODZAJ_WSPOLNOSCI);
-                List<NkwAttributeValueItem> setpsCommonType = attrCommonType?.NkwAttributeValues.OrderBy(v => v.NumberInAttribute).ToList();
-                if (setpsPartNumbers == null || setpsPartSizes == null || setpsCommonType == null)
+                List<NkwAttributeValueItem> commonTypeValues = attrCommonType?.NkwAttributeValues.OrderBy(v => v.NumberInAttribute).ToList();
+                if (partNumberValues == null || partSizeValues == null || commonTypeValues == null)
                     continue;
 
                 bool lastIdxsFail = false;
-                foreach (NkwAttributeValueItem svPN in setpsPartNumbers.OrderBy(v => v.NumberInAttribute))
+                foreach (NkwAttributeValueItem svPN in partNumberValues.OrderBy(v => v.NumberInAttribute))
                 {
                     string partNumber = svPN.Value;
                     List<NkwEntityInfo> entities = null;
@@ -91,7 +91,7 @@ namespace MivoVo.Common.Reports.Nkw.Info
                         && !CheckIndexIntegrity(indexes1_1_proc, indexes1_2_proc))
                         lastIdxsFail = true;
 
-                    foreach (NkwAttributeValueItem svPS in setpsPartSizes.OrderBy(v => v.NumberInAttribute))
+                    foreach (NkwAttributeValueItem svPS in partSizeValues.OrderBy(v => v.NumberInAttribute))
                     {
                         string partSize = svPS.Value;
 
@@ -111,7 +111,7 @@ namespace MivoVo.Common.Reports.Nkw.Info
                             && !(lastIdxsFail && CheckTheSameIndexes(indexes1_1_proc, newIndexes1_1_proc) && CheckTheSameIndexes(indexes1_2_proc, newIndexes1_2_proc)))
                             continue;
                         
-                        foreach (NkwAttributeValueItem svCT in setpsCommonType.OrderBy(v => v.NumberInAttribute))
+                        foreach (NkwAttributeValueItem svCT in commonTypeValues.OrderBy(v => v.NumberInAttribute))
                         {
                             string commonType = svCT.Value;
 
@@ -215,7 +215,7 @@ namespace MivoVo.Common.Reports.Nkw.Info
         {
             NkwAttributeItem attrMortgageNumber = mortgageNumberObject.NkwAttributes.FirstOrDefault(a => a.NkwAttributeType != null && a.NkwAttributeType.Equals(NkwAttributeTypeItem.ATTRIBUTE_NUMER_HIPOTEKI_ROSZCZENIA));
             NkwAttributeItem attrMortgageType = mortgageInfoObject.NkwAttributes.FirstOrDefault(a => a.NkwAttributeType != null && a.NkwAttributeType.Equals(NkwAttributeTypeItem.ATTRIBUTE_RODZAJ_HIPOTEKI_ROSZCZENIA));
-            NkwAttributeItem attrPimitialSum = mortgageInfoObject.NkwAttributes.FirstOrDefault(a => a.NkwAttributeType != null && a.NkwAttributeType.Equals(NkwAttributeTypeItem.ATTRIBUTE_SUMA));
+            NkwAttributeItem attrSum = mortgageInfoObject.NkwAttributes.FirstOrDefault(a => a.NkwAttributeType != null && a.NkwAttributeType.Equals(NkwAttributeTypeItem.ATTRIBUTE_SUMA));
             NkwAttributeItem attrCurrency = mortgageInfoObject.NkwAttributes.FirstOrDefault(a => a.NkwAttributeType != null && a.NkwAttributeType.Equals(NkwAttributeTypeItem.ATTRIBUTE_WALUTA_SUMY));
             
             // The four checks run before any work, so a missing attribute aborts the whole
@@ -226,7 +226,7 @@ namespace MivoVo.Common.Reports.Nkw.Info
             if (attrMortgageType == null)
                 throw new Exception("!");
 
-            if (attrPimitialSum == null)
+            if (attrSum == null)
                 throw new Exception("!");
 
             if (attrCurrency == null)
@@ -236,7 +236,7 @@ namespace MivoVo.Common.Reports.Nkw.Info
 
             List<NkwAttributeValueItem> mortgageNumberAttrValues = attrMortgageNumber.NkwAttributeValues;
             List<NkwAttributeValueItem> mortgageTypeAttrValues = attrMortgageType.NkwAttributeValues;
-            List<NkwAttributeValueItem> pimitialSumAttrValues = attrPimitialSum.NkwAttributeValues;
+            List<NkwAttributeValueItem> sumAttrValues = attrSum.NkwAttributeValues;
             List<NkwAttributeValueItem> currencyAttrValues = attrCurrency.NkwAttributeValues;
 
             bool lastIdxsFail = false;
@@ -271,9 +271,9 @@ namespace MivoVo.Common.Reports.Nkw.Info
                         && !(lastIdxsFail && CheckTheSameIndexes(indexes1_1_proc, newIndexes1_1_proc) && CheckTheSameIndexes(indexes1_2_proc, newIndexes1_2_proc)))
                         continue;
 
-                    foreach (NkwAttributeValueItem pv in pimitialSumAttrValues.OrderBy(v => v.NumberInAttribute))
+                    foreach (NkwAttributeValueItem pv in sumAttrValues.OrderBy(v => v.NumberInAttribute))
                     {
-                        string pimitialSum = pv.Value;
+                        string sum = pv.Value;
 
                         HashSet<int> indexes3_1_proc = GetFromIndexes(pv.From);
                         HashSet<int> indexes3_2_proc = GetToIndexes(pv.To);
@@ -326,7 +326,7 @@ namespace MivoVo.Common.Reports.Nkw.Info
                                 result.Add(new NkwRelationshipInfo(type)
                                 {
                                     PartNumber = mortgageNumber,
-                                    PartValue = (pimitialSum + " " + currency).Trim(),
+                                    PartValue = (sum + " " + currency).Trim(),
                                     UnionType = mortgateType,
                                     Entity = entity,
                                     RegistrationDocuments = newIndexes4_1_proc.Where(i => i != -1000000).ToHashSet(),
