@@ -132,18 +132,18 @@ namespace MivoVo.Common.Reports.Krs
                 {
                     if (branchAddTableItem != null && branchAddTable.KrsObjects.Count > 0)
                     {
-                        var folderAttribute = branchAddTableItem.GetKrsAttribute(KrsAttributeTypeItem.ATTRIBUTE_FIRMA_ODDZIALU);
+                        var branchNameAttribute = branchAddTableItem.GetKrsAttribute(KrsAttributeTypeItem.ATTRIBUTE_FIRMA_ODDZIALU);
                         var headOfficeAttribute = branchAddTableItem.GetKrsAttribute(KrsAttributeTypeItem.ATTRIBUTE_SIEDZIBA);
                         var addresEntityAttribute = branchAddTableItem.GetKrsAttribute(KrsAttributeTypeItem.ATTRIBUTE_ADRES);
 
-                        if (folderAttribute != null && folderAttribute.KrsAttributeValues != null && folderAttribute.KrsAttributeValues.Count > 0
+                        if (branchNameAttribute != null && branchNameAttribute.KrsAttributeValues != null && branchNameAttribute.KrsAttributeValues.Count > 0
                             && headOfficeAttribute != null && headOfficeAttribute.KrsAttributeValues != null && headOfficeAttribute.KrsAttributeValues.Count > 0
                             && addresEntityAttribute != null && addresEntityAttribute.KrsAttributeValues != null && addresEntityAttribute.KrsAttributeValues.Count > 0)
                         {
-                            foreach (var folderValue in folderAttribute.KrsAttributeValues.OrderBy(v => v.NumberInAttribute))
+                            foreach (var branchNameValue in branchNameAttribute.KrsAttributeValues.OrderBy(v => v.NumberInAttribute))
                             {
-                                var indexesFrom = GetFromIndexes(folderValue.From);
-                                var indexesTo = GetToIndexes(folderValue.To);
+                                var indexesFrom = GetFromIndexes(branchNameValue.From);
+                                var indexesTo = GetToIndexes(branchNameValue.To);
 
                                 var theSameIndexes = CheckTheSameIndexes(indexesFrom, indexesTo);
 
@@ -193,7 +193,7 @@ namespace MivoVo.Common.Reports.Krs
                                             helper.DocumentItem.DocumentNumber,
                                             headOfficeValue.Value?.Replace(';', ','),
                                             addresAttribute.Value?.Replace(';', ','),
-                                            folderValue.Value?.Replace(';', ','),
+                                            branchNameValue.Value?.Replace(';', ','),
                                             from?.Index.ToString(System.Globalization.CultureInfo.InvariantCulture),
                                             from?.Date,
                                             from?.Signature,
