@@ -77,15 +77,15 @@ namespace MivoVo.Common.Reports.Nkw
             var relationships = new List<NkwRelationshipInfo>();
             foreach (var m in tablesSections)
             {
-                var objectKw = m.FirstOrDefault(t => t.NkwTableType.Equals("4.2"))?.NkwObjects.FirstOrDefault();
-                var objectEntity = m.FirstOrDefault(t => t.NkwTableType.Equals("4.4.1"))?.NkwObjects.FirstOrDefault();
-                var objectsPartsNumber = m.FirstOrDefault(t => t.NkwTableType.Equals("4.4.2"))?.NkwObjects.OrderBy(o => o.NumberInParent)?.ToList();
-                var objectsPartsValue = m.FirstOrDefault(t => t.NkwTableType.Equals("4.4.3"))?.NkwObjects.OrderBy(o => o.NumberInParent)?.ToList();
-                var objectsUnionType = m.FirstOrDefault(t => t.NkwTableType.Equals("4.4.4"))?.NkwObjects.OrderBy(o => o.NumberInParent)?.ToList();
-                var objectsMortgageValue = m.FirstOrDefault(t => t.NkwTableType.Equals("4.4.5"))?.NkwObjects.OrderBy(o => o.NumberInParent)?.ToList();
+                var mortgageNumberObject = m.FirstOrDefault(t => t.NkwTableType.Equals("4.2"))?.NkwObjects.FirstOrDefault();
+                var mortgageInfoObject = m.FirstOrDefault(t => t.NkwTableType.Equals("4.4.1"))?.NkwObjects.FirstOrDefault();
+                var treasuryObjects = m.FirstOrDefault(t => t.NkwTableType.Equals("4.4.2"))?.NkwObjects.OrderBy(o => o.NumberInParent)?.ToList();
+                var localGovernmentUnitObjects = m.FirstOrDefault(t => t.NkwTableType.Equals("4.4.3"))?.NkwObjects.OrderBy(o => o.NumberInParent)?.ToList();
+                var otherLegalEntityObjects = m.FirstOrDefault(t => t.NkwTableType.Equals("4.4.4"))?.NkwObjects.OrderBy(o => o.NumberInParent)?.ToList();
+                var naturalPersonObjects = m.FirstOrDefault(t => t.NkwTableType.Equals("4.4.5"))?.NkwObjects.OrderBy(o => o.NumberInParent)?.ToList();
                 // A group with none of the tables 4.4.2 to 4.4.5 gives no lines at all.
-                if (objectsPartsNumber == null && objectsPartsValue == null && objectsUnionType == null && objectsMortgageValue == null) continue;
-                var relations = NkwRelationshipInfo.GetRelationshipsByMorgtage(NkwRelationshipInfoType.Mortgage, objectKw, objectEntity, objectsPartsNumber, objectsPartsValue, objectsUnionType, objectsMortgageValue);
+                if (treasuryObjects == null && localGovernmentUnitObjects == null && otherLegalEntityObjects == null && naturalPersonObjects == null) continue;
+                var relations = NkwRelationshipInfo.GetRelationshipsByMorgtage(NkwRelationshipInfoType.Mortgage, mortgageNumberObject, mortgageInfoObject, treasuryObjects, localGovernmentUnitObjects, otherLegalEntityObjects, naturalPersonObjects);
                 // A group that has at least one of these tables must yield at least one
                 // relationship; otherwise the whole report stops with an exception.
                 if (relations == null || relations.Count == 0) throw new Exception("Problem");
