@@ -133,11 +133,11 @@ namespace MivoVo.Common.Reports.Nkw
 
         private string GetBuildingsAddresses(IDocumentItemHelper helper)
         {
-            var okwSection = helper.DocumentItem.GetNkwSection(NkwSectionTypeItem.SECTION_DZIAL_I_O);
+            var sectionIO = helper.DocumentItem.GetNkwSection(NkwSectionTypeItem.SECTION_DZIAL_I_O);
             // A missing section or table means there is nothing to list, so null is returned.
-            if (okwSection == null)
+            if (sectionIO == null)
                 return null;
-            var table = okwSection.GetNkwTable(NkwTableTypeItem.TABLE_1_4_2);
+            var table = sectionIO.GetNkwTable(NkwTableTypeItem.TABLE_1_4_2);
             if (table == null)
                 return null;
             var addresses = new List<string>();
@@ -151,11 +151,11 @@ namespace MivoVo.Common.Reports.Nkw
                 if (addressAttribute == null || addressAttribute.NkwObjects == null ||
                     addressAttribute.NkwObjects.Count == 0)
                     continue;
-                foreach (var nkwAttribute in addressAttribute.NkwObjects)
+                foreach (var addressObject in addressAttribute.NkwObjects)
                 {
-                    var street = nkwAttribute.GetNkwAttribute(NkwAttributeTypeItem.ATTRIBUTE_ULICA)
+                    var street = addressObject.GetNkwAttribute(NkwAttributeTypeItem.ATTRIBUTE_ULICA)
                         ?.GetLastNkwAttributeValue()?.Value;
-                    var number = nkwAttribute.GetNkwAttribute(NkwAttributeTypeItem.ATTRIBUTE_NUMER_BUDYNKU)
+                    var number = addressObject.GetNkwAttribute(NkwAttributeTypeItem.ATTRIBUTE_NUMER_BUDYNKU)
                         ?.GetLastNkwAttributeValue()?.Value;
                     // Street and house number are combined, so "Polna" and "5" give "Polna 5". A
                     // number with no street stands alone, and an entry with neither is dropped.
@@ -199,10 +199,10 @@ namespace MivoVo.Common.Reports.Nkw
 
         private string GetPropertiesAddresses(IDocumentItemHelper helper)
         {
-            var okwSection = helper.DocumentItem.GetNkwSection(NkwSectionTypeItem.SECTION_DZIAL_I_O);
-            if (okwSection == null)
+            var sectionIO = helper.DocumentItem.GetNkwSection(NkwSectionTypeItem.SECTION_DZIAL_I_O);
+            if (sectionIO == null)
                 return null;
-            var table = okwSection.GetNkwTable(NkwTableTypeItem.TABLE_1_4_4);
+            var table = sectionIO.GetNkwTable(NkwTableTypeItem.TABLE_1_4_4);
             if (table == null)
                 return null;
             var addresses = new List<string>();
