@@ -676,7 +676,7 @@ namespace MivoVo.Application.Controllers
         /// share. Only neighbours are compared, so equal entries that are not adjacent create
         /// separate shares.
         /// </summary>
-        private void AddKwOwnerships(string documentId, string documentNumber, List<NkwRelationshipInfo> relationships, NkwRelationshipInfoType relationshipInfo)
+        private void AddKwOwnerships(string documentId, string documentNumber, List<NkwRelationshipInfo> relationships, NkwRelationshipInfoType relationshipType)
         {
             if (relationships == null || relationships.Count == 0)
                 return;
@@ -729,7 +729,7 @@ namespace MivoVo.Application.Controllers
                     ownershipShare.ShareValue = relationship.PartValue;
 
                     // Another relationship type would leave ShareType unset.
-                    switch (relationshipInfo)
+                    switch (relationshipType)
                     {
                         case NkwRelationshipInfoType.Ownership:
                             ownershipShare.ShareType = SHARE_TYPE_OWNERSHIP;
