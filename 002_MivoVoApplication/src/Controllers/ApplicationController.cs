@@ -146,8 +146,8 @@ namespace MivoVo.Application.Controllers
 
             // Only files matching *.pdf in this folder are read. Subfolders are not searched. An
             // empty folder still produces report files that contain only their headers.
-            var directory = pdfNkwDirectoryInfo.GetFiles("*.pdf");
-            foreach (var file in directory)
+            var pdfFiles = pdfNkwDirectoryInfo.GetFiles("*.pdf");
+            foreach (var file in pdfFiles)
             {
                 try
                 {
@@ -241,8 +241,8 @@ namespace MivoVo.Application.Controllers
             foreach (var pdfReport in pdfReports)
                 reports.Add(pdfReport.Id, new List<String>() { pdfReport.GetHeader() });
 
-            var directory = pdfKrsDirectoryInfo.GetFiles("*.pdf");
-            foreach (var file in directory)
+            var pdfFiles = pdfKrsDirectoryInfo.GetFiles("*.pdf");
+            foreach (var file in pdfFiles)
             {
                 try
                 {
