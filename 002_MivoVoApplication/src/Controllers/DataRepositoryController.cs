@@ -558,7 +558,7 @@ namespace MivoVo.Application.Controllers
 
                     foreach (var krsObject in krsTable.KrsObjects.OrderBy(o => o.NumberInParent))
                     {
-                        string quantity = krsObject.Number;
+                        string objectNumber = krsObject.Number;
                         foreach (var krsAttribute in krsObject.KrsAttributes.OrderBy(a => a.NumberInObject))
                         {
                             string attribute = krsAttribute.FullName;
@@ -576,7 +576,7 @@ namespace MivoVo.Application.Controllers
                                     {
                                         Lp = queryItems.Count,
                                         Grupa = group,
-                                        Lp1 = quantity,
+                                        Lp1 = objectNumber,
                                         Atrybut = attribute,
                                         Wersja = krsAttributeValue.Version,
                                         UkrytyAtrybut = krsAttributeValue.KrsAttribute.Name,
@@ -590,7 +590,7 @@ namespace MivoVo.Application.Controllers
                                     // row of a run; later rows leave them null so the list shows
                                     // them once per block.
                                     attribute = null;
-                                    quantity = null;
+                                    objectNumber = null;
                                 }
                             }
 
@@ -614,7 +614,7 @@ namespace MivoVo.Application.Controllers
                                                 {
                                                     Lp = queryItems.Count,
                                                     Grupa = group,
-                                                    Lp1 = quantity,
+                                                    Lp1 = objectNumber,
                                                     Atrybut = attribute,
                                                     Podobiekt = subObject,
                                                     Podatrybut = subAttribute,
@@ -633,7 +633,7 @@ namespace MivoVo.Application.Controllers
                                                 subAttribute = null;
                                                 attribute = null;
                                                 subObject = null;
-                                                quantity = null;
+                                                objectNumber = null;
                                             }
                                         }
                                     }
@@ -793,7 +793,7 @@ namespace MivoVo.Application.Controllers
 
                     foreach (var nkwObject in nkwTable.NkwObjects.OrderBy(o => o.NumberInParent))
                     {
-                        string quantity = nkwObject.Number;
+                        string objectNumber = nkwObject.Number;
                         foreach (var nkwAttribute in nkwObject.NkwAttributes.OrderBy(a => a.NumberInObject))
                         {
                             string attribute = nkwAttribute.FullName;
@@ -809,7 +809,7 @@ namespace MivoVo.Application.Controllers
                                     {
                                         Lp = queryItems.Count,
                                         Grupa = group,
-                                        Lp1 = quantity,
+                                        Lp1 = objectNumber,
                                         Atrybut = attribute,
                                         Wersja = nkwAttributeValue.Version,
                                         UkrytyAtrybut = nkwAttributeValue.NkwAttribute.Name,
@@ -820,7 +820,7 @@ namespace MivoVo.Application.Controllers
                                     queryItems.Add(queryItem);
 
                                     attribute = null;
-                                    quantity = null;
+                                    objectNumber = null;
                                 }
                             }
 
@@ -844,7 +844,7 @@ namespace MivoVo.Application.Controllers
                                                 {
                                                     Lp = queryItems.Count,
                                                     Grupa = group,
-                                                    Lp1 = quantity,
+                                                    Lp1 = objectNumber,
                                                     Atrybut = attribute,
                                                     Podobiekt = subObject,
                                                     Podatrybut = subAttribute,
@@ -859,7 +859,7 @@ namespace MivoVo.Application.Controllers
                                                 subAttribute = null;
                                                 attribute = null;
                                                 subObject = null;
-                                                quantity = null;
+                                                objectNumber = null;
                                             }
                                         }
                                     }
