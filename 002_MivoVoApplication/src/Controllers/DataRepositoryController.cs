@@ -1135,21 +1135,21 @@ namespace MivoVo.Application.Controllers
             
             if (!String.IsNullOrEmpty(from) && !from.Equals("-"))
             {
-                var i_array = from.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
-                var is_array = i_array.Select(i => Int32.Parse(i.Trim()));
+                var indexTexts = from.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
+                var indexes = indexTexts.Select(i => Int32.Parse(i.Trim()));
                 // All, not Any: a value entered under several indexes is visible once any one of
                 // them has been reached.
-                if (is_array.All(i => i > documentIndex.Value.Value))
+                if (indexes.All(i => i > documentIndex.Value.Value))
                     return false;
             }
 
             if (!String.IsNullOrEmpty(to) && !to.Equals("-"))
             {
-                var i_array = to.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
-                var is_array = i_array.Select(i => Int32.Parse(i.Trim()));
+                var indexTexts = to.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
+                var indexes = indexTexts.Select(i => Int32.Parse(i.Trim()));
                 // Any deletion index at or below the chosen index removes the value, so a single
                 // earlier deletion hides it.
-                if (is_array.Any(i => i <= documentIndex.Value.Value))
+                if (indexes.Any(i => i <= documentIndex.Value.Value))
                     return false;
             }
 
