@@ -149,9 +149,9 @@ namespace MivoVo.Application
             return null;
         }
 
-        public static string SerializeListOfTabs(List<string[]> dictOfTabs)
+        public static string SerializeListOfTabs(List<string[]> tabs)
         {
-            return JsonConvert.SerializeObject(dictOfTabs);
+            return JsonConvert.SerializeObject(tabs);
         }
         public static List<string[]> DeserializeListOfTabs(string value)
         {

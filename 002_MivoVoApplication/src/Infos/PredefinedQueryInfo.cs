@@ -30,11 +30,11 @@ namespace MivoVo.Application.Infos
                 if (_predefinedQueryInfos == null)
                 {
                     var directory = ApplicationLocationProvider.GetSubDirectoryPath("txt", "query");
-                    var idi = new DirectoryInfo(directory);
-                    if (!idi.Exists)
+                    var directoryInfo = new DirectoryInfo(directory);
+                    if (!directoryInfo.Exists)
                         throw new Exception("QueryInfos [directory not exists] exception");
 
-                    var fileInfos = idi.GetFiles("*.txt");
+                    var fileInfos = directoryInfo.GetFiles("*.txt");
                     _predefinedQueryInfos = fileInfos.Select(fi => new PredefinedQueryInfo(fi)).ToList();
                 }
                 return _predefinedQueryInfos;

@@ -25,11 +25,11 @@ namespace MivoVo.Application.Infos
                 if (_reportInfos == null)
                 {
                     var directory = ApplicationLocationProvider.GetSubDirectoryPath("txt", "Report");
-                    var idi = new DirectoryInfo(directory);
-                    if (!idi.Exists)
+                    var directoryInfo = new DirectoryInfo(directory);
+                    if (!directoryInfo.Exists)
                         throw new Exception("ReportInfos [directory not exists] exception");
 
-                    var fileInfos = idi.GetFiles("*.txt");
+                    var fileInfos = directoryInfo.GetFiles("*.txt");
                     _reportInfos = fileInfos.Select(fi => new ReportInfo(fi)).ToList();
                 }
                 return _reportInfos;

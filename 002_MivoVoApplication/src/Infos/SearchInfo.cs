@@ -12,14 +12,14 @@ namespace MivoVo.Application.Infos
     {
         #region Static
 
-        private static List<SearchInfo> _queryInfos;
+        private static List<SearchInfo> _searchInfos;
 
         public static List<SearchInfo> SearchInfos
         {
             get
             {
                 // Search files are read once on first access and cached for later calls.
-                if (_queryInfos == null)
+                if (_searchInfos == null)
                 {
                     var folderPath = ApplicationLocationProvider.GetSubDirectoryPath("txt", "search");
                     var directoryInfo = new DirectoryInfo(folderPath);
@@ -28,9 +28,9 @@ namespace MivoVo.Application.Infos
                     if (!directoryInfo.Exists) throw new Exception("QueryInfos [directory not exists] exception");
 
                     var files = directoryInfo.GetFiles("*.txt");
-                    _queryInfos = files.Select(fi => new SearchInfo(fi)).ToList();
+                    _searchInfos = files.Select(fi => new SearchInfo(fi)).ToList();
                 }
-                return _queryInfos;
+                return _searchInfos;
             }
         }
 
