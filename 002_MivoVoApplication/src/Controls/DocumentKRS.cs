@@ -190,7 +190,7 @@ namespace MivoVo.Application.Controls
             {
                 base.HideControl();
                 if (ControlInfoClosed != null)
-                    ControlInfoClosed(this as IControlInfo);
+                    ControlInfoClosed(this);
             }
             catch (Exception ex)
             {
