@@ -206,8 +206,7 @@ namespace MivoVo.Document.Nkw
 
             // Each section's tables are built only after the whole document has been split, so the
             // joining of continuation tables never crosses a section boundary.
-            var result = sections.ToDictionary(s => s.Key, s => new NkwSection(s.Key, s.Value));
-            return result;
+            return sections.ToDictionary(s => s.Key, s => new NkwSection(s.Key, s.Value));
         }
 
         private static string GetSectionNameFromParagraphInfo(ParagraphInfo paragraphInfo)

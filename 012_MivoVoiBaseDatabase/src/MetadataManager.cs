@@ -491,8 +491,7 @@ public class MetadataManager:IDisposable
             // clause, so it sets every row of the table.
             command.CommandText = "SELECT FIRST([NextID]) FROM [_NextID]";
             command.Transaction = _transaction;
-            object res = command.ExecuteScalar();
-            return Convert.ToInt32(res);
+            return Convert.ToInt32(command.ExecuteScalar());
         }
     }
 

@@ -1323,11 +1323,9 @@ namespace MivoVo.Application.Controllers
             string[] businessControlTypeNames = _businessControls.Select(bc => bc.Key).ToArray();
 
             // The Any always includes the item itself, so this returns every key unchanged.
-            string[] filteredBusinessControlTypeNames = businessControlTypeNames
+            return businessControlTypeNames
                 .Where(item => businessControlTypeNames.Any(item0 => item0.Equals(item, StringComparison.InvariantCultureIgnoreCase)))
                 .ToArray();
-
-            return filteredBusinessControlTypeNames;
         }
 
         public List<PredefinedQueryInfo> GetPredefinedQueriesInfo()

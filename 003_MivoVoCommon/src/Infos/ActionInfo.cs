@@ -69,8 +69,7 @@ namespace MivoVo.Common.Infos
                 if (!actionInfoDictionary.ContainsKey(actionInfoKey))
                     actionInfoDictionary.Add(actionInfoKey, actionInfo);
             }
-            List<ActionInfo> infos = actionInfoDictionary.Select(item => item.Value).ToList();
-            return infos;
+            return actionInfoDictionary.Select(item => item.Value).ToList();
         }
 
         /// <summary>

@@ -110,13 +110,11 @@ namespace MivoVo.Document.Nkw.NkwAdpters
 
             // Field order must match GetRaportHeader: lot numbers, land use, location, address.
             // Two lots give "12/1, 12/2;R;loc;addr".
-            string s = String.Join(";",
+            return String.Join(";",
                 String.Join(", ", landLotNumbers),
                 String.Join(", ", landValue),
                 land,
                 buildings);
-
-            return s;
         }
 
         /// <summary>

@@ -132,8 +132,7 @@ public class DocumentMetadataInfo : RowInfosValueBase
         else if (group.Count == 1 && group.First().CellInfos.Count > cellsCount) return group.First().CellInfos[group.First().CellInfos.Count-1].Value;
         else
         {
-            string result = group.First().CellInfos[group.First().CellInfos.Count - 1].Value.Trim() + " " + String.Join(" ", group.Skip(1).Where(i => !String.IsNullOrEmpty(i.Value)).Select(i => i.Value.Trim()));
-            return result;
+            return group.First().CellInfos[group.First().CellInfos.Count - 1].Value.Trim() + " " + String.Join(" ", group.Skip(1).Where(i => !String.IsNullOrEmpty(i.Value)).Select(i => i.Value.Trim()));
         }
     }
 

@@ -588,8 +588,7 @@ namespace MivoVo.Common.Reports.Nkw.Info
         /// </summary>
         private static HashSet<int> GetFromIndexes(string indexes)
         {
-            var result = GetIndexes(indexes);
-            return result ?? new HashSet<int>() { -1000000 };
+            return GetIndexes(indexes) ?? new HashSet<int>() { -1000000 };
         }
         
         /// <summary>
@@ -598,8 +597,7 @@ namespace MivoVo.Common.Reports.Nkw.Info
         /// </summary>
         private static HashSet<int> GetToIndexes(string indexes)
         {
-            var result = GetIndexes(indexes);
-            return result ?? new HashSet<int>() { 1000000 };
+            return GetIndexes(indexes) ?? new HashSet<int>() { 1000000 };
         }
 
         /// <summary>
