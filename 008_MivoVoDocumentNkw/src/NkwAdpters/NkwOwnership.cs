@@ -49,10 +49,10 @@ namespace MivoVo.Document.Nkw.NkwAdpters
                 Treasuries = NkwTreasury.GetEntities(nkwTable_2_2_2_Info.Items, "2.2.2");
 
             Dictionary<string, NkwLocalGovernmentUnit> localGovernmentUnits = new Dictionary<string, NkwLocalGovernmentUnit>();
-            NkwTable_2_2_3_Info nkwTable_1_2_3_Info = section.NkwTableInfos
+            NkwTable_2_2_3_Info nkwTable_2_2_3_Info = section.NkwTableInfos
                 .FirstOrDefault(t => t.Number.Equals("Podrubryka 2.2.3", StringComparison.InvariantCultureIgnoreCase)) as NkwTable_2_2_3_Info;
-            if (nkwTable_1_2_3_Info != null)
-                localGovernmentUnits = NkwLocalGovernmentUnit.GetEntities(nkwTable_1_2_3_Info.Items, "2.2.3");
+            if (nkwTable_2_2_3_Info != null)
+                localGovernmentUnits = NkwLocalGovernmentUnit.GetEntities(nkwTable_2_2_3_Info.Items, "2.2.3");
 
             Dictionary<string, NkwOtherLegalEntity> otherLegalEntities = new Dictionary<string, NkwOtherLegalEntity>();
             NkwTable_2_2_4_Info nkwTable_2_2_4 = section.NkwTableInfos

@@ -49,22 +49,22 @@ namespace MivoVo.Document.Nkw.NkwAdpters
                 Treasuries = NkwTreasury.GetEntities(nkwTable_2_4_3_Info.Items, "2.4.3");
 
             Dictionary<string, NkwLocalGovernmentUnit> localGovernmentUnits = new Dictionary<string, NkwLocalGovernmentUnit>();
-            NkwTable_2_4_4_Info nkwTable_1_2_4_Info = section.NkwTableInfos
+            NkwTable_2_4_4_Info nkwTable_2_4_4_Info = section.NkwTableInfos
                 .FirstOrDefault(t => t.Number.Equals("Podrubryka 2.4.4", StringComparison.InvariantCultureIgnoreCase)) as NkwTable_2_4_4_Info;
-            if (nkwTable_1_2_4_Info != null)
-                localGovernmentUnits = NkwLocalGovernmentUnit.GetEntities(nkwTable_1_2_4_Info.Items, "2.4.4");
+            if (nkwTable_2_4_4_Info != null)
+                localGovernmentUnits = NkwLocalGovernmentUnit.GetEntities(nkwTable_2_4_4_Info.Items, "2.4.4");
 
             Dictionary<string, NkwOtherLegalEntity> otherLegalEntities = new Dictionary<string, NkwOtherLegalEntity>();
-            NkwTable_2_4_5_Info nkwTable_1_2_5_Info = section.NkwTableInfos
+            NkwTable_2_4_5_Info nkwTable_2_4_5_Info = section.NkwTableInfos
                 .FirstOrDefault(t => t.Number.Equals("Podrubryka 2.4.5", StringComparison.InvariantCultureIgnoreCase)) as NkwTable_2_4_5_Info;
-            if (nkwTable_1_2_5_Info != null)
-                otherLegalEntities = NkwOtherLegalEntity.GetEntities(nkwTable_1_2_5_Info.Items, "2.4.5");
+            if (nkwTable_2_4_5_Info != null)
+                otherLegalEntities = NkwOtherLegalEntity.GetEntities(nkwTable_2_4_5_Info.Items, "2.4.5");
 
             Dictionary<string, NkwNaturalPerson> naturalPersons = new Dictionary<string, NkwNaturalPerson>();
-            NkwTable_2_4_6_Info nkwTable_1_2_6_Info = section.NkwTableInfos
+            NkwTable_2_4_6_Info nkwTable_2_4_6_Info = section.NkwTableInfos
                 .FirstOrDefault(t => t.Number.Equals("Podrubryka 2.4.6", StringComparison.InvariantCultureIgnoreCase)) as NkwTable_2_4_6_Info;
-            if (nkwTable_1_2_6_Info != null)
-                naturalPersons = NkwNaturalPerson.GetEntities(nkwTable_1_2_6_Info.Items, "2.4.6");
+            if (nkwTable_2_4_6_Info != null)
+                naturalPersons = NkwNaturalPerson.GetEntities(nkwTable_2_4_6_Info.Items, "2.4.6");
 
             return
                 NkwRelationship.GetRelationshipsByPartNumber<NkwPerpetualUsufruct>(
