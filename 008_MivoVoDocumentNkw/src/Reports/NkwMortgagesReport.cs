@@ -14,12 +14,12 @@ namespace MivoVo.Document.Nkw.Reports
         protected override List<string> GetReportBody(Pdf.Common.PdfDocument pdfDocument)
         {
             // Any other document type yields a null body rather than an empty report.
-            NkwDocument numericBooksDocument = pdfDocument as NkwDocument;
-            if (numericBooksDocument == null)
+            NkwDocument nkwDocument = pdfDocument as NkwDocument;
+            if (nkwDocument == null)
                 return null;
             // The report lists only the Mortages collection, in the shared relationships layout.
-            return GetRelationshipsReport(numericBooksDocument, 
-                numericBooksDocument.Mortages);
+            return GetRelationshipsReport(nkwDocument, 
+                nkwDocument.Mortages);
         }
     }
 }
