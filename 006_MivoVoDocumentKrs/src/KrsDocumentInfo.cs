@@ -36,8 +36,8 @@ namespace MivoVo.Document.Krs
 
         public static KrsDocumentInfo CreateKrsDocumentInfo(FileInfo pdfFileInfo)
         {
-            var krsNumber = new Regex(@"^Numer KRS:\ (\d+)(?:\ )?$");
-            var searchedDt = new Regex(@"^Stan\ na\ dzień\ (\d{2}\.\d{2}\.\d{4})\ godz\.\ (\d{2}:\d{2}:\d{2})$");
+            var krsNumberRegex = new Regex(@"^Numer KRS:\ (\d+)(?:\ )?$");
+            var documentDateRegex = new Regex(@"^Stan\ na\ dzień\ (\d{2}\.\d{2}\.\d{4})\ godz\.\ (\d{2}:\d{2}:\d{2})$");
             String krsNr = null;
             DateTime? searchedDocumentDt = null;
 
@@ -48,7 +48,7 @@ namespace MivoVo.Document.Krs
             {
                 if (String.IsNullOrEmpty(krsNr))
                 {
-                    Match krsMatch = krsNumber.Match(line);
+                    Match krsMatch = krsNumberRegex.Match(line);
 
                     if (krsMatch.Success)
                         krsNr = krsMatch.Groups[1].Value;
@@ -56,7 +56,7 @@ namespace MivoVo.Document.Krs
 
                 if (!searchedDocumentDt.HasValue)
                 {
-                    Match docDtMatch = searchedDt.Match(line);
+                    Match docDtMatch = documentDateRegex.Match(line);
 
                     if (docDtMatch.Success)
                         searchedDocumentDt = DateTime.ParseExact(
