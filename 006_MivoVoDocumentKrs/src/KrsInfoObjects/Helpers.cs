@@ -113,7 +113,7 @@ namespace MivoVo.Document.Krs.KrsInfoObjects
         /// </summary>
         private static Dictionary<string, List<RowInfo>> GetGroupsWithListItems2(List<RowInfo> rowInfos, int columnIndex, Regex regex, bool completeRows = false, Func<string, string, bool> CheckWithPreviousValues = null)
         {
-            var sameCellInfoCountRowInfos = new List<RowInfo>();
+            var narrowerRowInfos = new List<RowInfo>();
             var result = new Dictionary<string, List<RowInfo>>();
             List<RowInfo> rowInfosByGroupValue = null;
             string previousGroupValue = null;
@@ -180,7 +180,7 @@ namespace MivoVo.Document.Krs.KrsInfoObjects
                 {
                     if (rowInfosByGroupValue.Count > 0 && rowInfosByGroupValue.First().CellInfos.Count > rowInfo.CellInfos.Count)
                     {
-                        sameCellInfoCountRowInfos.Add(rowInfo);
+                        narrowerRowInfos.Add(rowInfo);
 
                     }
                     else
@@ -192,8 +192,8 @@ namespace MivoVo.Document.Krs.KrsInfoObjects
             }
 
             // Rows narrower than their group's first row are collected under the empty key.
-            if (sameCellInfoCountRowInfos.Count > 0)
-                result.Add("", sameCellInfoCountRowInfos);
+            if (narrowerRowInfos.Count > 0)
+                result.Add("", narrowerRowInfos);
 
             return result;
         }
@@ -233,7 +233,7 @@ namespace MivoVo.Document.Krs.KrsInfoObjects
             bool excludePodrubryka = true)
         {
             var result = new Dictionary<string, List<RowInfo>>();
-            var sameCellInfoCountRowInfos = new List<RowInfo>();
+            var narrowerRowInfos = new List<RowInfo>();
             List<RowInfo> rowInfosByGroupValue = null;
             string previousGroupValue = null;
             string lastValue = null;
@@ -241,12 +241,12 @@ namespace MivoVo.Document.Krs.KrsInfoObjects
             RowInfo lastRowInfo = null;
             // Links each row to the next so a label split over two rows can be rejoined below.
             CollectNextProperty(rowInfos);
-            var previousRowInfo = false;
+            var previousRowSkipped = false;
             foreach (var rowInfo in rowInfos)
             {
                 if (rowInfo.CellInfos.Count <= columnIndex)
                 {
-                    previousRowInfo = true;
+                    previousRowSkipped = true;
                     continue;
                 }
                 // Header and placeholder rows are skipped (the organ-member heading row is kept) and
@@ -262,13 +262,13 @@ namespace MivoVo.Document.Krs.KrsInfoObjects
                     rowInfo.Value.Trim().StartsWith("Brak wpisu", StringComparison.InvariantCultureIgnoreCase))  
                     || rowInfo.Value.Trim().StartsWith("Informacje znajdują się w zestawieniu rubryk", StringComparison.InvariantCultureIgnoreCase))
                 {
-                    previousRowInfo = true;
+                    previousRowSkipped = true;
                     continue;
                 }
 
                 if (excludePodrubryka && rowInfo.Value.StartsWith("Podrubryka", StringComparison.InvariantCultureIgnoreCase))
                 {
-                    previousRowInfo = true;
+                    previousRowSkipped = true;
                     continue;
                 }
 
@@ -427,7 +427,7 @@ namespace MivoVo.Document.Krs.KrsInfoObjects
                     {
                         // A non-label right after a skipped header row is shifted right one column
                         // instead of being merged.
-                        if (previousRowInfo)
+                        if (previousRowSkipped)
                         {
                             rowInfo.CellInfos.Reverse();
                             rowInfo.CellInfos.Add(new CellInfo(null));
@@ -470,7 +470,7 @@ namespace MivoVo.Document.Krs.KrsInfoObjects
                     }
                 }
 
-                previousRowInfo = false;
+                previousRowSkipped = false;
                 if (rowInfosByGroupValue != null)
                 { 
                     // A row one cell narrower still joins the group; two or more narrower goes to
@@ -481,7 +481,7 @@ namespace MivoVo.Document.Krs.KrsInfoObjects
                         {
                             if (!rowInfo.Value.Contains("Podrubryka"))
                             {
-                                sameCellInfoCountRowInfos.Add(rowInfo);
+                                narrowerRowInfos.Add(rowInfo);
                                 continue;
                             }
                         }
@@ -493,8 +493,8 @@ namespace MivoVo.Document.Krs.KrsInfoObjects
 
             }
 
-            if (sameCellInfoCountRowInfos.Count > 0)
-                result.Add("", sameCellInfoCountRowInfos);
+            if (narrowerRowInfos.Count > 0)
+                result.Add("", narrowerRowInfos);
 
             return result;
         }
