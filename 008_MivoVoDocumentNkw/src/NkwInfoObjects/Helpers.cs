@@ -527,16 +527,16 @@ namespace MivoVo.Document.Nkw.NkwInfoObjects
             {
                 if(i > 0)
                 {
-                    var rowInfoTemp2 = rowInfos[i];
-                    var notEmptyCellTemp2 = rowInfoTemp2.CellInfos.FirstOrDefault(ci => !string.IsNullOrWhiteSpace(ci.Value));
+                    var candidateRow = rowInfos[i];
+                    var candidateCell = candidateRow.CellInfos.FirstOrDefault(ci => !string.IsNullOrWhiteSpace(ci.Value));
                     // Assumes each row in the group has a non-empty cell; otherwise this
                     // dereferences null.
-                    var matchTemp2 = regex.Match(notEmptyCellTemp2.Value);
-                    if(matchTemp2.Success)
+                    var candidateMatch = regex.Match(candidateCell.Value);
+                    if(candidateMatch.Success)
                     {
-                        if(expectedGroupValue.Equals(matchTemp2.Groups[1].Value, StringComparison.InvariantCultureIgnoreCase))
+                        if(expectedGroupValue.Equals(candidateMatch.Groups[1].Value, StringComparison.InvariantCultureIgnoreCase))
                         {
-                            var index = rowInfoTemp2.CellInfos.IndexOf(notEmptyCellTemp2);
+                            var index = candidateRow.CellInfos.IndexOf(candidateCell);
                             while (rowInfo.CellInfos.IndexOf(cellInfo) < index)
                             {
                                 rowInfo.CellInfos.Reverse();
