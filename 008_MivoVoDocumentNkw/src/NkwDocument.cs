@@ -221,9 +221,9 @@ namespace MivoVo.Document.Nkw
 
             // The last row starting with the label is used, so a later repeated label takes
             // precedence.
-            RowInfo cell = table.RowInfos.LastOrDefault(ri => ri.Value.StartsWith("3.Typ księgi"));
+            RowInfo row = table.RowInfos.LastOrDefault(ri => ri.Value.StartsWith("3.Typ księgi"));
 
-            if (cell == null)
+            if (row == null)
             {
                 return null;
             }
@@ -231,10 +231,10 @@ namespace MivoVo.Document.Nkw
             List<RowInfo> rowInfos = new List<RowInfo>();
 
             // Collects the labelled row and every row after it to the end of the table.
-            while(cell != null)
+            while(row != null)
             {
-                rowInfos.Add(cell);
-                cell = cell.Next;
+                rowInfos.Add(row);
+                row = row.Next;
             }
 
             ListOfSimpleVersionedValues listOfSimpleVersionedValues = new ListOfSimpleVersionedValues(rowInfos, 1);
@@ -254,21 +254,21 @@ namespace MivoVo.Document.Nkw
             }
 
             // Returns null rather than throwing when the court location row is absent.
-            RowInfo cell = table.RowInfos.LastOrDefault(ri => ri.Value.Contains("B: siedziba sądu"));
+            RowInfo row = table.RowInfos.LastOrDefault(ri => ri.Value.Contains("B: siedziba sądu"));
 
-            if (cell == null)
+            if (row == null)
             {
                 return null;
             }
 
             // Everything after the label is kept; for the example below the result begins with ":
             // Wydział", since only the label itself is split off.
-            string[] cellParts = cell.Value.Split(new string[] { "B: siedziba sądu" }, StringSplitOptions.RemoveEmptyEntries);
+            string[] rowParts = row.Value.Split(new string[] { "B: siedziba sądu" }, StringSplitOptions.RemoveEmptyEntries);
 
             // Example cell value
             // B: siedziba sądu: Wydział I-Ks Sądu Rejonowego w Puławach [1001000096338]
 
-            return cellParts.Last().Trim();
+            return rowParts.Last().Trim();
         }
     }
 }
