@@ -39,10 +39,10 @@ namespace MivoVo.Document.Msg
             // regexes below can match; only one pass of double-space collapsing is done.
             text = text.Replace("-\n", "").Replace("\n", " ").Replace("  ", " ").Trim();
 
-            var compName      = @"\[((?:BMSiG-\d+\/\d{4})|(?:.+\/\d+\/\d+\/\d+))\]";
+            var referencePattern = @"\[((?:BMSiG-\d+\/\d{4})|(?:.+\/\d+\/\d+\/\d+))\]";
             // Expects "Poz. N. name [reference] body"; the reference is either a BMSiG-number/year
             // tag or three slash-separated numbers after a prefix.
-            var match = Regex.Match(text, "^Poz. " + position.ToString(CultureInfo.InvariantCulture) + @"(?:\ )?\.\ (.+)\ " + compName + @"\ (.*)$");
+            var match = Regex.Match(text, "^Poz. " + position.ToString(CultureInfo.InvariantCulture) + @"(?:\ )?\.\ (.+)\ " + referencePattern + @"\ (.*)$");
 
             if (match.Success)
             {
