@@ -65,12 +65,12 @@ namespace WindowsNativeUtils
 
         static void DeleteRegistryValue(RegistryKey key, string subKey, string value)
         {
-            RegistryKey software = key.OpenSubKey(subKey, true);
-            if (software != null)
+            RegistryKey subKeyHandle = key.OpenSubKey(subKey, true);
+            if (subKeyHandle != null)
             {
                 // false suppresses the exception for a missing value; a missing key is skipped by
                 // the null check.
-                software.DeleteValue(value, false);
+                subKeyHandle.DeleteValue(value, false);
             }
         }
 
@@ -282,12 +282,12 @@ namespace WindowsNativeUtils
                 }
 
                 RegistryOptions options = LoadRegistryOptions(optionsFilePath);
-                string capabilitiesKey = @"Software\" + options.appName;
+                string appKey = @"Software\" + options.appName;
                 string extensionKey = @"Software\Classes\." + options.fileExtension + @"\OpenWithProgIds";
 
                 DeleteAllSubmenus();
                 // This deletes the whole Software\appName tree, Capabilities included.
-                DeleteRegistryKey(Registry.CurrentUser, capabilitiesKey);
+                DeleteRegistryKey(Registry.CurrentUser, appKey);
                 DeleteRegistryKey(Registry.CurrentUser, Keys.classKey);
                 DeleteRegistryValue(Registry.CurrentUser, @"Software\RegisteredApplications", options.appName);
                 DeleteRegistryValue(Registry.CurrentUser, extensionKey, options.appName);
