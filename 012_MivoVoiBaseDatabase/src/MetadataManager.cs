@@ -151,10 +151,10 @@ public class MetadataManager:IDisposable
     /// with Nazwa as field 17 gives "Firma ", "%Nazwa%|17" and " (%KRS%)". The next field then
     /// splits the remaining text.
     /// </summary>
-    private IEnumerable<string> SplitLabelDefinition(IEnumerable<string> labelDefinition, FieldMetadata fieldMetadata)
+    private IEnumerable<string> SplitLabelDefinition(IEnumerable<string> segments, FieldMetadata fieldMetadata)
     {
         List<string> result = new List<string>();
-        foreach (string item in labelDefinition)
+        foreach (string item in segments)
         {
             string token = "%" + fieldMetadata.LogicalName + "%";
             int len=token.Length;
