@@ -26,8 +26,8 @@ public class NkwOwnershipExtendedReport : NkwReportBase
                 "Lokalizacja nieruchomości - województwo",
                 "Lokalizacja nieruchomości - powiat",
                 "Lokalizacja nieruchomości - gmina",
-                "Lokalizacja nieruchomości - dzielnica",
                 "Lokalizacja nieruchomości - miejscowość",
+                "Lokalizacja nieruchomości - dzielnica",
 
                 NkwEntityInfo.GetRaportHeader(),
 

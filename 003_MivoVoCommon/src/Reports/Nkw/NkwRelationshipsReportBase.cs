@@ -25,12 +25,12 @@ namespace MivoVo.Common.Reports.Nkw
                 {
                     var registationDocuments = helper.GetNkwDocuments(m.RegistrationDocuments);
                     var registationDocumentNotaryAct = registationDocuments.Where(d => d.DocumentType == NkwDocumentInfo.DOCUMENT_TYPE_AKT_NOTARIALNY).ToList();
-                    // If no document is a notarial deed, the first document stands in. If the
-                    // references match no documents, no "Wpis" line is written.
+                    // If no document is a notarial deed, the first document stands in. The list holds
+                    // one entry per reference (null where it matches no document), so it is never empty.
                     if (registationDocumentNotaryAct.Count == 0 && registationDocuments.Count > 0) registationDocumentNotaryAct.Add(registationDocuments.First());
                     foreach (var rd in registationDocumentNotaryAct) lines.Add(string.Join(";", helper.DocumentItem.DocumentNumber, helper.GetNkwAttribute(NkwSectionTypeItem.SECTION_OKW, NkwTableTypeItem.TABLE_0_1, null, NkwAttributeTypeItem.ATTRIBUTE_TYP_KSIEGI)?.GetLastNkwAttributeValue()?.Value, m.Entity == null ? NkwEntityInfo.GetEmptyRaportLine() : m.Entity.GetRaportLine(), NkwRelationshipInfo.GetString(m.RelationshipType), "Wpis", m.PartNumber, m.PartValue, m.UnionType, NkwDocumentInfo.GetRaportLine(rd)));
                 }
-                else lines.Add(string.Join(";", helper.DocumentItem.DocumentNumber, helper.DocumentItem.DocumentType, m.Entity == null ? NkwEntityInfo.GetEmptyRaportLine() : m.Entity.GetRaportLine(), NkwRelationshipInfo.GetString(m.RelationshipType), "Wpis", m.PartNumber, m.PartValue, m.UnionType, NkwDocumentInfo.GetEmptyRaportLine()));
+                else lines.Add(string.Join(";", helper.DocumentItem.DocumentNumber, helper.GetNkwAttribute(NkwSectionTypeItem.SECTION_OKW, NkwTableTypeItem.TABLE_0_1, null, NkwAttributeTypeItem.ATTRIBUTE_TYP_KSIEGI)?.GetLastNkwAttributeValue()?.Value, m.Entity == null ? NkwEntityInfo.GetEmptyRaportLine() : m.Entity.GetRaportLine(), NkwRelationshipInfo.GetString(m.RelationshipType), "Wpis", m.PartNumber, m.PartValue, m.UnionType, NkwDocumentInfo.GetEmptyRaportLine()));
                 // Relationships that were never cancelled get only their entry line.
                 if (m.CancelationDocuments == null) continue;
                 var cancelationDocuments = helper.GetNkwDocuments(m.CancelationDocuments);
@@ -39,7 +39,7 @@ namespace MivoVo.Common.Reports.Nkw
                 if (cancelationDocuments.Count == 0) continue;
                 var cancelationDocumentNotaryAct = cancelationDocuments.Where(d => d.DocumentType == NkwDocumentInfo.DOCUMENT_TYPE_AKT_NOTARIALNY).ToList();
                 if (cancelationDocumentNotaryAct.Count == 0) cancelationDocumentNotaryAct.Add(cancelationDocuments.First());
-                foreach (var cd in cancelationDocumentNotaryAct) lines.Add(string.Join(";", helper.DocumentItem.DocumentNumber, helper.DocumentItem.DocumentType, m.Entity == null ? NkwEntityInfo.GetEmptyRaportLine() : m.Entity.GetRaportLine(), NkwRelationshipInfo.GetString(m.RelationshipType), "Wykreślenie", m.PartNumber, m.PartValue, m.UnionType, NkwDocumentInfo.GetRaportLine(cd)));
+                foreach (var cd in cancelationDocumentNotaryAct) lines.Add(string.Join(";", helper.DocumentItem.DocumentNumber, helper.GetNkwAttribute(NkwSectionTypeItem.SECTION_OKW, NkwTableTypeItem.TABLE_0_1, null, NkwAttributeTypeItem.ATTRIBUTE_TYP_KSIEGI)?.GetLastNkwAttributeValue()?.Value, m.Entity == null ? NkwEntityInfo.GetEmptyRaportLine() : m.Entity.GetRaportLine(), NkwRelationshipInfo.GetString(m.RelationshipType), "Wykreślenie", m.PartNumber, m.PartValue, m.UnionType, NkwDocumentInfo.GetRaportLine(cd)));
             }
             return lines;
         }

@@ -11,16 +11,16 @@ namespace MivoVo.Common.Reports.Nkw.Info
 
         public static string GetRaportLine(NkwDocumentItem nkwDocumentItem)
         {
-            // Fields are joined as they are, so a value that itself contains a semicolon shifts
-            // every later column of the row.
+            // Semicolons inside free-text fields become commas, so the document keeps its seven
+            // columns, as in NkwDocumentsReport.
             return string.Join(";",
                     nkwDocumentItem.Index.ToString(CultureInfo.InvariantCulture),
-                    nkwDocumentItem.DocumentType,
-                    nkwDocumentItem.Author,
+                    nkwDocumentItem.DocumentType?.Replace(';', ','),
+                    nkwDocumentItem.Author?.Replace(';', ','),
                     nkwDocumentItem.Date,
-                    nkwDocumentItem.Signature,
-                    nkwDocumentItem.Location,
-                    nkwDocumentItem.Title);
+                    nkwDocumentItem.Signature?.Replace(';', ','),
+                    nkwDocumentItem.Location?.Replace(';', ','),
+                    nkwDocumentItem.Title?.Replace(';', ','));
         }
 
         public static string GetEmptyRaportLine()
