@@ -86,9 +86,9 @@ namespace MivoVo.Document.Krs.Reports
 
                         var firstName = lastValues["1"];
                         var lastName = lastValues["2"];
-                        // For a legal entity, key "2" is appended to the name when it is filled. A
-                        // physical person keeps only key "1".
-                        if (!isPhysicalTyoe && !IsEmptyValue(lastName))
+                        // Key "2" (first names) is appended to the name when it is not blank or a
+                        // placeholder, so a legal entity keeps only key "1".
+                        if (!IsEmptyValue(lastName))
                             firstName = firstName + " " + lastName;
                         var personIdent = lastValues["3"];
                         var personKRS = lastValues["4"];

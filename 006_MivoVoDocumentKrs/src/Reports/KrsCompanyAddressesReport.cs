@@ -144,7 +144,7 @@ namespace MivoVo.Document.Krs.Reports
                             krsDocument.DocumentNumber,
                             companyLocation.Wartosc.Replace(';', ','),
                             address.Wartosc.Replace(';', ','),
-                            branchName.Wartosc,
+                            branchName.Wartosc.Replace(';', ','),
                             //{ Wpis
                             (startDocInfo == null ? "" : startDocInfo.Index),
                             (startDocInfo == null || !startDocInfo.Date.HasValue) ? "" : startDocInfo.Date.Value.ToString("yyyy-MM-dd"),

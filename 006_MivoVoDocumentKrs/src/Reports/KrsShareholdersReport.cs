@@ -69,7 +69,7 @@ namespace MivoVo.Document.Krs.Reports
 
                 var firstName = lastValues["1"];
                 var lastName = lastValues["2"];
-                if (!isPhysicalTyoe && !IsEmptyValue(lastName))
+                if (!IsEmptyValue(lastName))
                     firstName = firstName + " " + lastName;
                 var personIdent = lastValues["3"];
                 var personKRS = lastValues["4"];
