@@ -39,6 +39,13 @@ namespace MivoVo.Document.Nkw.NkwAdpters
             // location field empty.
             if(locationTable != null)
             this.PropertyLocations = NkwPropertyLocation.GetPropertyLocations(locationTable.Items);
+
+            // Addresses are gathered from whichever of the tables 1.4.1 to 1.4.4 are present.
+            this.PropertyAddresses = new List<NkwPropertyAddress>();
+            if (landTable != null) this.PropertyAddresses.AddRange(NkwPropertyAddress.GetPropertyAddresses(landTable.Items, "1.4.1"));
+            if (buildingTable != null) this.PropertyAddresses.AddRange(NkwPropertyAddress.GetPropertyAddresses(buildingTable.Items, "1.4.2"));
+            if (deviceTable != null) this.PropertyAddresses.AddRange(NkwPropertyAddress.GetPropertyAddresses(deviceTable.Items, "1.4.3"));
+            if (premiseTable != null) this.PropertyAddresses.AddRange(NkwPropertyAddress.GetPropertyAddresses(premiseTable.Items, "1.4.4"));
         }
 
         /// <summary>
@@ -64,10 +71,10 @@ namespace MivoVo.Document.Nkw.NkwAdpters
                 {
                     var z = item.Value.GetLatestValues();
 
-                    // Fields are matched by key prefix, so a key of "10" also matches "1"; the
-                    // first match in dictionary order wins.
-                    if (NkwProperty.AnyKeyStartsWith(z, "1"))
-                        landLotNumbers.Add(NkwProperty.GetValueForKeyStartsWith(z, "1"));
+                    // Fields are matched by key prefix, so a key of "20" also matches "2"; the
+                    // first match in dictionary order wins. Field "2" is the lot number.
+                    if (NkwProperty.AnyKeyStartsWith(z, "2"))
+                        landLotNumbers.Add(NkwProperty.GetValueForKeyStartsWith(z, "2"));
                     else
                         landLotNumbers.Add("");
 

@@ -86,9 +86,9 @@ namespace MivoVo.Document.Nkw.NkwInfoObjects
             // throw.
             DocumentMetadataInfo lastMetaData = DocumentMetadata.Last();
 
-            // Fields are joined with ';' and are not escaped, so a semicolon inside any value adds
-            // an extra column.
-            return $"{Index};{DocumentType};{lastMetaData.Title};{lastMetaData.Date};{lastMetaData.Signature};{lastMetaData.Author};{lastMetaData.Location}";
+            // Fields are joined with ';', and semicolons inside the free-text fields become commas,
+            // so the document keeps its seven columns.
+            return $"{Index};{DocumentType?.Replace(';', ',')};{lastMetaData.Title?.Replace(';', ',')};{lastMetaData.Date};{lastMetaData.Signature?.Replace(';', ',')};{lastMetaData.Author?.Replace(';', ',')};{lastMetaData.Location?.Replace(';', ',')}";
         }
 
         public static Dictionary<string,DocumentInfo> GetDocuments(NkwSection section)
