@@ -408,6 +408,9 @@ namespace MivoVo.Application.Controllers
                 if (!String.IsNullOrWhiteSpace(legalEntityItem.FunctionInBody))
                     destinationParticipation.FunctionInBody = legalEntityItem.FunctionInBody;
 
+                if (!String.IsNullOrWhiteSpace(legalEntityItem.ParticipationValue))
+                    destinationParticipation.ShareValue = legalEntityItem.ParticipationValue;
+
                 // Joins the non-empty parts. For example, "Zarząd" and "Prezes" give "Zarząd -
                 // Prezes", and a body name alone is kept as it is.
                 destinationRelationFromDocumentToParticipation.Function = string.Join(" - ", new string[] { legalEntityItem.BodyName, legalEntityItem.FunctionInBody }
