@@ -130,10 +130,10 @@ namespace MivoVo.Document.Msg
                     if (courtParts.Length > 2)
                         CourtSectionName = courtParts[2];
 
-                    // With four or more parts every part after the court name is joined into the
-                    // section name, while the department name still holds only the second part.
+                    // With four or more parts every part after the department name is joined into
+                    // the section name, while the department name holds only the second part.
                     if (courtParts.Length > 3)
-                        CourtSectionName = String.Join(", ", courtParts.Skip(1));
+                        CourtSectionName = String.Join(", ", courtParts.Skip(2));
                 }
 
                 // An ID is taken only when exactly one match exists; zero or several leave it
