@@ -52,7 +52,7 @@ namespace MivoVo.Application.Infos
             // and the check below counts only non-empty lines.
             var lines = fileInfo.OpenText()
                                 .ReadToEnd()
-                                .Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+                                .Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
             if (lines.Length < 2)
                 throw new Exception("SearchInfo [unexpected number of lines] exception");
 

@@ -58,10 +58,10 @@ namespace MivoVo.Application.Infos
         {
             if (!fileInfo.Exists) throw new Exception("SearchInfo [file not exists] exception");
 
-            // Lines split only on CRLF and blank lines are dropped; the first remaining line is
+            // Lines split on CRLF or LF and blank lines are dropped; the first remaining line is
             // the name, the rest join with spaces into one query, so at least two non-blank lines
             // are required.
-            var lines = fileInfo.OpenText().ReadToEnd().Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+            var lines = fileInfo.OpenText().ReadToEnd().Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
             if (lines.Length < 2) throw new Exception("SearchInfo [unexpected number of lines] exception");
 
             _queryName = lines[0];
