@@ -259,9 +259,9 @@ namespace MivoVo.Document.Nkw.NkwInfoObjects
                         }
                     }
                 }
-                // Needs at least two cells. Trailing non-empty cells are folded leftwards until
-                // the before-last cell looks like a change index or only two cells remain, so text
-                // split into extra cells rejoins its value.
+                // Rows of fewer than two cells are left as they are. Trailing non-empty cells are
+                // folded leftwards until the before-last cell looks like a change index or only two
+                // cells remain, so text split into extra cells rejoins its value.
                 if (checkLast2CellValues && rowInfo.CellInfos.Count > 1)
                 {
                     var lastValue = rowInfo.CellInfos[rowInfo.CellInfos.Count - 1].Value;

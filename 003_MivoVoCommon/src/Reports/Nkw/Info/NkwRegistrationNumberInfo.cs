@@ -31,7 +31,7 @@ namespace MivoVo.Common.Reports.Nkw.Info
         /// Item1 holds the earliest From indexes and Item2 the latest To indexes over all the given
         /// attribute types that exist on the object. Both stay null if none of the types is
         /// present. Of each attribute, the first value by NumberInAttribute gives From and the last
-        /// gives To; an attribute with no values throws in First().
+        /// gives To; an attribute with no values gives the open bounds of a missing From and To.
         /// </summary>
         public Tuple<HashSet<int>, HashSet<int>> GetIndexes(List<string> attributeTypes)
         {
