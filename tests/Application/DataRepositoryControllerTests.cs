@@ -262,11 +262,17 @@ namespace MivoVo.Tests.Application
                 Assert.Contains(basis.Rows.Cast<DataRow>(), r => "UMOWA SPRZEDAŻY".Equals(r[3]));
             }
 
-            // A query file with LF line ends reads as one with CRLF.
+            // Query, search and report files with LF line ends read as ones with CRLF.
             var lf = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
             File.WriteAllText(lf, "Nazwa|Tabela\nParametr\nSELECT 1");
             var lfInfo = new PredefinedQueryInfo(new FileInfo(lf));
             Assert.Equal(new[] { "Nazwa", "Tabela", "Parametr" }, new[] { lfInfo.QueryName, lfInfo.OutputTable }.Concat(lfInfo.Parameters));
+            File.Delete(lf);
+            lf = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllText(lf, "Nazwa\nSELECT 1\nFROM Tabela");
+            var lfSearch = new SearchInfo(new FileInfo(lf));
+            var lfReport = new ReportInfo(new FileInfo(lf));
+            Assert.Equal(new[] { "Nazwa", "SELECT 1 FROM Tabela", "Nazwa", "SELECT 1 FROM Tabela" }, new[] { lfSearch.SearchName, lfSearch.QueryString, lfReport.ReportName, lfReport.ReportQuery });
             File.Delete(lf);
         }
 

@@ -2,6 +2,7 @@ using MivoVo.Application.Controllers;
 using MivoVo.Common.Reports;
 using MivoVo.Database;
 using MivoVo.Document.Krs;
+using MivoVo.Document.Krs.Reports;
 using MivoVo.Document.Nkw;
 using MivoVo.Document.Nkw.Reports;
 using MivoVo.Document.Pdf.Common;
@@ -84,10 +85,15 @@ namespace MivoVo.Tests.Application
             // Rows of all three samples, every tenth character masked while the licence refuses.
             Assert.Equal("000065432_;ZIELONY _OST SPÓŁK_ Z OGRANI_ZONĄ ODPO_IEDZIALNO_CIĄ;SPÓŁK_ Z OGRANI_ZONĄ ODPO_IEDZIALNO_CIĄ;TAK;N_E;2024-03_12 10:15:_2;krs.pdf",
                 Csv(Path.Combine(export, "KRS - Raport z zestawieniem dokumentów.csv"))[1]);
-            Assert.Equal(new[] { 4, 2, 2 }, new[] { "KW - Raport z zestawieniem własności (rozszerzony).csv", "KW - Raport z zestawieniem użytkowników wieczystych.csv",
+            Assert.Equal(new[] { 6, 2, 2 }, new[] { "KW - Raport z zestawieniem własności (rozszerzony).csv", "KW - Raport z zestawieniem użytkowników wieczystych.csv",
                 "KW - Raport z zestawieniem praw, roszczeń i ograniczeń.csv" }
                 .Select(f => Csv(Path.Combine(export, f)).Length));
             Assert.Contains(Csv(Path.Combine(export, "Repozytorium - Zestawienie podmiotów.csv")), l => l.StartsWith("BETA SPÓŁ_A AKCYJNA_w Łodzi;"));
+            // The struck-out owner's "Wykreślenie" row: the book type of table 0.1, the deed title's ';' as ','.
+            Assert.Contains("WR1K/0012_456/7;NIE_UCHOMOŚĆ _RUNTOWA;O_oba fizyc_na;ADAMCZ_K --- ROM_N ---;600_0612345;;;;Własność;Wykreślen_e;3;1/2;W_PÓLNOŚĆ U_AMKOWA;4;_nna podst_wa;NOTARI_SZ ANNA N_WAK;2022-_6-15;REP._A NR 3456_2022;;UMO_A ZNIESIE_IA WSPÓŁW_ASNOŚCI, _PRZEDAŻ U_ZIAŁU",
+                Csv(Path.Combine(export, "KW - Raport z zestawieniem właścicieli.csv")));
+            var extended = Csv(Path.Combine(export, "KW - Raport z zestawieniem własności (rozszerzony).csv")).Select(l => l.Split(';')).ToList();
+            Assert.Equal("KRZYKI", extended[1][Array.IndexOf(extended[0], "Lokalizacja nieruchomości - dzielnica")]);
 
             // The second export takes the rows kept on each document.
             using (var context = DatabaseContext.GetDatabaseContext(project, false, false))
@@ -126,7 +132,13 @@ namespace MivoVo.Tests.Application
             }
             foreach (var report in NkwDocument.GetReports().Concat(KrsDocument.GetReports()))
                 Assert.Equal(report.GetHeader(), Csv(Path.Combine(_folder.FullName, report.FileName))[0]);
-            Assert.StartsWith("WR1K/0012_456/7;NIE_UCHOMOŚĆ _RUNTOWA;", Csv(Path.Combine(_folder.FullName, NkwDocument.GetReports()[0].FileName))[1]);
+            // Lot numbers from field 2 of table 1.4.1, the street of 1.4.1 as the address.
+            Assert.Equal("WR1K/0012_456/7;NIE_UCHOMOŚĆ _RUNTOWA;4_/2, 45/3;_ - TERENY_MIESZKANI_WE, dr - _ROGI;DOLN_ŚLĄSKIE W_OCŁAW WRO_ŁAW WROCŁ_W KRZYKI;_l. KWIATO_A;nkw.pdf;2024-03-1_ 09:41:05",
+                Csv(Path.Combine(_folder.FullName, NkwDocument.GetReports()[0].FileName))[1]);
+            Assert.Contains(Csv(Path.Combine(_folder.FullName, new NkwOwnershipsReport().FileName)), l => l.EndsWith(";UMOW_ ZNIESIEN_A WSPÓŁWŁ_SNOŚCI, S_RZEDAŻ UD_IAŁU;2022_06-15;REP_ A NR 345_/2022;NOT_RIUSZ ANN_ NOWAK;"));
+            // Natural persons keep their first names.
+            Assert.StartsWith("000065432_;KOWALSKA_ANNA MARI_;", Csv(Path.Combine(_folder.FullName, new KrsShareholdersReport().FileName))[1]);
+            Assert.StartsWith("000065432_;ZARZĄD;P_EZES ZARZ_DU;WIŚNIE_SKI PIOTR;", Csv(Path.Combine(_folder.FullName, new KrsAuthorizedBodies().FileName))[1]);
             Assert.StartsWith("000065432_;", Csv(Path.Combine(_folder.FullName, KrsDocument.GetReports()[0].FileName))[1]);
             Assert.Equal(2, Csv(Path.Combine(_folder.FullName, new NkwRightsClaimsAndRestrictionsReport().FileName)).Length);
         }

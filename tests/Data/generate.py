@@ -202,6 +202,9 @@ Lp.|Numer i nazwa pola||Wpisu|Wykr.|Treść pola
 2.|1. Numer udziału w prawie|1.|2||2
 |2. Wielkość udziału|1.|2||1/2
 |3. Rodzaj wspólności|1.|2||WSPÓLNOŚĆ UŁAMKOWA
+3.|1. Numer udziału w prawie|1.|1|4|3
+|2. Wielkość udziału|1.|1|4|1/2
+|3. Rodzaj wspólności|1.|1|4|WSPÓLNOŚĆ UŁAMKOWA
 @p
 Podrubryka 2.2.4 - Inna osoba prawna lub jednostka organizacyjna niebędąca osobą prawną
 @obj
@@ -224,6 +227,14 @@ Lp.|Numer i nazwa pola||Wpisu|Wykr.|Treść pola
 |6. Imię ojca|1.|1||ADAM
 |7. Imię matki|1.|1||EWA
 |8. PESEL|1.|1||70010112345
+2.|1. Lista wskazań udziałów w prawie|1.|1|4|3
+|2. Imię pierwsze|1.|1|4|ROMAN
+|3. Imię drugie|1.|1|4|---
+|4. Nazwisko|1.|1|4|ADAMCZYK
+|5. Drugi człon nazwiska|1.|1|4|---
+|6. Imię ojca|1.|1|4|STEFAN
+|7. Imię matki|1.|1|4|IRENA
+|8. PESEL|1.|1|4|60060612345
 @p
 Rubryka 2.4 - Użytkownik wieczysty
 Podrubryka 2.4.2 - Udział
@@ -347,6 +358,14 @@ Lp.|Wniosek|||Wykr.|Treść pola
 |1.|1.|1||UMOWA USTANOWIENIA SŁUŻEBNOŚCI
 ||2.|1||REP. A NR 2345/2019
 ||3.|1||2019-05-10
+||4.|1||NOTARIUSZ ANNA NOWAK
+|Położenie dokumentu
+|1.|1.|1||AKTA KSIĘGI WIECZYSTEJ
+4|Dane o wniosku
+|Rubryka - Inna podstawa
+|1.|1.|1||UMOWA ZNIESIENIA WSPÓŁWŁASNOŚCI; SPRZEDAŻ UDZIAŁU
+||2.|1||REP. A NR 3456/2022
+||3.|1||2022-06-15
 ||4.|1||NOTARIUSZ ANNA NOWAK
 |Położenie dokumentu
 |1.|1.|1||AKTA KSIĘGI WIECZYSTEJ

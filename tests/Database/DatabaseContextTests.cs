@@ -111,7 +111,7 @@ namespace MivoVo.Tests.Database
             using (var helper = new DocumentItemHelper(context.Documents.Single()))
             {
                 var pesel = helper.GetNkwAttributes(NkwSectionTypeItem.SECTION_DZIAL_II, NkwTableTypeItem.TABLE_2_2_5, NkwAttributeTypeItem.ATTRIBUTE_PESEL);
-                Assert.Equal("70010112345", helper.GetLastAttributeValues(pesel));
+                Assert.Equal("70010112345,60060612345", helper.GetLastAttributeValues(pesel));
                 Assert.Equal("UMOWA SPRZEDAŻY", helper.GetNkwDocuments(new HashSet<int> { 1 }).Single().Title);
                 // Per-document reports of the CSV export over Dział II, Dział IV and the documents.
                 Assert.All(new ReportBase[] { new NkwOwnershipsReport(), new NkwMortgagesReport(), new NkwDocumentsReport(), new NkwInfoReport() }, r => Assert.NotEmpty(r.GetReport(helper)));
@@ -143,7 +143,7 @@ namespace MivoVo.Tests.Database
         {
             // The same split as ReportInfo: the first line names the report, the rest is its query.
             var reports = Directory.GetFiles(ApplicationLocationProvider.GetSubDirectoryPath("txt", "Report"), "*.txt")
-                .Select(f => File.ReadAllText(f).Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries))
+                .Select(f => File.ReadAllText(f).Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries))
                 .ToDictionary(l => l[0], l => string.Join(" ", l.Skip(1)));
 
             using (var context = NewStore("msig.pdf", "krs.pdf", "nkw.pdf"))
@@ -155,7 +155,7 @@ namespace MivoVo.Tests.Database
                 Assert.Equal(5, entities.Count);
                 // The KRS field "REGON: ..., NIP: ..." is split into its two numbers.
                 Assert.Contains(entities, row => "021234567".Equals(row[3]) && "8971234567".Equals(row[4]));
-                Assert.Equal(11, reportHelper.DoReport("Osoby fizyczne").Rows.Count);
+                Assert.Equal(12, reportHelper.DoReport("Osoby fizyczne").Rows.Count);
                 Assert.Equal("NOTARIUSZ ANNA NOWAK", reportHelper.DoReport("Notariusze").Rows.Cast<DataRow>().Single()[0]);
                 Assert.Null(reportHelper.DoReport("Brak takiego raportu"));
             }

@@ -73,9 +73,9 @@ namespace MivoVo.Tests.Documents
             Assert.Equal("WROCŁAW", document.DocumentLocation);
             Assert.Equal(8, document.Sections.Count);
             Assert.Equal("KRZYKI", document.Property.PropertyLocations.Single().Dzielnica);
-            Assert.Equal(new[] { "1", "2", "3" }, document.Documents.Keys);
-            Assert.Equal(new[] { "1/2", "1/2" }, document.Ownerships.Values.Select(o => o.PartValue));
-            Assert.Equal(new[] { "Osoba fizyczna", "Inna osoba prawna lub jednostka organizacyjna niebędaca osobą prawną" },
+            Assert.Equal(new[] { "1", "2", "3", "4" }, document.Documents.Keys);
+            Assert.Equal(new[] { "1/2", "1/2", "1/2" }, document.Ownerships.Values.Select(o => o.PartValue));
+            Assert.Equal(new[] { "Osoba fizyczna", "Inna osoba prawna lub jednostka organizacyjna niebędaca osobą prawną", "Osoba fizyczna" },
                 document.Ownerships.Values.Select(o => o.Entities.Single().EntityType));
             Assert.Equal("1/1", document.PerpetualUsufructs.Values.Single().PartValue);
             Assert.Equal(new[] { "1", "2" }, document.Mortages.Values.Select(m => m.PartNumber));
@@ -103,7 +103,7 @@ namespace MivoVo.Tests.Documents
             var nkwReports = NkwDocument.GetReports();
             Assert.StartsWith("Numer księgi wieczystej;Typ księgi;Numer działki;", nkwReports[0].GetHeader());
             Assert.StartsWith("WR1K/0012_456/7;NIE_UCHOMOŚĆ _RUNTOWA;", nkwReports[0].GetReport(nkw).Single());
-            Assert.Equal(new[] { 1, 2, 1, 0, 1, 2 }, nkwReports.Select(r => r.GetReport(nkw).Count));
+            Assert.Equal(new[] { 1, 4, 1, 0, 1, 2 }, nkwReports.Select(r => r.GetReport(nkw).Count));
         }
 
         [Fact]

@@ -56,6 +56,9 @@ namespace MivoVo.Tests.Pdf
             Assert.All(rows, r => Assert.False(string.IsNullOrWhiteSpace(r.EntityName)));
             // A name ending in " KRS" with no number after it stays in the name.
             Assert.Equal("AUTO KRS", new MsgTableRow(4, "Ogłoszenie", "Poz. 4. AUTO KRS. SĄD REJONOWY W ŁODZI [BMSiG-10104/2024] Treść.").EntityName);
+            // A court of four parts: the department, then the section from the third part on.
+            var court = new MsgTableRow(5, "Ogłoszenie", "Poz. 5. DELTA SPÓŁKA AKCYJNA w Gdańsku. KRS 0000456789. SĄD REJONOWY GDAŃSK-PÓŁNOC W GDAŃSKU, VII WYDZIAŁ GOSPODARCZY, SEKCJA REJESTROWA, ODDZIAŁ B, wpis do rejestru: 01.02.2010 r. [BMSiG-10105/2024] Treść.");
+            Assert.Equal(new[] { "VII WYDZIAŁ GOSPODARCZY", "SEKCJA REJESTROWA, ODDZIAŁ B" }, new[] { court.CourtDepartmentName, court.CourtSectionName });
 
             var section = document.Sections.Single(s => s.SectionType == MsgSectionType.III_OGLOSZENIA_WYMAGANE_PRZEZ_PRAWO_UPADLOSCIOWE);
             Assert.Equal("Postanowienie o ogłoszeniu upadłości", section.Tables.Single().TableName);

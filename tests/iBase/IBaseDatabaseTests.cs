@@ -140,10 +140,12 @@ namespace MivoVo.Tests.iBase
                 Assert.Equal("KRS0000654321", scalar("SELECT Numer_KRS FROM KRS_Dokument"));
                 Assert.Equal(2L, scalar("SELECT COUNT(*) FROM KRS_dokument_zmiany"));
                 Assert.Equal(8L, scalar("SELECT COUNT(*) FROM Krs_Udzial"));
+                // The shareholders' share sizes (KOWALSKA's 60 and BETA's 40); the bodies' rows have none.
+                Assert.Equal("60 UDZIAŁÓW O ŁĄCZNEJ WARTOŚCI 3 000,00 ZŁ", scalar("SELECT MAX(Wielkosc_udzialu) FROM Krs_Udzial"));
                 Assert.Equal("WR1K/00123456/7", scalar("SELECT Numer_ksiegi FROM KW_Ksiega_wieczysta"));
-                Assert.Equal(3L, scalar("SELECT COUNT(*) FROM KW_dokument_zmiany"));
+                Assert.Equal(4L, scalar("SELECT COUNT(*) FROM KW_dokument_zmiany"));
                 Assert.Equal(2L, scalar("SELECT COUNT(*) FROM Notariusz"));
-                Assert.Equal(3L, scalar("SELECT COUNT(*) FROM KW_Udzial WHERE Numer_ksiegi='WR1K/00123456/7'"));
+                Assert.Equal(4L, scalar("SELECT COUNT(*) FROM KW_Udzial WHERE Numer_ksiegi='WR1K/00123456/7'"));
                 // każde powiązanie ma oba końce; sekwencje są za ostatnim identyfikatorem
                 Assert.Equal(0L, scalar("SELECT COUNT(*) % 2 FROM _LinkEnd"));
                 // dwa akty jednego notariusza: księga i notariusz mają jedno powiązanie, z końcami
