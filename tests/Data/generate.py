@@ -307,6 +307,8 @@ Lp.|Numer i nazwa pola||Wpisu|Wykr.|Treść pola
 1.|1. Nazwa|1.|2||BANK PRZYKŁADOWY SPÓŁKA AKCYJNA
 |2. Siedziba|1.|2||WARSZAWA
 |3. REGON|1.|2||012345678
+|4. Stan przejściowy|1.|2||---
+|5. Numer KRS|1.|2||0000012345
 @p
 Rubryka 4.2 - Numer hipoteki
 @dvv

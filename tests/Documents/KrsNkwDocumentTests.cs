@@ -1,7 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using DocumentFormat.OpenXml.Wordprocessing;
+using MivoVo.Document.Docx;
 using MivoVo.Document.Krs;
+using MivoVo.Document.Krs.KrsInfoObjects;
 using MivoVo.Document.Nkw;
 using MivoVo.Document.Pdf;
 using Xunit;
@@ -80,11 +84,24 @@ namespace MivoVo.Tests.Documents
             Assert.Equal("1/1", document.PerpetualUsufructs.Values.Single().PartValue);
             Assert.Equal(new[] { "1", "2" }, document.Mortages.Values.Select(m => m.PartNumber));
             Assert.Equal(new[] { "2" }, document.Mortages.Values.First().RegistrationDocuments);
+            // Dział IV has no share column: the creditor's KRS is field 5.
+            Assert.Equal("0000012345", ((MivoVo.Document.Nkw.NkwAdpters.NkwOtherLegalEntity)document.Mortages.Values.First().Entities.Single()).Krs);
             // Dział III: the entry's number from 3.2, its kind and content from 3.4.1, its party from 3.4.5.
             var right = document.RightsClaimsAndRestrictions.Values.Single();
             Assert.Equal(new[] { "1", "SŁUŻEBNOŚĆ", "PRAWO PRZEJAZDU PRZEZ DZIAŁKĘ 45/3", "3" },
                 new[] { right.PartNumber, right.UnionType, right.PartValue, right.RegistrationDocuments.Single() });
             Assert.Equal("ZIELIŃSKI", ((MivoVo.Document.Nkw.NkwAdpters.NkwNaturalPerson)right.Entities.Single()).Nazwisko);
+        }
+
+        [Fact]
+        public void KrsAttributeNameBrokenByPageKeepsItsContinuation()
+        {
+            RowInfo Row(params string[] cells) => new RowInfo(new TableRow(cells.Select(c => new TableCell(new Paragraph(new Run(new Text(c)))))));
+
+            var values = new ListOfVersionedValues(new List<RowInfo> { Row("1.Oznaczenie formy", "1", "-", "SPÓŁKA AKCYJNA"), Row("", "", "prawnej", "") }, 1);
+
+            Assert.Equal("1.Oznaczenie formy prawnej", values.AttributeName);
+            Assert.Equal("SPÓŁKA AKCYJNA", values.Value.Single().Wartosc);
         }
 
         [Fact]

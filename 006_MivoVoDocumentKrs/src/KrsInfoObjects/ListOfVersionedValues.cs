@@ -25,13 +25,14 @@ namespace MivoVo.Document.Krs.KrsInfoObjects
         public ListOfVersionedValues(List<RowInfo> rowInfos, int columnIndex)
             : base(rowInfos, columnIndex)
         {
-            if (columnIndex > 0)
-                AttributeName = rowInfos.First().CellInfos[columnIndex - 1].Value;
-
             Value = new List<VersionedValue>();
 
             foreach (var rowInfo in CheckNewPageBreakLine(rowInfos, columnIndex))
                 Value.Add(new VersionedValue(rowInfo, columnIndex));
+
+            // Read after the merge, so a name broken by a page keeps its continuation.
+            if (columnIndex > 0)
+                AttributeName = rowInfos.First().CellInfos[columnIndex - 1].Value;
         }
 
         /// <summary>

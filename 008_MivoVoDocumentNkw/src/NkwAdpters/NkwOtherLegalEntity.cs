@@ -84,7 +84,7 @@ public class NkwOtherLegalEntity : NkwEntity
                         break;
                     }
                 // Sections III and IV have no share column, so fields shift one left and PartNumbers stays
-                // unset; column 5 is not read.
+                // unset.
                 case "3.4.4":
                 case "4.4.4":
                     {
@@ -96,8 +96,8 @@ public class NkwOtherLegalEntity : NkwEntity
                             otherLegalEntity.Regon = GetValueForKeyStartsWith(values, "3");
                         if (AnyKeyStartsWith(values, "4"))
                             otherLegalEntity.StanPrzejsciowy = GetValueForKeyStartsWith(values, "4");
-                        if (AnyKeyStartsWith(values, "6"))
-                            otherLegalEntity.Krs = GetValueForKeyStartsWith(values, "6");
+                        if (AnyKeyStartsWith(values, "5"))
+                            otherLegalEntity.Krs = GetValueForKeyStartsWith(values, "5");
                         break;
                     }
                 default:

@@ -79,8 +79,8 @@ public class NkwTreasury : NkwEntity
                             treasury.Krs = GetValueForKeyStartsWith(values, "6");
                         break;
                     }
-                // Section III and IV tables lack the share column, so each field sits one column earlier;
-                // column 5 is skipped and KRS stays at 6.
+                // Section III and IV tables lack the share column, so each field sits one column earlier,
+                // KRS included.
                 case "3.4.2":
                 case "4.4.2":
                     {
@@ -92,8 +92,8 @@ public class NkwTreasury : NkwEntity
                             treasury.Regon = GetValueForKeyStartsWith(values, "3");
                         if (AnyKeyStartsWith(values, "4"))
                             treasury.RolaInstytucji = GetValueForKeyStartsWith(values, "4");
-                        if (AnyKeyStartsWith(values, "6"))
-                            treasury.Krs = GetValueForKeyStartsWith(values, "6");
+                        if (AnyKeyStartsWith(values, "5"))
+                            treasury.Krs = GetValueForKeyStartsWith(values, "5");
 
                         break;
                     }
