@@ -1,5 +1,7 @@
 using MivoVo.Application.Controllers;
+using MivoVo.Common.Models.Nkw;
 using MivoVo.Common.Reports;
+using MivoVo.Common.Reports.Nkw.Info;
 using MivoVo.Database;
 using MivoVo.Document.Krs;
 using MivoVo.Document.Krs.Reports;
@@ -106,6 +108,31 @@ namespace MivoVo.Tests.Application
             Assert.Equal(new[] { "z pamięci" }, Csv(Path.Combine(export, "KRS - Raport z zestawieniem dokumentów.csv")).Skip(1));
             using (var context = DatabaseContext.GetDatabaseContext(project, false, false))
                 Assert.Equal(cached, context.ExecuteQuery("SELECT COUNT(*) FROM ReportItems").Rows[0][0].ToString());
+        }
+
+        /// <summary>
+        /// A share size entered and struck out by one document skips the document checks for its own
+        /// combinations only: the next size, entered by document 4, does not pair with a kind of
+        /// ownership that document 4 struck out.
+        /// </summary>
+        [Fact]
+        public void OwnershipsReportKeepsCheckingSiblingsOfAValueStruckOutByItsOwnDocument()
+        {
+            NkwAttributeItem Attribute(string type, params string[] valueFromTo) => new NkwAttributeItem
+            {
+                NkwAttributeType = type,
+                NkwAttributeValues = Enumerable.Range(0, valueFromTo.Length / 3).Select(i => new NkwAttributeValueItem
+                    { Value = valueFromTo[3 * i], From = valueFromTo[3 * i + 1], To = valueFromTo[3 * i + 2], NumberInAttribute = i + 1 }).ToList()
+            };
+            var part = new NkwObjectItem { NkwAttributes = new List<NkwAttributeItem> {
+                Attribute(NkwAttributeTypeItem.ATTRIBUTE_NUMER_UDZIALU_W_PRAWIE, "1", "1", null),
+                Attribute(NkwAttributeTypeItem.ATTRIBUTE_WIELKOSC_UDZIALU, "1/3", "2", "2", "1/2", "4", null),
+                Attribute(NkwAttributeTypeItem.ATTRIBUTE_RODZAJ_WSPOLNOSCI, "WSPÓLNOŚĆ USTAWOWA", "1", "4", "WSPÓLNOŚĆ UŁAMKOWA", "4", null) } };
+
+            var relationships = NkwRelationshipInfo.GetRelationshipsByPartNumber(NkwRelationshipInfoType.Ownership, new List<NkwObjectItem> { part }, null, null, null, null);
+
+            Assert.Equal(new[] { "1/3 WSPÓLNOŚĆ USTAWOWA", "1/3 WSPÓLNOŚĆ UŁAMKOWA", "1/2 WSPÓLNOŚĆ UŁAMKOWA" },
+                relationships.Select(r => r.PartValue + " " + r.UnionType));
         }
 
         [Fact]

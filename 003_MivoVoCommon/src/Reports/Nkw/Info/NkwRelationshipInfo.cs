@@ -75,10 +75,9 @@ namespace MivoVo.Common.Reports.Nkw.Info
 
                     HashSet<int> indexes1_1_proc = GetFromIndexes(svPN.From);
                     HashSet<int> indexes1_2_proc = GetToIndexes(svPN.To);
-                    // Once sameLevelIdxs_1_proc is true it stays true through the |= updates
-                    // below. From then on, FixIndexes and every integrity check are skipped for
-                    // all deeper combinations of this part number, including later sibling
-                    // iterations.
+                    // Each level's flag is this one or'ed with its own value's, so a value
+                    // registered and cancelled by the same document skips FixIndexes and the
+                    // integrity checks for the combinations under it, not for its siblings.
                     bool sameLevelIdxs_1_proc = CheckTheSameIndexes(indexes1_1_proc, indexes1_2_proc);
                     if (!sameLevelIdxs_1_proc)
                         FixIndexes(indexes1_1_proc, indexes1_2_proc);
@@ -97,8 +96,8 @@ namespace MivoVo.Common.Reports.Nkw.Info
 
                         HashSet<int> indexes2_1_proc = GetFromIndexes(svPS.From);
                         HashSet<int> indexes2_2_proc = GetToIndexes(svPS.To);
-                        sameLevelIdxs_1_proc |= CheckTheSameIndexes(indexes2_1_proc, indexes2_2_proc);
-                        if (!sameLevelIdxs_1_proc)
+                        bool sameLevelIdxs_2_proc = sameLevelIdxs_1_proc || CheckTheSameIndexes(indexes2_1_proc, indexes2_2_proc);
+                        if (!sameLevelIdxs_2_proc)
                             FixIndexes(indexes2_1_proc, indexes2_2_proc);
                         
                         HashSet<int> newIndexes1_1_proc = CalculateIndexesFrom(indexes1_1_proc, indexes2_1_proc);
@@ -106,7 +105,7 @@ namespace MivoVo.Common.Reports.Nkw.Info
                         // A combination is dropped only when all three hold: the indexes are not
                         // same-level, registration does not precede cancellation, and the
                         // lastIdxsFail exception does not apply.
-                        if (!sameLevelIdxs_1_proc
+                        if (!sameLevelIdxs_2_proc
                             && !CheckIndexIntegrity(newIndexes1_1_proc, newIndexes1_2_proc)
                             && !(lastIdxsFail && CheckTheSameIndexes(indexes1_1_proc, newIndexes1_1_proc) && CheckTheSameIndexes(indexes1_2_proc, newIndexes1_2_proc)))
                             continue;
@@ -117,13 +116,13 @@ namespace MivoVo.Common.Reports.Nkw.Info
 
                             HashSet<int> indexes3_1_proc = GetFromIndexes(svCT.From);
                             HashSet<int> indexes3_2_proc = GetToIndexes(svCT.To);
-                            sameLevelIdxs_1_proc |= CheckTheSameIndexes(indexes3_1_proc, indexes3_2_proc);
-                            if (!sameLevelIdxs_1_proc)
+                            bool sameLevelIdxs_3_proc = sameLevelIdxs_2_proc || CheckTheSameIndexes(indexes3_1_proc, indexes3_2_proc);
+                            if (!sameLevelIdxs_3_proc)
                                 FixIndexes(indexes3_1_proc, indexes3_2_proc);
                             
                             HashSet<int> newIndexes2_1_proc = CalculateIndexesFrom(newIndexes1_1_proc, indexes3_1_proc);
                             HashSet<int> newIndexes2_2_proc = CalculateIndexesTo(newIndexes1_2_proc, indexes3_2_proc);
-                            if (!sameLevelIdxs_1_proc
+                            if (!sameLevelIdxs_3_proc
                                 && !CheckIndexIntegrity(newIndexes2_1_proc, newIndexes2_2_proc)
                                 && !(lastIdxsFail && CheckTheSameIndexes(indexes1_1_proc, newIndexes2_1_proc) && CheckTheSameIndexes(indexes1_2_proc, newIndexes2_2_proc)))
                                 continue;
@@ -161,13 +160,13 @@ namespace MivoVo.Common.Reports.Nkw.Info
 
                                     HashSet<int> indexes1_1 = GetFromIndexes(val.From);
                                     HashSet<int> indexes1_2 = GetToIndexes(val.To);
-                                    sameLevelIdxs_1_proc |= CheckTheSameIndexes(indexes1_1, indexes1_2);
-                                    if (!sameLevelIdxs_1_proc)
+                                    bool sameLevelIdxs_4_proc = sameLevelIdxs_3_proc || CheckTheSameIndexes(indexes1_1, indexes1_2);
+                                    if (!sameLevelIdxs_4_proc)
                                         FixIndexes(indexes1_1, indexes1_2);
                                     
                                     HashSet<int> newIndexes3_1_proc = CalculateIndexesFrom(newIndexes2_1_proc, indexes1_1);
                                     HashSet<int> newIndexes3_2_proc = CalculateIndexesTo(newIndexes2_2_proc, indexes1_2);
-                                    if (!sameLevelIdxs_1_proc
+                                    if (!sameLevelIdxs_4_proc
                                         && !CheckIndexIntegrity(newIndexes3_1_proc, newIndexes3_2_proc)
                                         && !(lastIdxsFail && CheckTheSameIndexes(indexes1_1_proc, newIndexes3_1_proc) && CheckTheSameIndexes(indexes1_2_proc, newIndexes3_2_proc)))
                                         continue;
@@ -176,13 +175,13 @@ namespace MivoVo.Common.Reports.Nkw.Info
                                     // relationship is emitted only while the entity itself is also
                                     // in force.
                                     var (indexes2_1, indexes2_2) = entity.GetIndexes();
-                                    sameLevelIdxs_1_proc |= CheckTheSameIndexes(indexes2_1, indexes2_2);
-                                    if (!sameLevelIdxs_1_proc)
+                                    bool sameLevelIdxs_5_proc = sameLevelIdxs_4_proc || CheckTheSameIndexes(indexes2_1, indexes2_2);
+                                    if (!sameLevelIdxs_5_proc)
                                         FixIndexes(indexes2_1, indexes2_2);
 
                                     HashSet<int> newIndexes4_1_proc = CalculateIndexesFrom(newIndexes3_1_proc, indexes2_1);
                                     HashSet<int> newIndexes4_2_proc = CalculateIndexesTo(newIndexes3_2_proc, indexes2_2);
-                                    if (!sameLevelIdxs_1_proc
+                                    if (!sameLevelIdxs_5_proc
                                         && !CheckIndexIntegrity(newIndexes4_1_proc, newIndexes4_2_proc)
                                         && !(lastIdxsFail && CheckTheSameIndexes(indexes1_1_proc, newIndexes4_1_proc) && CheckTheSameIndexes(indexes1_2_proc, newIndexes4_2_proc)))
                                         continue;
@@ -260,13 +259,13 @@ namespace MivoVo.Common.Reports.Nkw.Info
 
                     HashSet<int> indexes2_1_proc = GetFromIndexes(tv.From);
                     HashSet<int> indexes2_2_proc = GetToIndexes(tv.To);
-                    sameLevelIdxs_1_proc |= CheckTheSameIndexes(indexes2_1_proc, indexes2_2_proc);
-                    if (!sameLevelIdxs_1_proc)
+                    bool sameLevelIdxs_2_proc = sameLevelIdxs_1_proc || CheckTheSameIndexes(indexes2_1_proc, indexes2_2_proc);
+                    if (!sameLevelIdxs_2_proc)
                         FixIndexes(indexes2_1_proc, indexes2_2_proc);
 
                     HashSet<int> newIndexes1_1_proc = CalculateIndexesFrom(indexes1_1_proc, indexes2_1_proc);
                     HashSet<int> newIndexes1_2_proc = CalculateIndexesTo(indexes1_2_proc, indexes2_2_proc);
-                    if (!sameLevelIdxs_1_proc
+                    if (!sameLevelIdxs_2_proc
                         && !CheckIndexIntegrity(newIndexes1_1_proc, newIndexes1_2_proc)
                         && !(lastIdxsFail && CheckTheSameIndexes(indexes1_1_proc, newIndexes1_1_proc) && CheckTheSameIndexes(indexes1_2_proc, newIndexes1_2_proc)))
                         continue;
@@ -277,13 +276,13 @@ namespace MivoVo.Common.Reports.Nkw.Info
 
                         HashSet<int> indexes3_1_proc = GetFromIndexes(pv.From);
                         HashSet<int> indexes3_2_proc = GetToIndexes(pv.To);
-                        sameLevelIdxs_1_proc |= CheckTheSameIndexes(indexes3_1_proc, indexes3_2_proc);
-                        if (!sameLevelIdxs_1_proc)
+                        bool sameLevelIdxs_3_proc = sameLevelIdxs_2_proc || CheckTheSameIndexes(indexes3_1_proc, indexes3_2_proc);
+                        if (!sameLevelIdxs_3_proc)
                             FixIndexes(indexes3_1_proc, indexes3_2_proc);
 
                         HashSet<int> newIndexes2_1_proc = CalculateIndexesFrom(newIndexes1_1_proc, indexes3_1_proc);
                         HashSet<int> newIndexes2_2_proc = CalculateIndexesTo(newIndexes1_2_proc, indexes3_2_proc);
-                        if (!sameLevelIdxs_1_proc
+                        if (!sameLevelIdxs_3_proc
                             && !CheckIndexIntegrity(newIndexes2_1_proc, newIndexes2_2_proc)
                             && !(lastIdxsFail && CheckTheSameIndexes(indexes1_1_proc, newIndexes2_1_proc) && CheckTheSameIndexes(indexes1_2_proc, newIndexes2_2_proc)))
                             continue;
@@ -294,13 +293,13 @@ namespace MivoVo.Common.Reports.Nkw.Info
 
                             HashSet<int> indexes4_1_proc = GetFromIndexes(cv.From);
                             HashSet<int> indexes4_2_proc = GetToIndexes(cv.To);
-                            sameLevelIdxs_1_proc |= CheckTheSameIndexes(indexes4_1_proc, indexes4_2_proc);
-                            if (!sameLevelIdxs_1_proc)
+                            bool sameLevelIdxs_4_proc = sameLevelIdxs_3_proc || CheckTheSameIndexes(indexes4_1_proc, indexes4_2_proc);
+                            if (!sameLevelIdxs_4_proc)
                                 FixIndexes(indexes4_1_proc, indexes4_2_proc);
 
                             HashSet<int> newIndexes3_1_proc = CalculateIndexesFrom(newIndexes2_1_proc, indexes4_1_proc);
                             HashSet<int> newIndexes3_2_proc = CalculateIndexesTo(newIndexes2_2_proc, indexes4_2_proc);
-                            if (!sameLevelIdxs_1_proc
+                            if (!sameLevelIdxs_4_proc
                                 && !CheckIndexIntegrity(newIndexes3_1_proc, newIndexes3_2_proc)
                                 && !(lastIdxsFail && CheckTheSameIndexes(indexes1_1_proc, newIndexes3_1_proc) && CheckTheSameIndexes(indexes1_2_proc, newIndexes3_2_proc)))
                                 continue;
@@ -312,13 +311,13 @@ namespace MivoVo.Common.Reports.Nkw.Info
                             foreach (NkwEntityInfo entity in entities ?? new List<NkwEntityInfo>())
                             {
                                 var (indexes5_1, indexes5_2) = entity.GetIndexes();
-                                sameLevelIdxs_1_proc |= CheckTheSameIndexes(indexes5_1, indexes5_2);
-                                if (!sameLevelIdxs_1_proc)
+                                bool sameLevelIdxs_5_proc = sameLevelIdxs_4_proc || CheckTheSameIndexes(indexes5_1, indexes5_2);
+                                if (!sameLevelIdxs_5_proc)
                                     FixIndexes(indexes5_1, indexes5_2);
 
                                 HashSet<int> newIndexes4_1_proc = CalculateIndexesFrom(newIndexes3_1_proc, indexes5_1);
                                 HashSet<int> newIndexes4_2_proc = CalculateIndexesTo(newIndexes3_2_proc, indexes5_2);
-                                if (!sameLevelIdxs_1_proc
+                                if (!sameLevelIdxs_5_proc
                                     && !CheckIndexIntegrity(newIndexes4_1_proc, newIndexes4_2_proc)
                                     && !(lastIdxsFail && CheckTheSameIndexes(indexes1_1_proc, newIndexes4_1_proc) && CheckTheSameIndexes(indexes1_2_proc, newIndexes4_2_proc)))
                                     continue;
@@ -388,13 +387,13 @@ namespace MivoVo.Common.Reports.Nkw.Info
 
                     HashSet<int> indexes2_1_proc = GetFromIndexes(tv.From);
                     HashSet<int> indexes2_2_proc = GetToIndexes(tv.To);
-                    sameLevelIdxs_1_proc |= CheckTheSameIndexes(indexes2_1_proc, indexes2_2_proc);
-                    if (!sameLevelIdxs_1_proc)
+                    bool sameLevelIdxs_2_proc = sameLevelIdxs_1_proc || CheckTheSameIndexes(indexes2_1_proc, indexes2_2_proc);
+                    if (!sameLevelIdxs_2_proc)
                         FixIndexes(indexes2_1_proc, indexes2_2_proc);
                     
                     HashSet<int> newIndexes1_1_proc = CalculateIndexesFrom(indexes1_1_proc, indexes2_1_proc);
                     HashSet<int> newIndexes1_2_proc = CalculateIndexesTo(indexes1_2_proc, indexes2_2_proc);
-                    if (!sameLevelIdxs_1_proc
+                    if (!sameLevelIdxs_2_proc
                         && !CheckIndexIntegrity(newIndexes1_1_proc, newIndexes1_2_proc))
                         continue;
                     
@@ -404,13 +403,13 @@ namespace MivoVo.Common.Reports.Nkw.Info
 
                         HashSet<int> indexes3_1_proc = GetFromIndexes(rv.From);
                         HashSet<int> indexes3_2_proc = GetToIndexes(rv.To);
-                        sameLevelIdxs_1_proc |= CheckTheSameIndexes(indexes3_1_proc, indexes3_2_proc);
-                        if (!sameLevelIdxs_1_proc)
+                        bool sameLevelIdxs_3_proc = sameLevelIdxs_2_proc || CheckTheSameIndexes(indexes3_1_proc, indexes3_2_proc);
+                        if (!sameLevelIdxs_3_proc)
                             FixIndexes(indexes3_1_proc, indexes3_2_proc);
                         
                         HashSet<int> newIndexes2_1_proc = CalculateIndexesFrom(newIndexes1_1_proc, indexes3_1_proc);
                         HashSet<int> newIndexes2_2_proc = CalculateIndexesTo(newIndexes1_2_proc, indexes3_2_proc);
-                        if (!sameLevelIdxs_1_proc
+                        if (!sameLevelIdxs_3_proc
                             && !CheckIndexIntegrity(newIndexes2_1_proc, newIndexes2_2_proc))
                             continue;
 
@@ -418,13 +417,13 @@ namespace MivoVo.Common.Reports.Nkw.Info
                         foreach (NkwEntityInfo entity in entities ?? new List<NkwEntityInfo>())
                         {
                             var (indexes4_1, indexes4_2) = entity.GetIndexes();
-                            sameLevelIdxs_1_proc |= CheckTheSameIndexes(indexes4_1, indexes4_2);
-                            if (!sameLevelIdxs_1_proc)
+                            bool sameLevelIdxs_4_proc = sameLevelIdxs_3_proc || CheckTheSameIndexes(indexes4_1, indexes4_2);
+                            if (!sameLevelIdxs_4_proc)
                                 FixIndexes(indexes4_1, indexes4_2);
 
                             HashSet<int> newIndexes3_1_proc = CalculateIndexesFrom(newIndexes2_1_proc, indexes4_1);
                             HashSet<int> newIndexes3_2_proc = CalculateIndexesTo(newIndexes2_2_proc, indexes4_2);
-                            if (!sameLevelIdxs_1_proc
+                            if (!sameLevelIdxs_4_proc
                                 && !CheckIndexIntegrity(newIndexes3_1_proc, newIndexes3_2_proc))
                                 continue;
                             
